@@ -1,0 +1,10 @@
+using UnityEngine;
+using LoginSceneCs;
+
+public class MainPetGoBackButton : MonoBehaviour {
+
+	void OnClick(){
+		gameGlobal.GameMainShow();
+		gameGlobal.g_petUI.hide();
+	}
+}

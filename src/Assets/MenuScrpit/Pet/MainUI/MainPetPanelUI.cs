@@ -1,0 +1,5 @@
+using UnityEngine;
+using GameMessgeHandle;
+
+public class MainPetPanelUI : UIBass {
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using LoginSceneCs;
+
+public class RecruitGoBackButton : MonoBehaviour {
+	void OnClick(){
+		gameGlobal.GameMainShow();
+		gameGlobal.g_recruitPetUI.hide();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;using System.Collections.Generic;using GameLogical;using common;public class GoodsTypeButton {public int				currentPackageState;	private Transform	GoodTypeButtons;	private GameObject[] buttons;
+private Dictionary<string,int> buttonMap;	public GoodsTypeButton(Transform parent){GoodTypeButtons	= parent;buttons=new GameObject[3];buttons[2]=GoodTypeButtons.FindChild("Equipment").gameObject;buttons[1]=GoodTypeButtons.FindChild("Consumables").gameObject;buttons[0]=GoodTypeButtons.FindChild("Materails").gameObject;UIEventListener.Get(buttons[2]).onClick +=GoodTypeButtonsOnClick;	UIEventListener.Get(buttons[1]).onClick +=GoodTypeButtonsOnClick;	UIEventListener.Get(buttons[0]).onClick +=GoodTypeButtonsOnClick;	currentPackageState	= 0;buttonMap=new Dictionary<string, int>();buttonMap.Add("Equipment",2);buttonMap.Add("Consumables",1);buttonMap.Add("Materails",0);OnButtonChoose(currentPackageState);OnButtonLeave(1);OnButtonLeave(2);}private	void GoodTypeButtonsOnClick(GameObject go){
+OnButtonClick(buttonMap[go.name]);gameGlobal.g_PackageUI.packagePopUPUI.popUpGameObject.SetActive(false);}
+public void OnButtonClick(int index){if(currentPackageState!=index){gameGlobal.g_PackageUI.packageIndex=0;
+OnButtonLeave(currentPackageState);currentPackageState=index;OnButtonChoose(currentPackageState);gameGlobal.g_PackageUI.UpdatePackageGrid();}}
+public void ButtonInit(){
+gameGlobal.g_PackageUI.packageIndex=0;OnButtonLeave(1);OnButtonLeave(2);currentPackageState=0;OnButtonChoose(0);}
+private void OnButtonChoose(int index){buttons[index].transform.FindChild("SharpSelect").gameObject.SetActive(true);List<ItemDto>	newList=gameGlobal.g_PackageUI.goodsTypeList.goodsDictionary[index];buttons[index].transform.parent.parent.FindChild("PackageCapacity").GetComponent<UILabel>().text=newList.Count+"/"+gameGlobal.g_PackageUI.playerPackDto.packCount;buttons[index].transform.FindChild("RoundbuttonSelect").gameObject.SetActive(true);}
+private void OnButtonLeave(int index){buttons[index].transform.FindChild("SharpSelect").gameObject.SetActive(false);buttons[index].transform.FindChild("RoundbuttonSelect").gameObject.SetActive(false);}
+}

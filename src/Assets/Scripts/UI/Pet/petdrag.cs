@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class petDrag : MonoBehaviour
+{
+ 
+    // Use this for initialization
+    private void Start()
+    {
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+}

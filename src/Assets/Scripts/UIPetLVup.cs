@@ -1,0 +1,73 @@
+using UnityEngine;
+/********************************************************
+ * 
+ * 
+ * 宠物升级的动画实现
+ * 
+ * 
+ * ****************************************************/
+namespace LeveUp
+{
+    /***************************
+     * 
+     * 
+     * 升级显示动画
+     * 
+     * 
+     * *************************/
+    class LevelUpShow : AppUtility.Singleton<LevelUpShow>
+    { //升级动画
+
+        private Transform m_parent;
+        private Transform m_temp;
+        private Transform m_Insist;
+        public void AnimationShow()
+        {
+            m_parent = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel").transform; //找到UI挂载的父节点
+            m_temp = RescourseMgr.GetInstance().GetGameObjectResource("LevelUp").transform; //获取资源池中的动画资源
+            m_Insist = (Transform)Object.Instantiate(m_temp);
+            m_Insist.parent = m_parent;
+            m_Insist.localPosition = new Vector3(0, 0, -2);
+            m_Insist.localScale = Vector3.one;
+            m_Insist.FindChild("creature").gameObject.animation.Play("effect");
+            AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("UI_strengthen");
+        }
+    }
+    /***************************
+     * 
+     * 
+     * 计算力量上升动画
+     * 
+     * 
+     * *************************/
+    class  PowerUpshow : AppUtility.Singleton<PowerUpshow>
+    { //计算力量上升
+        private Transform m_parent;
+        private Transform m_temp;
+        private Transform m_Insist;
+
+        public void AnimationShow()
+        {
+            m_parent = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel").transform; //找到UI挂载的父节点
+            m_temp = RescourseMgr.GetInstance().GetGameObjectResource("PowerUp").transform; //获取资源池中的动画资源
+            m_Insist = (Transform)Object.Instantiate(m_temp);
+            m_Insist.parent = m_parent;
+            m_Insist.localPosition = new Vector3(0, 0, -2);
+            m_Insist.localScale = Vector3.one;
+            m_Insist.FindChild("creature").gameObject.animation.Play("effect");
+            AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("UI_strengthen");
+        }
+        public void AnimationShow(LVUp.CallBaskAction callbackAction)
+        {
+            m_parent = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel").transform; //找到UI挂载的父节点
+            m_temp = RescourseMgr.GetInstance().GetGameObjectResource("PowerUp").transform; //获取资源池中的动画资源
+            m_Insist = (Transform)Object.Instantiate(m_temp);
+            m_Insist.parent = m_parent;
+            m_Insist.localPosition = new Vector3(0, 0, -2);
+            m_Insist.localScale = Vector3.one;
+            m_Insist.FindChild("creature").gameObject.animation.Play("effect");
+            AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("UI_strengthen");
+            m_Insist.FindChild("creature").GetComponent<LVUp>().callbackAction = callbackAction;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using right;
+
+namespace SDKMGR
+{
+    public class SDKPluginsMgr : MonoBehaviour
+    {
+        void Start()
+        {
+        }
+
+        void Update()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class recruitPetUI : UIBass
+{
+	public GameObject refreshPetTable;
+	public recruitPetUI()
+	{
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using FastBuf;
+using AppClient;
+using AppUtility;
+using GameLogical;
+
+public class CloseButton :MonoBehaviour
+{
+
+    public CloseButton()
+    {
+    }
+
+
+
+    void OnClick(GameObject go)
+    {
+        GameDataCenter.GetInstance().task.m_CurLevelTask.Hide();
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BuildingButton : MonoBehaviour 
+{
+	public string id;
+	
+	void OnClick() 
+	{
+	}
+}
