@@ -1,8 +1,6 @@
 using UnityEngine;
-using UpdateControlInUnity;
 using System.Collections.Generic;
 using System;
-using GameMessageCenter;
 using GameLogical;
 using common;
 using MuscClip;

@@ -1,7 +1,5 @@
 using GameLogical;
 using GameMessgeHandle;
-using LOGOUT;
-using MG;
 using UnityEngine;
 using System.Net;
 using System.Net.Sockets;

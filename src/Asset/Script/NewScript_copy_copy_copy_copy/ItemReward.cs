@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameMessgeHandle;
 using GameLogical;
-using Logic_enum;
 using common;
 using AppUtility;
 

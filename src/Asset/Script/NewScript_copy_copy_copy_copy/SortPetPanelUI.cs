@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using GameMessgeHandle;
 using GameLogical;
-using Logic_enum;
 using common;
 using AppUtility;
 using GameLogical.GameEnitity;

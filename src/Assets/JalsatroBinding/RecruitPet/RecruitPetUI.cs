@@ -7,7 +7,6 @@ using GameLogical;
 using GameLogical.Building;
 using GameLogical.GameUI;
 using MGResouce;
-using C2COMM;
 using common;
 using GameLogical.Guide;
 using GameLogical.GameEnitity;

@@ -5,8 +5,6 @@ using GameLogical.GameEnitity;
 using AppUtility;
 using System;
 using System.Collections.Generic;
-using LoginSceneCs;
-using file;
 using GameLogical.Building;
 using common;
 

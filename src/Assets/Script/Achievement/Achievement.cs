@@ -1,7 +1,7 @@
 using UnityEngine;
 using common;
 using GameLogical;
-using GameMessageHandle;
+using GameMessgeHandle;
 using GameLogical.GameEnitity;
 using System.Collections.Generic;
 

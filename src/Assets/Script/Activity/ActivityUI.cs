@@ -5,9 +5,7 @@ using MGResouce;
 using GameLogical;
 using GameLogical.GameEnitity;
 using AppUtility;
-using UnityEngine.UI;
 using MuscClip;
-using XmlConfig;
 using GameLogical.MessageHanel;
 using common;
 

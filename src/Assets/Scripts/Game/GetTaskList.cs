@@ -10,7 +10,6 @@ using MGResouce;
 using GameMessgeHandle;
 using MuscClip;
 using GameLogical.TaskEntity;
-using SdkManager;
 
 /// <summary>
 /// 任务列表（上方）

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TelsaRen;
+using MGResouce;
 
 public class LoadPagePanel : UIBassStaticPage 
 {
@@ -129,12 +129,12 @@ public class LoadPagePanel : UIBassStaticPage
 	/// </summary>
     public void EnterGameLoadingFinish()
     {
-        TelsaRen.LoadUIData ui = new TelsaRen.LoadUIData();
+        MGResouce.LoadUIData ui = new MGResouce.LoadUIData();
         ui.name = "SelectPlayerUI";
         ui.packName = "SelectPlayerUI";
         ui.scriptName = "UISelectPlayer";
-        ui.LoadUICallBack = new TelsaRen.LoadUIData.LoadUIObj(gameGlobal.ShowSelectPlayer);
-        TelsaRen.BundleMgr.Instance.LoadUI(ui);
+        ui.LoadUICallBack = new MGResouce.LoadUIData.LoadUIObj(gameGlobal.ShowSelectPlayer);
+        MGResouce.BundleMgr.Instance.LoadUI(ui);
         UICommon.SetStringData();
 
         AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().progressBar = 100;
@@ -145,12 +145,12 @@ public class LoadPagePanel : UIBassStaticPage
 
     public void EnterGameLoadingFinish(TextAsset asset)
     {
-        TelsaRen.LoadUIData ui = new TelsaRen.LoadUIData();
+        MGResouce.LoadUIData ui = new MGResouce.LoadUIData();
         ui.name = "SelectPlayerUI";
         ui.packName = "SelectPlayerUI";
         ui.scriptName = "UISelectPlayer";
-        ui.LoadUICallBack = new TelsaRen.LoadUIData.LoadUIObj(gameGlobal.ShowSelectPlayer);
-        TelsaRen.BundleMgr.Instance.LoadUI(ui);
+        ui.LoadUICallBack = new MGResouce.LoadUIData.LoadUIObj(gameGlobal.ShowSelectPlayer);
+        MGResouce.BundleMgr.Instance.LoadUI(ui);
         UICommon.SetStringData();
 
         AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().progressBar = 100;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FastBuf;
-using AppClient;
 using AppUtility;
 using GameLogical;
 

@@ -548,7 +548,7 @@ public class GameMainUIPanel : UIBass
                 MinLevelMoudleData level2 = (MinLevelMoudleData)fileMgr.GetInstance().GetData(27, CsvType.CSV_TYPE_MINLEVEL);
                 if (GameDataCenter.GetInstance().playerData.lv >= level2.level)
                 {
-                    main.SendNetMessage(GameMessageHandle.AchieveMessageRegister.ACHIEVE_SHOW_ACHIEVE, null);
+                    main.SendNetMessage(GameMessgeHandle.AchieveMessageRegister.ACHIEVE_SHOW_ACHIEVE, null);
                     if (gameGlobal.g_AchieveTips != null)
                     {
                         gameGlobal.g_AchieveTips.hide();

@@ -6,7 +6,6 @@ using GameLogical;
 using GameLogical.Building;
 using GameLogical.GameEnitity;
 using AppUtility;
-using ScreenMessage;
 using MuscClip;
 
 /// <summary>

@@ -4,9 +4,7 @@ using GameLogical;
 using GameLogical.Building;
 using System.Collections.Generic;
 using AppUtility;
-using file;
 using MuscClip;
-using LoginSceneCs;
 using common;
 using Bass2D;
 

@@ -4,7 +4,6 @@ using GameLogical;
 using GameLogical.Building;
 using AppUtility;
 using MuscClip;
-using LoginSceneCs;
 
 public class RecruitFreshPetButton : MonoBehaviour {
 	public bool m_IsRecruit=false;

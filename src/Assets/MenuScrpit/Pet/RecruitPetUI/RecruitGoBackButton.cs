@@ -1,5 +1,4 @@
 using UnityEngine;
-using LoginSceneCs;
 
 public class RecruitGoBackButton : MonoBehaviour {
 	void OnClick(){

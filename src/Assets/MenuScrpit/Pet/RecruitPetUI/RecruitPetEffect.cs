@@ -1,7 +1,6 @@
 using UnityEngine;
 using AppUtility;
 using GameLogical;
-using file;
 
 public class RecruitPetEffect : MonoBehaviour {
 	

@@ -2,13 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using GameMessgeHandle;
 using System;
-using CEngine.Json;
 using GameLogical;
 using GameLogical.GameLevel;
 using ChinaMgWar;
 using MGResouce;
-using ChinaMgWar.ExtendClass;
-using SysEffect;
 
 public class FuBenLevelScr : UIBass
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MuscClip;
-using fastJSON;
 using GameLogical;
 using GameLogical.GameEnitity;
 using common;

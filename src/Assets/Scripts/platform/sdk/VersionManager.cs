@@ -4,9 +4,7 @@ using System.Collections;
 using System.IO;
 using System.Collections.Generic;
 using System.Text;
-using ICSharpCode.SharpZipLib.Zip;
 using JsonApp;
-using right;
 using common;
 
 namespace MyVersionManager

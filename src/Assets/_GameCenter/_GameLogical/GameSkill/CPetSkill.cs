@@ -7,7 +7,6 @@ using UnityEngine;
 using GameLogical.GameEnitity;
 using GameLogical.GameSkill.Buff;
 using MGResouce;
-using tutorial;
 using GameEvent;
 
 namespace GameLogical.GameSkill

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Resources;
 using AppUtility;
 using common;
-using Data;
 using GameLogical;
 using GameLogical.GameEnitity;
 

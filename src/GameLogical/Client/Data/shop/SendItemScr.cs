@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Resources;
 using AppUtility;
 using common;
-using Data;
 using GameLogical;
 using GameLogical.GameEnitity;
 using MuscClip;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Bass2D;
 using GameLogical;
-using Games.GlobeDefine;
 
 public abstract class SignInItemReward
 {

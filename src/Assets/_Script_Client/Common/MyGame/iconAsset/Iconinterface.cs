@@ -4,7 +4,6 @@ using GameEvent;
 using MGResouce;
 using common;
 using GameMessgeHandle;
-using muUIRender;
 
 public class IconInterface : AppUtility.BassStruct
 {

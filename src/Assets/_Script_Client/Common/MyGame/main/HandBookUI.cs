@@ -4,7 +4,6 @@ using GameLogical;
 using common;
 using System.Collections.Generic;
 using MGResouce;
-using muUIRender;
 using MuscClip;
 public class HandBookUI : UIBass
 {

@@ -4,8 +4,6 @@ using MGResouce;
 using common;
 using MuscClip;
 using System;
-using DataCenter;
-using FormationNet;
 using GameLogical.Guide;
 using GameLogical;
 using GameLogical.GameEnitity;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using common;
 using GameLogical.GameEnitity;
-using DataCenter;
 
 public class ItemDrag : MonoBehaviour
 {

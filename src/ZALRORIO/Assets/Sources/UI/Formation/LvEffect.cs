@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameConst;
-using DataCenter;
 using common;
 using GameLogical.GameEnitity;
 

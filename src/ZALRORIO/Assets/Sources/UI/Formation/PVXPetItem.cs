@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameLogical.GameEnitity;
 using common;
-using DataCenter;
 using GameConst;
 using MuscClip;
 using GameLogical.Guide;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using GameConst;
-using DataCenter;
 using GameLogical.GameEnitity;
 using common;
 

@@ -4,7 +4,6 @@ using System;
 using common;
 using GameConst;
 using GameLogical;
-using DataCenter;
 using GameLogical.GameEnitity;
 using MuscClip;
 

@@ -5,7 +5,6 @@ using GameLogical;
 using GameLogical.Guide;
 using GameMessgeHandle;
 using MuscClip;
-using ClientService;
 
 public class LevelPoint
 {

@@ -3,14 +3,9 @@ using UnityEngine;
 using GameLogical;
 using GameLogical.GameLevel;
 using MGResouce;
-using BaseSence;
 using GameLogical.Guide;
-using ISprite;
-using BaseClass;
 using System;
 using common;
-using area_hash;
-using recanplayer;
 using GameMessgeHandle;
 using MuscClip;
 

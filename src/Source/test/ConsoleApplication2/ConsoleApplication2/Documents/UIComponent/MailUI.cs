@@ -7,8 +7,6 @@ using GameLogical;
 using GameLogical.Guide;
 using MuscClip;
 using System;
-using ICSharpCode.SharpZipLib.Zip;
-using app;
 
     public class MailUI : UIBass
     {

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-using PetLevelUp;
 using GameLogical;
 using GameMessgeHandle;
 using GameLogical.GameLevel;
-using app;
 using MGResouce;
 using MuscClip;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameLogical.GameLevel;
 using GameLogical;
-using app;
 
     public class MapItem : UIParent
     {

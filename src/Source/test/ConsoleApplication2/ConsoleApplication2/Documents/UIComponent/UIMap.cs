@@ -4,12 +4,10 @@ using MGResouce;
 using GameLogical;
 using UnityEngine;
 using GameLogical.GameLevel;
-using GameMessage;
 using GameMessgeHandle;
 using GameLogical.Guide;
 using common;
 using GameLogical.Operation;
-using app;
 using MuscClip;
 
     public class UIMap : UIBass

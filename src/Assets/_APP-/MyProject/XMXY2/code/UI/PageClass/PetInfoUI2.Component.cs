@@ -1,7 +1,6 @@
 using UnityEngine;
 using MuscClip;
 using GameLogical;
-using MsgPacket;
 using MGResouce;
 using Bass2D;
 

@@ -5,11 +5,9 @@ using GameLogical.GameEnitity;
 using GameLogical.GameSkill;
 using MGResouce;
 using MuscClip;
-using MsgPacket;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UPF;
 using UnityEngine;
 
 public  class PetInfoUI2 : UIBass

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameMessgeHandle;
-using app;
 
 public class MusicComponentMgr : MonoBehaviour {
 	Transform m_Temp;
