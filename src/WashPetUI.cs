@@ -47,7 +47,7 @@ public class WashPetUI : UIBass, SelectPetInterface
         }
         gameObject.SetActive(true);
         
-        PetUIComman.ShowSelectedPetDetail(normalTransformSTR, this);
+        PetUIComman.ShowSelectedPetDetail(normalTransformSTR, (SelectPetInterface)this);
         PetUIComman.ShowSelectPet(transform.FindChild("Normal/ShowPetPanel"), this.selectPetIndex);
         UpdateResultLabel();
         UpdateResultLabel();

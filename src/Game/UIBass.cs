@@ -28,4 +28,31 @@ public class UIBass : MonoBehaviour
     {
         gameObject.SetActive(false);
     }
+
+    /// <summary>
+    /// 标题栏从上方滑入
+    /// </summary>
+    public void ShowMove(Transform title)
+    {
+        iTween.Stop(title.gameObject);
+        ObjMove(title, new Vector3(title.localPosition.x, 100f, title.localPosition.z), 0.2f, true);
+    }
+
+    /// <summary>
+    /// 标题栏向上滑出
+    /// </summary>
+    public void hideMove(Transform title)
+    {
+        iTween.Stop(title.gameObject);
+        iTween.MoveTo(title.gameObject, iTween.Hash("y", 100f, "islocal", true, "time", 0.2f, "easetype", iTween.EaseType.linear));
+    }
+
+    /// <summary>
+    /// 物体从 from（本地坐标）移动回当前位置，isSpring 为弹性效果（标题栏用）
+    /// </summary>
+    public void ObjMove(Transform obj, Vector3 from, float time, bool isSpring)
+    {
+        iTween.MoveFrom(obj.gameObject, iTween.Hash("position", from, "islocal", true, "time", time,
+            "easetype", isSpring ? iTween.EaseType.spring : iTween.EaseType.linear));
+    }
 }

@@ -105,8 +105,12 @@ namespace UnityEngine
                 return new AudioClip(name);
             if (type == typeof(Texture) || type == typeof(Texture2D))
                 return new Texture2D(1, 1) { name = name };
-            if (type == typeof(Material))
-                return new Material { name = name };
+            if (type != null && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+            {
+                Object asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                return asset;
+            }
             GameObject prefab = new GameObject(name, false);
             if (type != null && typeof(Component).IsAssignableFrom(type))
                 return prefab.GetComponent(type);

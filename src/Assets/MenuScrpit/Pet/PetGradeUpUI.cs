@@ -63,7 +63,7 @@ public class PetGradeUpUI : UIBass,SelectPetInterface{
 			PetTowerAddition=transform.FindChild("PetTowerAddition").GetComponent<UILabel>();
 		}
 
-		PetUIComman.ShowSelectedPetDetail (normalTransformSTR, this);
+		PetUIComman.ShowSelectedPetDetail (normalTransformSTR, (SelectPetInterface)this);
 
 		BuildDto dto = MainUIPanelControl.FindBuildingData (BuildingType.BUILDING_TYPE_PET);
 		PetTowerAddition.text="宠物塔加成： X "+dto.addExp+"%";

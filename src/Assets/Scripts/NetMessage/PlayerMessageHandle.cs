@@ -7,7 +7,6 @@ using MGResouce;
 using GameLogical.GameEnitity;
 using AppUtility;
 using common;
-using common.data;
 
 namespace GameMessgeHandle
 {

@@ -7,8 +7,6 @@ using GameMessgeHandle.Factory;
 using AppUtility;
 using GameLogical.GameEnitity;
 using MGResouce;
-using GameUIPage;
-using muscCtrl;
 using MuscClip;
 
 public class MainUIPanelControl : MonoBehaviour

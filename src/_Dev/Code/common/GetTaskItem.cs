@@ -111,7 +111,7 @@ public class GetTaskItem : BassStruct
 					case 2:
 						{
 							m_iNeedId = m_TaskMoudleData.needObId;
-							var LevelMoudleData = fileMgr.GetInstance().GetData(m_iNeedId, common.CsvType.CSV_TYPE_LEVEL) as LevelMoudleData;
+							var LevelMoudleData = fileMgr.GetInstance().GetData(m_iNeedId, common.CsvType.CSV_TYPE_LEVEL) as GameLogical.LevelMoudleData;
 							m_NeedName = LevelMoudleData.name;
 							m_DictionaryData = fileMgr.GetInstance().GetData(1001, common.CsvType.CSV_TYPE_DICTIONARY) as common.DictionaryData;
 							m_temp = m_DictionaryData.str;

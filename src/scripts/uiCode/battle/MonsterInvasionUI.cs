@@ -5,9 +5,7 @@ using GameLogical;
 using GameLogical.GameEnitity;
 using AppUtility;
 using MGResouce;
-using GameUIPage;
 using GameMessgeHandle;
-using muscCtrl;
 using MuscClip;
 
 public class MonsterInvasionUI : UIBass

@@ -55,7 +55,7 @@ public class ChangePetUI : UIBass , SelectPetInterface{
 		//显示宠物界面
 		gameObject.SetActive(true);
 		//选择精灵显示
-		PetUIComman.ShowSelectedPetDetail(normalTransformSTR , this);
+		PetUIComman.ShowSelectedPetDetail(normalTransformSTR , (SelectPetInterface)this);
 		PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel") , selectPetIndex);
 		prefabs = gameGlobal.g_rescoureMgr.GetGameObjectResource("SelectPetItem");
 		//不论是否被重填，一律先清空

@@ -19,7 +19,24 @@ public class gameGlobal : MonoBehaviour
     public const int MAX_PET_STAR_NUM = 6;
     public static UILoading gloadingUI;
     public static PetBuildingUI g_petBuildingUI;
-    public static PetUI g_petUI;
+    public static PetUI gpetUI;
+    public static PetUI g_petUI
+    {
+        get
+        {
+            if (gpetUI == null)
+            {
+                GameObject gob = Instantiate(g_rescoureMgr.GetGameObjectResource("PetUI")) as GameObject;
+                gob.transform.parent = GameObject.Find("UI").transform;
+                gob.transform.localScale = new Vector3(0.125f, 0.125f, 0.125f);
+                gob.transform.localPosition = new Vector3(60f, 40f, 0f);
+                gpetUI = gob.GetComponent("PetUI") as PetUI;
+                gpetUI.LoadObject();
+                gpetUI.gameObject.SetActive(false);
+            }
+            return gpetUI;
+        }
+    }
     public static GuideSelectPet gpetSelect;
 	public static PetPanel g_petPanel;
     public static FightScenePanelUI g_fightSceneUI;
@@ -152,6 +169,8 @@ public class gameGlobal : MonoBehaviour
         g_firstLoad++;
         if (g_firstLoad == 2)
         {
+            InitUI();
+            LoadCommonRes();
         }
     
     

@@ -4,6 +4,17 @@ namespace GameLogical
 {
     public class ItemMoudleData : BassStruct
     {
+        public enum ItemSubType
+        {
+            subType_WeaponsID = 1,      // 主角装备
+            subType_PetEgg = 2,         // 宠物蛋
+            subType_ItemID = 3,         // 道具
+            subType_PowerItemID = 4,    // 体力道具
+            subType_CollectionID = 5,   // 收集材料
+            subType_QuestionID = 6,     // 任务物品
+            subType_RefineStone = 7,    // 精炼石
+            subType_GemStone = 8,       // 宝石
+        }
         public int ID;
         public int imageID;
         public int changeIconID;

@@ -101,7 +101,7 @@ public class SkillUpUI : UIBass,SelectPetInterface
         PetUIComman.Clear(SkillsTabel);
         PetUIComman.Clear(SkillsUpNeededPetTabel);
 
-        PetUIComman.ShowSelectedPetDetail(normalTransformSTR, this);
+        PetUIComman.ShowSelectedPetDetail(normalTransformSTR, (SelectPetInterface)this);
 
         PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel"), selectPetIndex);
 
@@ -357,10 +357,10 @@ public class UpgradePetUI : UIBass
         {
             Destroy((bagPetTable.transform.GetChild(iter)).gameObject);
         }
-        for (int i = 0; i < common.AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count; i++)
+        for (int i = 0; i < AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count; i++)
         {
             GameObject pop = gameGlobal.g_rescoureMgr.GetGameObjectResource("upgradePetElement");
-            common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
+            AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
             GameObject copy = Instantiate(pop) as GameObject;
             copy.transform.parent = bagPetTable.transform;
             copy.transform.localScale = Vector3.one * 3f / 100f;
@@ -409,24 +409,24 @@ public class UpgradePetUI : UIBass
         {
             return;
         }
-        PetBaseInfoDto info = common.AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petBassList[index];
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(info);
-        if (!common.AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(info.imageId))
+        PetBaseInfoDto info = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petBassList[index];
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(info);
+        if (!AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(info.imageId))
         {
-            common.AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + info.imageId);
+            AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + info.imageId);
             return;
         }
-        MonsterMoudleData moudleData = common.AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic[info.imageId] as MonsterMoudleData;
-        if (!common.AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(moudleData.resourceID))
+        MonsterMoudleData moudleData = AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic[info.imageId] as MonsterMoudleData;
+        if (!AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(moudleData.resourceID))
         {
-            common.AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + moudleData.resourceID);
+            AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + moudleData.resourceID);
             return;
         }
-        ResourceMoudleData resourceData = common.AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[moudleData.resourceID] as ResourceMoudleData;
+        ResourceMoudleData resourceData = AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[moudleData.resourceID] as ResourceMoudleData;
         GameObject res = gameGlobal.g_rescoureMgr.GetGameObjectResource(resourceData.path);
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(res);
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(res);
         GameObject petRes = res.transform.FindChild(gameGlobal.CREATURE).gameObject;
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petRes);
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petRes);
         if (transform.FindChild("AnchorLeft/showSelectPet").childCount != 0)
         {
             Destroy(transform.FindChild("AnchorLeft/showSelectPet").GetChild(0).gameObject);
@@ -468,12 +468,12 @@ public class UpgradePetUI : UIBass
     }
     void AddEatPet(int index)
     {
-        if (common.AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count <= index)
+        if (AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count <= index)
         {
             return;
         }
         GameObject pop = gameGlobal.g_rescoureMgr.GetGameObjectResource("eatPetElement");
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
         GameObject copy = Instantiate(pop) as GameObject;
         copy.transform.parent = eatPetTable.transform;
         copy.transform.localScale = Vector3.one * 2f / 100f;
@@ -498,10 +498,10 @@ public class UpgradePetUI : UIBass
         {
             Destroy((bagPetTable.transform.GetChild(iter)).gameObject);
         }
-        for (int i = 0; i < common.AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count; i++)
+        for (int i = 0; i < AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count; i++)
         {
             GameObject pop = gameGlobal.g_rescoureMgr.GetGameObjectResource("upgradePetElement");
-            common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
+            AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
             GameObject copy = Instantiate(pop) as GameObject;
             copy.transform.parent = bagPetTable.transform;
             copy.transform.localScale = Vector3.one * 3f / 100f;
@@ -575,23 +575,23 @@ public class showPetButton : MonoBehaviour
     public void AddShowPet()
     {
         PetBaseInfoDto showPet = GameDataCenter.GetInstance().recruitPetList[index];
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(showPet);
-        if (!common.AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(showPet.imageId))
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(showPet);
+        if (!AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(showPet.imageId))
         {
-            common.AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + showPet.imageId);
+            AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + showPet.imageId);
             return;
         }
-        MonsterMoudleData moudleData = common.AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic[showPet.imageId] as MonsterMoudleData;
-        if (!common.AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(moudleData.resourceID))
+        MonsterMoudleData moudleData = AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic[showPet.imageId] as MonsterMoudleData;
+        if (!AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(moudleData.resourceID))
         {
-            common.AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + moudleData.resourceID);
+            AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + moudleData.resourceID);
             return;
         }
-        ResourceMoudleData resourceData = common.AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[moudleData.resourceID] as ResourceMoudleData;
+        ResourceMoudleData resourceData = AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[moudleData.resourceID] as ResourceMoudleData;
         GameObject res = gameGlobal.g_rescoureMgr.GetGameObjectResource(resourceData.path);
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(res);
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(res);
         GameObject petRes = res.transform.FindChild(gameGlobal.CREATURE).gameObject;
-        common.AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petRes);
+        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petRes);
         GameObject showRes = Instantiate(petRes) as GameObject;
         Vector3 oldScale = new Vector3();
         oldScale = showRes.transform.localScale;

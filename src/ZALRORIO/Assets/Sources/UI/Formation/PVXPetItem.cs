@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameLogical;
 using GameLogical.GameEnitity;
 using common;
 using GameConst;

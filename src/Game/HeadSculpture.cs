@@ -1,0 +1,12 @@
+/// <summary>
+/// 角色形象ID（playerData.figureurl）
+/// </summary>
+public enum HeadSculpture
+{
+    BOY1 = 11001,
+    BOY2 = 11002,
+    BOY3 = 11003,
+    GIRL1 = 11004,
+    GIRL2 = 11005,
+    GIRL3 = 11006,
+}
