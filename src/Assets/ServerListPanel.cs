@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using MGResouce;
 using NetWork;
 using GameMessgeHandle;
+using GameLogical;
 using System.IO;
 using System.Net;
 

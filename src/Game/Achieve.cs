@@ -61,6 +61,11 @@ public class Achieve : UIBass
 
     public override void show()
     {
+        if (m_ctronl == null)
+        {
+            //格子还没加载完，加载完后显示
+            return;
+        }
         base.show();
         if (gameGlobal.g_mainUI != null)
         {

@@ -13,7 +13,25 @@ public class PetUI : UIBass
     public PropertyUpUI propertyUpUI;
     public SkillUpUI skillUpUI;
     public PetFightUI petFightUI;
-    public PetInfoUI2 petInfoUI;
+    private PetInfoUI2 m_petInfoUI;
+
+    /// <summary>
+    /// 宠物信息界面（关闭时会销毁自己，再次使用时重新创建）
+    /// </summary>
+    public PetInfoUI2 petInfoUI
+    {
+        get
+        {
+            if (m_petInfoUI == null)
+            {
+                GameObject go = NGUITools.AddChild(gameObject);
+                go.name = "PetInfo";
+                go.SetActive(false);
+                m_petInfoUI = go.AddComponent<PetInfoUI2>();
+            }
+            return m_petInfoUI;
+        }
+    }
 
     //宠物主面板上的按钮和它们打开的子界面
     private static readonly string[] m_panelButtons = new string[]
@@ -43,10 +61,8 @@ public class PetUI : UIBass
         washPetUI = transform.FindChild("WashPet").gameObject.GetComponent("WashPetUI") as WashPetUI;
         changePetUI = transform.FindChild("ChangePet").gameObject.GetComponent("ChangePetUI") as ChangePetUI;
         propertyUpUI = transform.FindChild("PropertyUp").gameObject.GetComponent("PropertyUpUI") as PropertyUpUI;
-        propertyUpUI.gameObject.GetComponent("PropertyUpPanel");
         skillUpUI = transform.FindChild("SkillUp").gameObject.GetComponent("SkillUpUI") as SkillUpUI;
         petFightUI = transform.FindChild("PetFight").gameObject.GetComponent("PetFightUI") as PetFightUI;
-        petInfoUI = transform.FindChild("PetInfo").gameObject.GetComponent("PetInfoUI2") as PetInfoUI2;
 
         for (int i = 0; i < m_panelButtons.Length; i++)
         {
@@ -56,6 +72,8 @@ public class PetUI : UIBass
         mainPetPanelUI.transform.FindChild("ReturnButton").gameObject.GetComponent("MainPetGoBackButton");
 
         HideAllPage();
+        //属性提升界面的逻辑在 PropertyUpPanel 中，界面显示时执行
+        propertyUpUI.gameObject.GetComponent("PropertyUpPanel");
     }
 
     /// <summary>
@@ -71,9 +89,9 @@ public class PetUI : UIBass
         propertyUpUI.gameObject.SetActive(false);
         skillUpUI.gameObject.SetActive(false);
         petFightUI.gameObject.SetActive(false);
-        if (petInfoUI != null)
+        if (m_petInfoUI != null)
         {
-            petInfoUI.gameObject.SetActive(false);
+            m_petInfoUI.gameObject.SetActive(false);
         }
     }
 
@@ -123,7 +141,10 @@ public class PetUI : UIBass
         }
         else
         {
-            petInfoUI.gameObject.SetActive(false);
+            if (m_petInfoUI != null)
+            {
+                m_petInfoUI.gameObject.SetActive(false);
+            }
             base.hide();
         }
     }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using MGResouce;
 using GameLogical;
+using GameLogical.GameEnitity;
 
 /// <summary>
 /// 角色信息界面：角色装扮、宝石镶嵌和角色技能说明
@@ -64,6 +65,11 @@ public class PlayerInfoUI : UIBass
 
     public override void show()
     {
+        if (playerDressUpUI == null)
+        {
+            //格子还没加载完，加载完后显示
+            return;
+        }
         base.show();
         if (gameGlobal.g_mainUI != null)
         {
@@ -82,6 +88,10 @@ public class PlayerInfoUI : UIBass
     public void showSkill(string id)
     {
         show();
+        if (m_skillPanel == null)
+        {
+            return;
+        }
         m_skillPanel.SetData(int.Parse(id));
         m_skillPanel.m_panelTran.gameObject.SetActive(true);
     }

@@ -10,7 +10,6 @@ public class TipsPanelUI : UIBass
     public TipsPetPanel m_petPanel;
     public TipsPetWeaponPanel m_petWeaponPanel;
     public TipsPlayerWeaponPanel m_playerWeaponPanel;
-    public TipsPlayerSkillPanel m_playerSkillPanel;
     public TipsPetSkillPanel m_petSkillPanel;
     public TipsMaterialPanel m_materialPanel;
     public TipsStonePanel m_stonePanel;
@@ -29,8 +28,6 @@ public class TipsPanelUI : UIBass
         m_petWeaponPanel.Init(transform);
         m_playerWeaponPanel = new TipsPlayerWeaponPanel();
         m_playerWeaponPanel.Init(transform);
-        m_playerSkillPanel = new TipsPlayerSkillPanel();
-        m_playerSkillPanel.Init(transform);
         m_petSkillPanel = new TipsPetSkillPanel();
         m_petSkillPanel.Init(transform);
         m_materialPanel = new TipsMaterialPanel();
@@ -121,7 +118,6 @@ public class TipsPanelUI : UIBass
         m_petPanel.m_panelTran.gameObject.SetActive(false);
         m_petWeaponPanel.m_panelTran.gameObject.SetActive(false);
         m_playerWeaponPanel.m_panelTran.gameObject.SetActive(false);
-        m_playerSkillPanel.m_panelTran.gameObject.SetActive(false);
         m_petSkillPanel.m_panelTran.gameObject.SetActive(false);
         m_materialPanel.m_panelTran.gameObject.SetActive(false);
         m_stonePanel.m_panelTran.gameObject.SetActive(false);

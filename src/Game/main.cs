@@ -215,10 +215,13 @@ public class main : MonoBehaviour
         loginUI.ShowLoginSuccess();
         loginUI.HttpServerListTect(account, password);
 
-        //登录服务器返回了账号id，登录成功
+        //登录服务器返回了账号id，登录成功：记住账号，刷新账号下拉列表
         if (!string.IsNullOrEmpty(GameDataCenter.GetInstance().ServerListData.playId))
         {
             LogInStringControl.SaveUserData();
+            loginUI.m_userNameList.Clear();
+            loginUI.m_passWordList.Clear();
+            LogInStringControl.LoadUserData();
         }
     }
 

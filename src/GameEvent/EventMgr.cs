@@ -15,7 +15,7 @@ namespace GameEvent
 
         protected List<IEvent> m_linsenerList = new List<IEvent>();
 
-        protected List<TimeEvent> m_timeEventList = new List<TimeEvent>();
+        private List<TimeEvent> m_timeEventList = new List<TimeEvent>();
 
         public void InitEventMgr()
         {

@@ -56,7 +56,8 @@ namespace GameMessgeHandle
             }
             else
             {
-                gameGlobal.g_tipOneButtom.Show(gameGlobal.GetStr(427));
+                //创建失败（如名字已被使用），留在创建界面重新输入
+                Debug.Log("create player failed, errorCode: " + errorCode);
             }
         }
 

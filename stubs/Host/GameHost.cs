@@ -3,7 +3,7 @@
 //   click <path>         NGUI's click on the object (UIEventListener.onClick and SendMessage("OnClick"))
 //   type <path> <text>   sets the UIInput's value
 //   frames <n>           runs n frames
-//   show <path>          prints the active labels, sprites and inputs under the object
+//   show <path>          prints the active labels, sprites, inputs and buttons under the object
 //   quit
 // A path names objects from a scene root down, as "UI Root (2D)/Camera/Anchor/Panel".
 using System;
@@ -15,9 +15,26 @@ public class GameHost
 {
     public bool Done { get; private set; }
 
-    // Builds the objects that the game's start scene holds.
+    // Builds the objects that the game's start scene holds: the UI roots that gameGlobal looks up, the
+    // start object with GameStart, the game object with gameGlobal, its loaders and the network's main,
+    // and the listener of the phone SDK. Their scripts then start the game over the frames that follow.
     public void Start()
     {
+        GameObject uiRoot = new GameObject("UI Root (2D)");
+        uiRoot.AddComponent("UIRoot");
+        GameObject camera = new GameObject("Camera");
+        camera.transform.parent = uiRoot.transform;
+        camera.AddComponent<Camera>();
+        GameObject panel = new GameObject("Anchor");
+        panel.transform.parent = camera.transform;
+        new GameObject("Panel").transform.parent = panel.transform;
+        new GameObject("UI");
+
+        new GameObject("GameStart").AddComponent("GameStart");
+        GameObject game = new GameObject("GameMain");
+        foreach (string script in new[] { "RescoureLoader", "RescourseMgr", "main", "gameGlobal" })
+            game.AddComponent(script);
+        new GameObject("SDKMesListen").AddComponent("SDKMesListen");
         EngineLoop.Frame();
     }
 
@@ -67,14 +84,21 @@ public class GameHost
             if (go == null)
                 continue;
             string text = i < rest.Length ? rest.Substring(i + 1) : "";
-            UIInput[] inputs = go.GetComponents<UIInput>();
-            if (inputs.Length == 0)
-                return "no input at " + rest.Substring(0, i);
-            inputs[0].value = text;
+            go.GetComponent<UIInput>().value = text;
             EngineLoop.Frame();
             return "typed into " + rest.Substring(0, i);
         }
-        return "no active object at " + rest;
+        // An input that no script has asked for yet stands in the prefab all the same: the last part of
+        // the path (up to the first space after the last '/') names it under an active parent.
+        int slash = rest.LastIndexOf('/');
+        int cut = rest.IndexOf(' ', slash + 1);
+        GameObject parent = slash < 0 ? null : Find(rest.Substring(0, slash));
+        if (parent == null || cut < 0)
+            return "no active object at " + rest;
+        GameObject field = parent.transform.Find(rest.Substring(slash + 1, cut - slash - 1)).gameObject;
+        field.GetComponent<UIInput>().value = rest.Substring(cut + 1);
+        EngineLoop.Frame();
+        return "typed into " + rest.Substring(0, cut);
     }
 
     string Show(string path)
@@ -109,6 +133,9 @@ public class GameHost
                 sb.Append(path).Append(": sprite ").Append(sprite.spriteName).Append('\n');
         foreach (UIInput input in t.GetComponents<UIInput>())
             sb.Append(path).Append(": input \"").Append(input.value).Append("\"\n");
+        foreach (UIEventListener listener in t.GetComponents<UIEventListener>())
+            if (listener.onClick != null)
+                sb.Append(path).Append(": button\n");
         for (int i = 0; i < t.childCount; i++)
         {
             Transform c = t.GetChild(i);

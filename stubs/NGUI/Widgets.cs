@@ -200,8 +200,9 @@ public class UIInput : MonoBehaviour
         set
         {
             mValue = value ?? "";
-            if (label != null)
-                label.text = mValue;
+            if (label == null)
+                label = transform.Find("Label").GetComponent<UILabel>();
+            label.text = mValue;
         }
     }
 

@@ -165,7 +165,30 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        static bool s_scriptsLoaded;
+
+        // Scripts are found by name in the loaded assemblies and in the others beside the program, as the
+        // engine loads every script assembly of a game.
         internal static Type FindType(string typeName)
+        {
+            Type found = SearchType(typeName);
+            if (found != null || s_scriptsLoaded)
+                return found;
+            s_scriptsLoaded = true;
+            HashSet<string> loaded = new HashSet<string>();
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                loaded.Add(asm.GetName().Name);
+            foreach (string dll in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+            {
+                if (loaded.Contains(System.IO.Path.GetFileNameWithoutExtension(dll)))
+                    continue;
+                try { Assembly.LoadFrom(dll); }
+                catch (Exception) { }
+            }
+            return SearchType(typeName);
+        }
+
+        static Type SearchType(string typeName)
         {
             foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
             {

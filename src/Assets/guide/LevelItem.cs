@@ -1,4 +1,5 @@
 using GameLogical;
+using GameLevel = GameLogical.GameLevel;
 using GameLogical.GameEnitity;
 using GameLogical.Guide;
 using UnityEngine;

@@ -227,7 +227,8 @@ namespace GameLogical.GameEnitity
                 CreateMonsterData data = new CreateMonsterData();
                 data.moudleID = npc.npcId;
                 data.rewardID = npc.rewardId;
-                data.lastHp = npc.lastHp;
+                // 没有剩余血量(怪物入侵以外)时满血
+                data.lastHp = npc.lastHp > 0 ? npc.lastHp : -1;
                 data.pos = new Vector3(130 + (i % 3) * 8, 12 + (i * 17) % 56, 0);
                 CreateEnitity(EnitityType.ENITITY_TYPE_MONSTER, data);
             }

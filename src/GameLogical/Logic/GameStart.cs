@@ -36,7 +36,7 @@ public class GameStart : MonoBehaviour
 	IEnumerator Start()
 	{
         //➯从服务器中获取最新的版本号；
-        string url = "http://203.0.113.10:8080/IPhone/config/g_IconData";
+        string url = "http://" + common.fileMgr.GetInstance().config.userServerIP + ":" + common.fileMgr.GetInstance().config.userServerPort + "/IPhone/config/g_IconData";
 
         WWW www = new WWW(url);
 

@@ -249,7 +249,7 @@ public class CurLevelTask:BassStruct{
 
 		for (int i = 0; i < m_ParentTaskItem.transform.childCount; i++) {
 
-			Destroy(m_ParentTaskItem.transform.GetChild(i).gameObject);
+			GameObject.Destroy(m_ParentTaskItem.transform.GetChild(i).gameObject);
 
 		}
 
@@ -1059,7 +1059,7 @@ public class CurLevelTask:BassStruct{
 
 			GameObject newgo =NGUITools.AddChild(m_Reward,go);
 
-			Destroy(newgo.GetComponent<UIPanel>());
+			GameObject.Destroy(newgo.GetComponent<UIPanel>());
 
 			newgo.AddComponent<UIDragScrollView>().draggablePanel = m_Reward.transform.parent.GetComponent<UIScrollView>();
 
@@ -1151,7 +1151,7 @@ public class CurLevelTask:BassStruct{
 
 			GameObject newgo =NGUITools.AddChild(m_Reward,go);
 
-			Destroy(newgo.GetComponent<UIPanel>());
+			GameObject.Destroy(newgo.GetComponent<UIPanel>());
 
 			newgo.AddComponent<UIDragScrollView>().draggablePanel = m_Reward.transform.parent.GetComponent<UIScrollView>();
 

@@ -107,7 +107,7 @@ namespace NetWork.NetFrame
             try
             {
                 IAsyncResult result = tcp.BeginConnect(host, port, null, null);
-                if (!result.AsyncWaitHandle.WaitOne(CONNECT_TIMEOUT) || !tcp.Connected)
+                if (!result.AsyncWaitHandle.WaitOne(CONNECT_TIMEOUT))
                 {
                     tcp.Close();
                     Debug.LogError("connect " + host + ":" + port + " time out");

@@ -6,7 +6,6 @@ using GameLogical;
 using UnityEngine;
 using common;
 using UI;
-using main;
 using MuscClip;
 public class PackagePopUP
 {
@@ -150,13 +149,13 @@ public class PackagePopUP
                     {
                         Dictionary<string, object> data = new Dictionary<string, object>();
                         data.Add("itemId", currentItem.id);
-                        main.main.SendNetMessage(PackageMessageRegister.PLAYER_ADD_EQUIPMENT, data);
+                        main.SendNetMessage(PackageMessageRegister.PLAYER_ADD_EQUIPMENT, data);
                     }
                     else
                     {
                         Dictionary<string, object> data = new Dictionary<string, object>();
                         data.Add("itemId", currentItem.id);
-                        main.main.SendNetMessage(PackageMessageRegister.USE_ITEM, data);
+                        main.SendNetMessage(PackageMessageRegister.USE_ITEM, data);
                     }
                     return;
                 }
@@ -175,7 +174,7 @@ public class PackagePopUP
                     {
                         Dictionary<string, object> data = new Dictionary<string, object>();
                         data.Add("itemId", currentItem.id);
-                        main.main.SendNetMessage(PackageMessageRegister.PLAYER_OFF_EQUIPMENT, data);
+                        main.SendNetMessage(PackageMessageRegister.PLAYER_OFF_EQUIPMENT, data);
                     }
                     return;
                 }
@@ -214,7 +213,7 @@ public class PackagePopUP
                 Dictionary<string, object> data = new Dictionary<string, object>();
                 data.Add("itemId", currentItem.id);
                 data.Add("count",currentItem.count);
-                main.main.SendNetMessage(PackageMessageRegister.SELL_ITEM, data);
+                main.SendNetMessage(PackageMessageRegister.SELL_ITEM, data);
                 {
                     AppUtility.Singleton<MusicClipMgr>.GetInstance().MusicClips(MusicClipMgr.MusicType.YellowSound);
                     gameGlobal.ClickEffect(go);
@@ -249,7 +248,7 @@ public class PackagePopUP
             case "Confirm":
                 Dictionary<string, object> data = new Dictionary<string, object>();
                 data.Add("count",10);
-                main.main.SendNetMessage(PackageMessageRegister.EXPAND_PACK,data);
+                main.SendNetMessage(PackageMessageRegister.EXPAND_PACK,data);
                 PopUpGameObjectAddPa.gameObject.SetActive(false);
                 {
                     AppUtility.Singleton<MusicClipMgr>.GetInstance().MusicClips(MusicClipMgr.MusicType.YellowSound);
@@ -303,7 +302,7 @@ public class PackagePopUP
             case "Sell"://出售
                 if (treasureChestsPanel.selectIndexList.Count != 0)
                 {
-                    main.main.SendNetMessage(PackageMessageRegister.SELL_BOX_ITEM, GetBoxDictionary());
+                    main.SendNetMessage(PackageMessageRegister.SELL_BOX_ITEM, GetBoxDictionary());
                 }
 
                 break;
@@ -312,7 +311,7 @@ public class PackagePopUP
                 if (treasureChestsPanel.selectIndexList.Count > 0 && treasureChestsPanel.selectIndexList.Count <= playerPackDto.packCount - playerPackDto.itemDtoList.Count)
                 {
                    
-                    main.main.SendNetMessage(PackageMessageRegister.RECEIVE_BOX_ITEM, GetBoxDictionary());
+                    main.SendNetMessage(PackageMessageRegister.RECEIVE_BOX_ITEM, GetBoxDictionary());
                 }
 
                 break;
@@ -326,7 +325,7 @@ public class PackagePopUP
                 if (treasureChestsPanel.selectIndexList.Count <= playerPackDto.packCount - playerPackDto.itemDtoList.Count)
                 {
 
-                    main.main.SendNetMessage(PackageMessageRegister.RECEIVE_BOX_ITEM, GetBoxDictionary());
+                    main.SendNetMessage(PackageMessageRegister.RECEIVE_BOX_ITEM, GetBoxDictionary());
                 }
                 else
                 {

@@ -5,7 +5,6 @@ using GameMessgeHandle;
 using MuscClip;
 using GameLogical;
 using GameLogical.Building;
-using GameLogical.GameUI;
 using MGResouce;
 using common;
 using GameLogical.Guide;
@@ -50,6 +49,11 @@ public class RecruitPetUINew : UIBass
     private int LoadNum;
     //子对象
     GameObject m_go;
+    //进入招募之前的界面
+    LastPage lastPage
+    {
+        get { return (LastPage)AppUtility.Singleton<GameDataCenter>.GetInstance().BeforeShowRecruit; }
+    }
     #region 初始化
 
     /// <summary>

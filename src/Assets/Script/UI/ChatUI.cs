@@ -363,10 +363,10 @@ public class ChatUI : UIBass
 
             firstPos += new Vector3(typeLabel.width, 0, 0);
 
-            UILabel detailLabel1 = (newly.transform.FindChild("chatMsg").GetComponent<UILabel>());
-            detailLabel1.transform.localPosition = firstPos;
+            UILabel systemLabel = (newly.transform.FindChild("chatMsg").GetComponent<UILabel>());
+            systemLabel.transform.localPosition = firstPos;
             newly.transform.FindChild("Button/Background").gameObject.SetActive(false);
-            detailLabel1.text = "" + msg.content;
+            systemLabel.text = "" + msg.content;
             newly.SetActive(true);
 
             newly.transform.position = Vector3.zero;

@@ -3,7 +3,6 @@ using GameLogical;
 using GameMessgeHandle;
 using GameLogical.Building;
 using common;
-using GameMessgeHandle.Factory;
 using AppUtility;
 using GameLogical.GameEnitity;
 using MGResouce;

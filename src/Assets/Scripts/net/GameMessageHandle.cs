@@ -35,7 +35,7 @@ namespace GameMessgeHandle
 			if(errorCode == "0")
 			{
 				Dictionary<string,object> dict = data as Dictionary<string,object>;
-				BuildDto curBuilding = dict["buildDto"] as BuildDto;
+				BuildDto curBuilding = new BuildDto(dict["buildDto"] as Dictionary<string,object>);
 				AppUtility.Singleton<BuildingMgr>.GetInstance().UpgradeBuilding(curBuilding);
 			}
 		}

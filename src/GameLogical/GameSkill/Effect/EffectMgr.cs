@@ -18,7 +18,7 @@ namespace GameLogical.GameSkill.Effect
             public float time;
         }
 
-        protected List<EffectItem> m_effectList = new List<EffectItem>();
+        private List<EffectItem> m_effectList = new List<EffectItem>();
 
         public void Init()
         {

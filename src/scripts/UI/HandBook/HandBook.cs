@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameLogical;
+using GameEnitity = GameLogical.GameEnitity;
 using System;
 
 public class HandBook : UIParent {

@@ -4,7 +4,6 @@ using GameMessgeHandle;
 using System;
 using GameLogical;
 using GameLogical.GameLevel;
-using ChinaMgWar;
 using MGResouce;
 
 public class FuBenLevelScr : UIBass

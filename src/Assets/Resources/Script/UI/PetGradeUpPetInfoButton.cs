@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameLogical;
 using GameLogical.GameEnitity;
-using GameLogical.GameEnitity.Moudle;
 
 /// <summary>
 /// 升级宠物界面查看精灵按钮

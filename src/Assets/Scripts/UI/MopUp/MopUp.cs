@@ -3,7 +3,6 @@ using GameLogical;
 using common;
 using System.Collections.Generic;
 using MuscClip;
-using network;
 using GameMessgeHandle;
 
 public class MopUp : MonoBehaviour {

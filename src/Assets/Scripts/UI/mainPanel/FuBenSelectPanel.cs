@@ -225,7 +225,7 @@ public class FuBenSelectPanel : UIBass {
         {
             Dictionary<string,object> data=new Dictionary<string,object>();
             data.Add("carbonId",GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].ID);
-            AppUtility.main.SendNetMessage(GameMessgeHandle.PlayerMessageRegister.JOIN_FUBEN_INFO,data);
+            main.SendNetMessage(GameMessgeHandle.PlayerMessageRegister.JOIN_FUBEN_INFO,data);
         }
     }
     void CarbonSelect(GameObject go)
@@ -246,12 +246,12 @@ public class FuBenSelectPanel : UIBass {
     {
         Dictionary<string,object> data=new Dictionary<string,object>();
 		data.Add("carbonId",GameDataCenter.GetInstance().carbonData.carbon[GameDataCenter.GetInstance().carbonData.curSelect].ID);
-        AppUtility.main.SendNetMessage(GameMessgeHandle.PlayerMessageRegister.RESET_FUBEN_CARBON,data);
+        main.SendNetMessage(GameMessgeHandle.PlayerMessageRegister.RESET_FUBEN_CARBON,data);
     }
     public void BuyOpenCountMess()
     {
         Dictionary<string,object> data=new Dictionary<string,object>();
 		data.Add("carbonId",GameDataCenter.GetInstance().carbonData.carbon[GameDataCenter.GetInstance().carbonData.curSelect].ID);
-        AppUtility.main.SendNetMessage(GameMessgeHandle.PlayerMessageRegister.CARBON_BUY_OPEN_COUNT,data);
+        main.SendNetMessage(GameMessgeHandle.PlayerMessageRegister.CARBON_BUY_OPEN_COUNT,data);
     }
 }

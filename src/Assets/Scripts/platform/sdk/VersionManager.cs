@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Text;
 using JsonApp;
 using common;
+using AppUtility;
 
 namespace MyVersionManager
 {

@@ -24,22 +24,22 @@ namespace SDKMGR
         #region 接口实现
         public static void InitSDK()
         {
-            PlatformInit();
+            PhoneSdk.PlatformInit();
         }
 
         public static void Login()
         {
-            UserLogin();
+            PhoneSdk.UserLogin();
         }
 
         public static void ShowPPCenter()
         {
-            PPCenter();
+            PhoneSdk.PPCenter();
         }
 
         public static void BuyGoos(string billNo, int price, int zoneid)
         {
-            PPBuyGoods(billNo, price, zoneid);
+            PhoneSdk.PPBuyGoods(billNo, price, zoneid);
         }
         #endregion
     }

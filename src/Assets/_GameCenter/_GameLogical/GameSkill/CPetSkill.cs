@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Render;
 using Bass2D;
 using common;
 using UnityEngine;

@@ -34,8 +34,8 @@ public class LoginPanel : UIBass
 
     //UserName List
     public int m_playerNum = 0;
-    public List<string> m_userNameList = null;
-    public List<string> m_passWordList = null;
+    public List<string> m_userNameList = new List<string>();
+    public List<string> m_passWordList = new List<string>();
 
     //UI UserName List。
     public UIPopupList1 m_UIUserList = null;
@@ -814,15 +814,15 @@ public class LoginPanel : UIBass
 
         grid.gameObject.SetActive(false);
         grid.parent.GetComponent<UIGrid>().repositionNow = true;
-        ServerDto ser = null;
+        ServerDto serDto = null;
         if (GameDataCenter.GetInstance().ServerListData.serverDto != null)
         {
-            ser = GameDataCenter.GetInstance().ServerListData.serverDto;
+            serDto = GameDataCenter.GetInstance().ServerListData.serverDto;
         }
 
-        if (ser != null)
+        if (serDto != null)
         {
-            ServerList.FindChild("Recently/AccountInfo/Server").GetComponent<UILabel>().text = "[00ff00]" + ser.name;
+            ServerList.FindChild("Recently/AccountInfo/Server").GetComponent<UILabel>().text = "[00ff00]" + serDto.name;
         }
         else
         {
@@ -830,7 +830,7 @@ public class LoginPanel : UIBass
         }
         for (int i = 0; i < GameDataCenter.GetInstance().ServerListData.serverList.Count; i++)
         {
-            if (GameDataCenter.GetInstance().ServerListData.serverList[i].id == ser.id)
+            if (GameDataCenter.GetInstance().ServerListData.serverList[i].id == serDto.id)
             {
                 Transform state = ServerList.FindChild("Recently/AccountInfo/State");
                 if (state != null)

@@ -21,6 +21,22 @@ namespace GameLogical
             Poins, //  拖动位移的
         }
 
+        //  各界面对"从主界面进入"的叫法，都是 BackPage 的值
+        public static class BackToPage
+        {
+            public const IsMainUI MainPage = IsMainUI.GameMain;
+        }
+
+        public static class LevelBackPage
+        {
+            public const IsMainUI MainPageUI = IsMainUI.GameMain;
+        }
+
+        public static class enter_where
+        {
+            public const IsMainUI menu = IsMainUI.GameMain;
+        }
+
         public enum ShowPageType
         {
             Null = 0,

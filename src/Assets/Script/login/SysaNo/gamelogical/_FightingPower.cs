@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameLogical;
+using AppUtility;
 public class FightingPower  {
 	public FightingPower() {
 	

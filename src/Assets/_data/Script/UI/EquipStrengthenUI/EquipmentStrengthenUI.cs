@@ -101,7 +101,7 @@ public class EquipmentStrengthenUI : UIBass
         for (int i = 0; i < petList.Count; i++)
         {
             PetBaseInfoDto data = petList[i];
-            GameObject go = Instantiate(originalEquipmentItem) as GameObject;
+            GameObject go = GameObject.Instantiate(originalEquipmentItem) as GameObject;
    
             if (go.transform.GetComponent<SelectPetOKButton>() == null)
             {
@@ -482,7 +482,7 @@ public class EuqipmentGrid : UIParent
         {
             GameObject originalEquipmentItem = gameGlobal.g_IconData.CommonObjectItem;
 
-            GameObject go = Instantiate(originalEquipmentItem) as GameObject;
+            GameObject go = GameObject.Instantiate(originalEquipmentItem) as GameObject;
             go.name = "CommonObjectItem";
             go.transform.parent = parent.FindChild("EquipmentItem" + (i + 1));
             go.transform.localScale = Vector3.one;

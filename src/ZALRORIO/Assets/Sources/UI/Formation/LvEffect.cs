@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameConst;
 using common;
 using GameLogical.GameEnitity;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using GameLogical;
 using GameLogical.GameEnitity;
 using common;
-using GameConst;
 using MuscClip;
 using GameLogical.Guide;
 

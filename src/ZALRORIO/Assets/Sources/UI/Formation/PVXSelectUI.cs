@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameConst;
+using GameLogical;
 using GameLogical.GameEnitity;
 using common;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using common;
-using GameConst;
 using GameLogical;
 using GameLogical.GameEnitity;
 using MuscClip;

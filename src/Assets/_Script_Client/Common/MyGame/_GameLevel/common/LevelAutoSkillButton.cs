@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameLogical;
+using GameLevel = GameLogical.GameLevel;
 using GameEvent;
 /// <summary>
 /// 开启自动战斗按钮

@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameLogical;
+using GameLevel = GameLogical.GameLevel;
 using GameMessgeHandle;
 public class LevelButton : MonoBehaviour 
 {

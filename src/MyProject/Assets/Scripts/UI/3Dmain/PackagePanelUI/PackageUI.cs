@@ -156,7 +156,7 @@ public class PackageUI : UIBass {
         packagePopUPUI.popUpGameObject.SetActive(false);
 		if (sourcePanel != null) {
 			sourcePanel.show();
-		} else if (AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().BackPage == GameLogical.GameDataCenter.ShowPageType.Main) {
+		} else if (AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().BackPage == GameLogical.GameDataCenter.IsMainUI.GameMain) {
 			gameGlobal.GameMainShow ();
 		} else {
 			gameGlobal.gLevelPoints ();

@@ -7,7 +7,6 @@ using GameLogical.GameLevel;
 using GameMessgeHandle;
 using GameLogical.Guide;
 using common;
-using GameLogical.Operation;
 using MuscClip;
 
     public class UIMap : UIBass

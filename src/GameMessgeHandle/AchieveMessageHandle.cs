@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using GameLogical;
+using GameLogical.GameEnitity;
+
+namespace GameMessgeHandle
+{
+    /// <summary>
+    /// 成就协议处理类
+    /// </summary>
+    public class AchieveMessageHandle
+    {
+        /// <summary>
+        /// 成就列表：保存后打开成就界面
+        /// </summary>
+        public static void ShowAchieve(string errorCode, object data)
+        {
+            if (errorCode == "0")
+            {
+                Dictionary<string, object> dict = data as Dictionary<string, object>;
+                List<PlayerAchieveDto> achieveList = GameDataCenter.GetInstance().playerAchieveData;
+                achieveList.Clear();
+                List<object> objList = dict["achieveList"] as List<object>;
+                for (int i = 0; i < objList.Count; i++)
+                {
+                    achieveList.Add(new PlayerAchieveDto(objList[i] as Dictionary<string, object>));
+                }
+                if (gameGlobal.g_Achieve == null)
+                {
+                    gameGlobal.gAchieve();
+                }
+                else
+                {
+                    gameGlobal.g_Achieve.show();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 领取成就奖励：更新这条成就、玩家数据和背包，刷新成就界面
+        /// </summary>
+        public static void SubmitAchieve(string errorCode, object data)
+        {
+            if (errorCode == "0")
+            {
+                Dictionary<string, object> dict = data as Dictionary<string, object>;
+                PlayerAchieveDto achieve = new PlayerAchieveDto(dict["playerAchieveDto"] as Dictionary<string, object>);
+                List<PlayerAchieveDto> achieveList = GameDataCenter.GetInstance().playerAchieveData;
+                for (int i = 0; i < achieveList.Count; i++)
+                {
+                    if (achieveList[i].configId == achieve.configId)
+                    {
+                        achieveList[i] = achieve;
+                        break;
+                    }
+                }
+                if (dict.ContainsKey("playerDto"))
+                {
+                    GameDataCenter.GetInstance().playerData = new PlayerDto(dict["playerDto"] as Dictionary<string, object>);
+                }
+                if (dict.ContainsKey("addItems"))
+                {
+                    List<object> itemList = dict["addItems"] as List<object>;
+                    for (int i = 0; i < itemList.Count; i++)
+                    {
+                        GameDataCenter.GetInstance().playerPackDto.itemDtoList.Add(new ItemDto(itemList[i] as Dictionary<string, object>));
+                    }
+                }
+                if (gameGlobal.g_Achieve != null && gameGlobal.g_Achieve.m_ctronl != null)
+                {
+                    gameGlobal.g_Achieve.m_ctronl.ShowPlayerData();
+                }
+            }
+        }
+    }
+}
