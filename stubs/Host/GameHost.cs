@@ -15,11 +15,15 @@ public class GameHost
 {
     public bool Done { get; private set; }
 
-    // Builds the objects that the game's start scene holds: the UI roots that gameGlobal looks up, the
+    // Starts the server stand-in on loopback, then builds the objects that the game's start scene holds: the UI roots that gameGlobal looks up, the
     // start object with GameStart, the game object with gameGlobal, its loaders and the network's main,
     // and the listener of the phone SDK. Their scripts then start the game over the frames that follow.
     public void Start()
     {
+        string project = System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(Application.dataPath));
+        GameServer.StandInServer.Start(Application.dataPath + "/Resources/Config/GameConfig.txt",
+            System.IO.Path.Combine(project, "stubs", "GameServer", "seed.json"));
+
         GameObject uiRoot = new GameObject("UI Root (2D)");
         uiRoot.AddComponent("UIRoot");
         GameObject camera = new GameObject("Camera");
