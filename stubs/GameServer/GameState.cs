@@ -221,6 +221,7 @@ namespace GameServer
         {
             Dictionary<string, object> dto = D.CopyOf(D.Dic(rec, "player"));
             dto["isfriend"] = false;
+            dto["webStep"] = D.Int(rec, "guideStep");
             return dto;
         }
 

@@ -83,8 +83,12 @@ namespace UnityEngine
             return children.Count;
         }
 
+        // A child that the prefab would hold at this index is made the first time the index is asked.
         public Transform GetChild(int index)
         {
+            if (index >= children.Count && index >= 0 && asked.Add("#" + index))
+                while (children.Count <= index)
+                    new GameObject(children.Count.ToString(), false).transform.SetParent(this);
             return children[index];
         }
 
