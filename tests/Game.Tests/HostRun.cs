@@ -11,6 +11,28 @@ public static class HostRun
 {
     public static string Run(params string[] lines)
     {
+        // One game at a time on this machine: the server stand-in listens on the config's fixed ports.
+        using (FileStream hostLock = Lock(Path.Combine(Path.GetTempPath(), "game-host.lock")))
+            return RunAlone(lines);
+    }
+
+    static FileStream Lock(string path)
+    {
+        for (int i = 0; ; i++)
+        {
+            try
+            {
+                return new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+            }
+            catch (IOException) when (i < 6000)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+    }
+
+    static string RunAlone(string[] lines)
+    {
         string settings = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
         {
