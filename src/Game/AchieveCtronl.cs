@@ -9,7 +9,7 @@ using common;
 /// </summary>
 public class AchieveCtronl
 {
-    //分类：1 全部 2 可领取 3 进行中 4 已领取
+    //分类：1 角色 2 宠物 3 闯关 4 竞技（成就表的 type）
     public int m_curType = 1;
 
     private Transform m_root;
@@ -59,18 +59,22 @@ public class AchieveCtronl
         ShowList(m_curType);
     }
 
-    private bool IsType(PlayerAchieveDto data, int type)
+    /// <summary>
+    /// 一个分类的成就：1 角色 2 宠物 3 闯关 4 竞技
+    /// </summary>
+    private List<PlayerAchieveDto> GetTypeList(int type)
     {
+        GameDataCenter center = AppUtility.Singleton<GameDataCenter>.GetInstance();
         switch (type)
         {
             case 2:
-                return data.isSuccess == 1 && data.status != 1;
+                return center.AchievePetData;
             case 3:
-                return data.isSuccess == 0;
+                return center.AchievePVEData;
             case 4:
-                return data.status == 1;
+                return center.AchievePVPData;
             default:
-                return true;
+                return center.AchieveHeroQData;
         }
     }
 
@@ -86,13 +90,8 @@ public class AchieveCtronl
         }
         m_achieveList.Clear();
 
-        List<PlayerAchieveDto> dataList = AppUtility.Singleton<GameDataCenter>.GetInstance().playerAchieveData;
-        foreach (PlayerAchieveDto data in dataList)
+        foreach (PlayerAchieveDto data in GetTypeList(type))
         {
-            if (!IsType(data, type))
-            {
-                continue;
-            }
             GameObject go = NGUITools.AddChild(m_listParent.gameObject, m_itemPrefab);
             go.name = data.configId.ToString();
             Achievement achieve = go.GetComponent<Achievement>();

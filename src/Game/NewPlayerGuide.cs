@@ -244,15 +244,16 @@ public class NewPlayerGuide : AppUtility.Singleton<NewPlayerGuide>, IEvent
     }
 
     /// <summary>
-    /// 一段引导结束：主线这一段((步数+1)*100开始的那串)做完就把新步数告诉服务器，全部做完后不再引导
+    /// 一段引导结束：主线还没做过的一段(N*100开始的那串)做完就把新步数N告诉服务器，全部做完后不再引导
+    /// (步数0、1都从主城的200开始，200这段做完步数为2)
     /// </summary>
     protected void EndGuide()
     {
-        bool isMain = m_Webstep < GUIDE_WEB_STEP_END && curGuide < GUIDE_WAIT_MAP && curGuide / 100 == m_Webstep + 1;
+        bool isMain = m_Webstep < GUIDE_WEB_STEP_END && curGuide < GUIDE_WAIT_MAP && curGuide / 100 > m_Webstep;
         HideMask();
         if (isMain)
         {
-            m_Webstep++;
+            m_Webstep = curGuide / 100;
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("step", m_Webstep);
             main.SendNetMessage(BuildingMessageRegister.GUIDE_NEXTSTEP, dic);

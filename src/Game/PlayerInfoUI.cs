@@ -78,6 +78,8 @@ public class PlayerInfoUI : UIBass
         PlayerDto player = AppUtility.Singleton<GameDataCenter>.GetInstance().playerData;
         transform.FindChild("PlayerUser/name").GetComponent<UILabel>().text = player.name;
         transform.FindChild("PlayerUser/lv").GetComponent<UILabel>().text = "Lv." + player.lv;
+        //出战宠物的总战斗力
+        transform.FindChild("PlayerUser/fightPower").GetComponent<UILabel>().text = gameGlobal.g_fightingPower.GetAllData().ToString();
         playerDressUpUI.SetActive(true);
     }
 

@@ -90,6 +90,8 @@ public class ShopScr : UIBass
         {
             gameGlobal.g_mainUI.hide();
         }
+        //好友列表到达时赠送面板已按好友建好格子，赠送时再按好友建，这里先清掉
+        m_sendItem.hide();
         ShowList(m_curType);
     }
 

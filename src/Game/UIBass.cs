@@ -21,6 +21,9 @@ public class UIBass : MonoBehaviour
 
     public virtual void show()
     {
+        //当前界面（宠物信息等弹出界面会先隐藏它，战斗技能取它加载的资源）
+        gameGlobal.g_lastPage = gameGlobal.g_curPage;
+        gameGlobal.g_curPage = this;
         gameObject.SetActive(true);
     }
 

@@ -24,6 +24,7 @@ namespace GameMessgeHandle
                 {
                     achieveList.Add(new PlayerAchieveDto(objList[i] as Dictionary<string, object>));
                 }
+                SortAchieve();
                 if (gameGlobal.g_Achieve == null)
                 {
                     gameGlobal.gAchieve();
@@ -53,6 +54,7 @@ namespace GameMessgeHandle
                         break;
                     }
                 }
+                SortAchieve();
                 if (dict.ContainsKey("playerDto"))
                 {
                     GameDataCenter.GetInstance().playerData = new PlayerDto(dict["playerDto"] as Dictionary<string, object>);
@@ -68,6 +70,37 @@ namespace GameMessgeHandle
                 if (gameGlobal.g_Achieve != null && gameGlobal.g_Achieve.m_ctronl != null)
                 {
                     gameGlobal.g_Achieve.m_ctronl.ShowPlayerData();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 按成就表的分类把成就分到角色、宠物、闯关、竞技四个列表
+        /// </summary>
+        static void SortAchieve()
+        {
+            GameDataCenter center = GameDataCenter.GetInstance();
+            center.AchieveHeroQData.Clear();
+            center.AchievePetData.Clear();
+            center.AchievePVEData.Clear();
+            center.AchievePVPData.Clear();
+            foreach (PlayerAchieveDto achieve in center.playerAchieveData)
+            {
+                AchieveMoudleData data = common.fileMgr.GetInstance().GetData(achieve.configId, common.CsvType.CSV_TYPE_ACHIEVE) as AchieveMoudleData;
+                switch (data == null ? 1 : data.type)
+                {
+                    case 2:
+                        center.AchievePetData.Add(achieve);
+                        break;
+                    case 3:
+                        center.AchievePVEData.Add(achieve);
+                        break;
+                    case 4:
+                        center.AchievePVPData.Add(achieve);
+                        break;
+                    default:
+                        center.AchieveHeroQData.Add(achieve);
+                        break;
                 }
             }
         }

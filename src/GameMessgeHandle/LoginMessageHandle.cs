@@ -80,6 +80,16 @@ namespace GameMessgeHandle
                     PackageMessageRegister.isLoding = true;
                     PackageMessageHandle.ShowPackage(errorCode, data);
                 }
+                if (dict.ContainsKey("checkDto"))
+                {
+                    // 签到数据，签到界面打开时显示
+                    GameDataCenter.GetInstance().signIn = new CheckDto(dict["checkDto"] as Dictionary<string, object>);
+                }
+                if (dict.ContainsKey("lotteryInfoDto"))
+                {
+                    // 抽奖的花费，抽奖界面显示
+                    GameDataCenter.GetInstance().lottery = new LotteryInfoDto(dict["lotteryInfoDto"] as Dictionary<string, object>);
+                }
                 if (gameGlobal.g_SelectPlayerUI != null && gameGlobal.g_SelectPlayerUI.gameObject.activeSelf)
                 {
                     gameGlobal.g_SelectPlayerUI.hide();

@@ -21,5 +21,6 @@ namespace common
         CSV_TYPE_MINLEVEL,      // 功能开放等级表
         CSV_TYPE_ACHIEVE,       // 成就表
         CSV_TYPE_PLAYER,        // 主角(职业)表
+        CSV_TYPE_TITLE,         // 称号表
     }
 }

@@ -31,6 +31,7 @@ namespace common
         public csvReader minLevelData;
         public csvReader achieveCsvData;
         public csvReader playerCsvData;
+        public csvReader titleCsvData;
 
         private Dictionary<CsvType, csvReader> m_csvList = new Dictionary<CsvType, csvReader>();
         private Dictionary<CsvType, string> m_csvName = new Dictionary<CsvType, string>();
@@ -54,6 +55,7 @@ namespace common
             minLevelData = AddCsv(CsvType.CSV_TYPE_MINLEVEL, "minlevel", delegate(Dictionary<string, object> dic) { return new MinLevelMoudleData(dic); });
             achieveCsvData = AddCsv(CsvType.CSV_TYPE_ACHIEVE, "achieve", delegate(Dictionary<string, object> dic) { return new AchieveMoudleData(dic); });
             playerCsvData = AddCsv(CsvType.CSV_TYPE_PLAYER, "player", delegate(Dictionary<string, object> dic) { return new PlayerMoudleData(dic); });
+            titleCsvData = AddCsv(CsvType.CSV_TYPE_TITLE, "title", delegate(Dictionary<string, object> dic) { return new TitleMoudleData(dic); });
         }
 
         private csvReader AddCsv(CsvType type, string name, csvReader.CreateData create)

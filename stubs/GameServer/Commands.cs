@@ -203,12 +203,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// RecommendFriendDto of a person.
+        /// RecommendFriendDto of a person (the win rate in percent, as the friend pages show it).
         /// </summary>
         static Dictionary<string, object> FriendView(Dictionary<string, object> person)
         {
             return D.Obj("friendId", person["playerId"], "friendName", person["name"], "friendImage", D.Int(person, "figureurl"),
-                "friendLv", D.Int(person, "lv"), "rank", D.Int(person, "rank"), "winRate", person["winRate"]);
+                "friendLv", D.Int(person, "lv"), "rank", D.Int(person, "rank"), "winRate", (int)System.Math.Round(System.Convert.ToDouble(person["winRate"]) * 100));
         }
 
         static Dictionary<string, object> LevelRow(GameState st, int levelId)

@@ -286,7 +286,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Strengthens a pet's equipment count times (1 or 10), each for strongUseGlod gold, as far as the gold goes.
+        /// Strengthens a pet's equipment count times (1 or 10), each for strongUseGlod gold, as far as the gold goes:
+        /// the strengthening bonus (strongX, the same as curStrongX) grows by nextStrongX a level.
         /// </summary>
         static Dictionary<string, object> EquipmentStrong(Ctx c)
         {
@@ -301,10 +302,10 @@ namespace GameServer
                 }
                 c.Pay("gold", D.Int(equipment, "strongUseGlod"));
                 D.Add(equipment, "lv", 1);
-                D.Add(equipment, "curStrongAttack", D.Int(equipment, "strongAttack"));
-                D.Add(equipment, "curStrongHp", D.Int(equipment, "strongHp"));
-                equipment["nextStrongAttack"] = D.Int(equipment, "curStrongAttack") + D.Int(equipment, "strongAttack");
-                equipment["nextStrongHp"] = D.Int(equipment, "curStrongHp") + D.Int(equipment, "strongHp");
+                D.Add(equipment, "strongAttack", D.Int(equipment, "nextStrongAttack"));
+                D.Add(equipment, "strongHp", D.Int(equipment, "nextStrongHp"));
+                equipment["curStrongAttack"] = D.Int(equipment, "strongAttack");
+                equipment["curStrongHp"] = D.Int(equipment, "strongHp");
                 D.Add(equipment, "strongUseGlod", 20);
             }
             return D.Obj("petEquipmentDto", D.CopyOf(equipment));
@@ -365,9 +366,22 @@ namespace GameServer
 
         #region guide
 
+        /// <summary>
+        /// A guide step done: steps up to 10 are the main guide's progress; a higher one (an optional
+        /// guide, 1200 -> 12) leaves the player's optinalStep list.
+        /// </summary>
         static Dictionary<string, object> GuideNextStep(Ctx c)
         {
-            c.Rec["guideStep"] = c.Int("step");
+            int step = c.Int("step");
+            if (step <= 10)
+            {
+                c.Rec["guideStep"] = step;
+            }
+            else
+            {
+                Dictionary<string, object> player = D.Dic(c.Rec, "player");
+                player["optinalStep"] = (D.Str(player, "optinalStep") ?? "").Replace(step + ",", "");
+            }
             return Empty(c);
         }
 

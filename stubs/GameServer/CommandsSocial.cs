@@ -306,7 +306,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Draws count (1 or 10) rewards of the lottery list in turn; type 1 pays with lottery items, else money.
+        /// Draws count (1 or 10) rewards of the lottery list in turn; type 1 pays with lottery tickets (the item
+        /// lotteryTicket, lottery or tenLottery of them), else money.
         /// Type 1 gold, 2 money, 3 item, 4 pet.
         /// </summary>
         static Dictionary<string, object> OpenLottery(Ctx c)
@@ -316,7 +317,7 @@ namespace GameServer
             Gain gain = new Gain();
             if (c.Int("type") == 1)
             {
-                if (!c.st.TakeConfig(c.Rec, D.Int(info, "lotteryItem"), D.Int(info, count == 10 ? "tenLottery" : "lottery"), gain))
+                if (!c.st.TakeConfig(c.Rec, D.Int(info, "lotteryTicket"), D.Int(info, count == 10 ? "tenLottery" : "lottery"), gain))
                 {
                     throw new Fail("2", "not enough lottery items");
                 }

@@ -303,11 +303,14 @@ namespace GameServer
         {
             Dictionary<string, object> state = CarbonState(c, carbon);
             List<object> list = new List<object>();
+            bool open = true;
             foreach (object pointId in D.List(carbon, "points"))
             {
+                // fight 1: the point can be fought (the first one, and each one after a point with stars)
                 Dictionary<string, object> point = D.Get(D.Dic(state, "points"), D.Str(pointId)) as Dictionary<string, object>;
                 list.Add(D.Obj("id", D.Int(pointId), "type", D.Int(LevelRow(c.st, D.Int(pointId)), "type"), "star", D.Int(point, "star"),
-                    "fight", D.Int(point, "fight"), "fightCount", D.Int(state, "fightCount"), "endtime", D.Str(carbon, "endDate")));
+                    "fight", open ? 1 : 0, "fightCount", D.Int(state, "fightCount"), "endtime", D.Str(carbon, "endDate")));
+                open = D.Int(point, "star") > 0;
             }
             return D.Obj("list", list);
         }
@@ -650,7 +653,7 @@ namespace GameServer
         static Dictionary<string, object> FighterDto(Dictionary<string, object> person)
         {
             return D.Obj("lv", D.Int(person, "lv"), "playerId", D.Str(person, "playerId"), "name", D.Str(person, "name"),
-                "rank", D.Int(person, "rank"), "sex", D.Int(person, "sex"), "winRate", person["winRate"],
+                "rank", D.Int(person, "rank"), "sex", D.Int(person, "sex"), "winRate", (int)Math.Round(Convert.ToDouble(person["winRate"]) * 100),
                 "pvpAllCount", D.Int(person, "pvpAllCount"), "imageId", D.Int(person, "figureurl"));
         }
 
@@ -723,19 +726,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Buys the arena challenges back up to maxCount (20 gold each).
+        /// Buys one more arena challenge (pvpCount counts the challenges used) for the player's arenaPvpCount in money.
         /// </summary>
         static Dictionary<string, object> ArenaAddTimes(Ctx c)
         {
             Dictionary<string, object> arena = D.Dic(c.Rec, "arena");
-            int missing = D.Int(arena, "maxCount") - D.Int(arena, "pvpCount");
-            if (missing <= 0)
+            if (D.Int(arena, "pvpCount") <= 0)
             {
                 throw new Fail("2", "arena challenges are full");
             }
-            c.Pay("gold", 20 * missing);
-            arena["pvpCount"] = D.Int(arena, "maxCount");
-            c.Player["arenaPvpCount"] = D.Int(arena, "pvpCount");
+            c.Pay("money", D.Int(c.Player, "arenaPvpCount"));
+            D.Add(arena, "pvpCount", -1);
             return D.Obj("playerArenaDto", ArenaDto(c), "playerDto", c.st.PlayerDto(c.Rec));
         }
 
@@ -750,7 +751,7 @@ namespace GameServer
             Dictionary<string, object> arena = D.Dic(c.Rec, "arena");
             if (type == 1)
             {
-                if (D.Int(arena, "pvpCount") <= 0)
+                if (D.Int(arena, "pvpCount") >= D.Int(arena, "maxCount"))
                 {
                     throw new Fail("2", "no arena challenge left");
                 }
@@ -795,8 +796,7 @@ namespace GameServer
             int points = 0;
             if (type == 1)
             {
-                D.Add(arena, "pvpCount", -1);
-                c.Player["arenaPvpCount"] = D.Int(arena, "pvpCount");
+                D.Add(arena, "pvpCount", 1);
                 arena["pvpCdTime"] = (GameState.Now() + 600000).ToString();
                 Dictionary<string, object> other = c.st.Other(opponentId);
                 Dictionary<string, object> otherRec = c.st.Record(opponentId);
@@ -821,7 +821,8 @@ namespace GameServer
                 D.Add(arena, "pvpAllValue", points);
                 c.st.Give(c.Rec, D.Obj("gold", gold, "exp", exp), new Gain());
             }
-            return D.Obj("win", win ? 1 : 0, "exp", exp, "gold", gold, "curRank", D.Int(arena, "pvpRank"), "num", points);
+            // win: 1 won, 2 lost
+            return D.Obj("win", win ? 1 : 2, "exp", exp, "gold", gold, "curRank", D.Int(arena, "pvpRank"), "num", points);
         }
 
         #endregion

@@ -80,6 +80,14 @@ namespace GameServer
             {
                 PrepareItem(item);
             }
+            foreach (Dictionary<string, object> mail in D.Dics(D.List(rec, "mails")))
+            {
+                if (mail.ContainsKey("createdAgo"))
+                {
+                    mail["createDate"] = (Now() - D.Long(mail, "createdAgo")).ToString();
+                    mail.Remove("createdAgo");
+                }
+            }
             foreach (Dictionary<string, object> ev in D.Dics(D.List(rec, "events")))
             {
                 if (ev.ContainsKey("endIn"))
@@ -108,7 +116,7 @@ namespace GameServer
                     List<object> ids = D.List(baseRow, "skills");
                     for (int i = 0; i < ids.Count; i++)
                     {
-                        skills.Add(D.Obj("skillConfigId", D.Int(ids[i]), "seat", i, "isOpen", i == 0 ? 1 : 0,
+                        skills.Add(D.Obj("skillConfigId", D.Int(ids[i]), "seat", i + 1, "isOpen", i < 2 ? 1 : 0,
                             "skillLvLimit", 10 * (i + 1), "nextSkillGold", 200 * (i + 1)));
                     }
                     pet["skillDtoList"] = skills;
@@ -564,18 +572,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// DropDto of a reward dictionary.
+        /// DropDto of a reward dictionary (a good's type: 1 a pet, 2 an item, as the task window shows them).
         /// </summary>
         public Dictionary<string, object> DropDto(Dictionary<string, object> reward)
         {
             List<object> goods = new List<object>();
             foreach (Dictionary<string, object> entry in D.Dics(D.Get(reward, "items")))
             {
-                goods.Add(D.Obj("id", D.Int(entry, "configId"), "name", D.Str(ItemRow(D.Int(entry, "configId")), "itemName"), "type", 1));
+                goods.Add(D.Obj("id", D.Int(entry, "configId"), "name", D.Str(ItemRow(D.Int(entry, "configId")), "itemName"), "type", 2));
             }
             foreach (object configId in D.List(reward, "pets"))
             {
-                goods.Add(D.Obj("id", D.Int(configId), "name", D.Str(D.Get(Table("petBase"), D.Str(configId)) as Dictionary<string, object>, "name"), "type", 2));
+                goods.Add(D.Obj("id", D.Int(configId), "name", D.Str(D.Get(Table("petBase"), D.Str(configId)) as Dictionary<string, object>, "name"), "type", 1));
             }
             return D.Obj("gold", D.Int(reward, "gold"), "money", D.Int(reward, "money"), "playerExp", D.Int(reward, "exp"),
                 "dropGoodsList", goods);

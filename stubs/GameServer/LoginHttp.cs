@@ -132,6 +132,11 @@ namespace GameServer
             }
             Dictionary<string, object> reply = D.Obj("flag", FLAG_OK, "id", D.Str(account, "id"), "areaList", areas);
             Dictionary<string, object> recent = D.Find(D.List(st.seed, "servers"), "id", D.Get(account, "recentlyArea"));
+            if (recent == null && D.Dics(D.List(st.seed, "servers")).Count > 0)
+            {
+                // an account that never entered a server is offered the first one (the client needs a server to enter)
+                recent = D.Dics(D.List(st.seed, "servers"))[0];
+            }
             if (recent != null)
             {
                 reply["recentlyArea"] = ServerDto(recent);

@@ -308,6 +308,7 @@ namespace GameServer
             string cmd = D.Str(message, "cmd");
             Dictionary<string, object> data = D.Get(message, "data") as Dictionary<string, object>;
             Outgoing reply;
+            List<Outgoing> before;
             List<Outgoing> pushes;
             lock (s_state.Lock)
             {
@@ -333,11 +334,21 @@ namespace GameServer
                 ctx.PushChanges();
                 reply = new Outgoing(session, cmd, replyData, errorCode);
                 reply.Serialize();
+                before = ctx.currencyPushes;
                 pushes = ctx.pushes;
+                foreach (Outgoing push in before)
+                {
+                    push.Serialize();
+                }
                 foreach (Outgoing push in pushes)
                 {
                     push.Serialize();
                 }
+            }
+            // the new currencies reach the client before the reply, so the page the reply refreshes shows them
+            foreach (Outgoing push in before)
+            {
+                push.Send();
             }
             reply.Send();
             foreach (Outgoing push in pushes)
@@ -449,6 +460,7 @@ namespace GameServer
         public readonly Session session;
         public readonly Dictionary<string, object> req;
         public readonly List<Outgoing> pushes = new List<Outgoing>();
+        public readonly List<Outgoing> currencyPushes = new List<Outgoing>();
         readonly string m_playerId;
         readonly int m_gold;
         readonly int m_money;
@@ -524,7 +536,7 @@ namespace GameServer
 
         /// <summary>
         /// After a command: pushes the currencies and the level that changed (common#update_gold,
-        /// common#update_money, player#level_up) to this connection.
+        /// common#update_money, sent before the reply; player#level_up, after it) to this connection.
         /// </summary>
         public void PushChanges()
         {
@@ -536,11 +548,11 @@ namespace GameServer
             Dictionary<string, object> player = D.Dic(rec, "player");
             if (D.Int(player, "gold") != m_gold)
             {
-                Push(session, "common#update_gold", D.Obj("gold", D.Int(player, "gold")));
+                currencyPushes.Add(new Outgoing(session, "common#update_gold", D.Obj("gold", D.Int(player, "gold"))));
             }
             if (D.Int(player, "money") != m_money)
             {
-                Push(session, "common#update_money", D.Obj("silver", D.Int(player, "money")));
+                currencyPushes.Add(new Outgoing(session, "common#update_money", D.Obj("silver", D.Int(player, "money"))));
             }
             if (D.Int(player, "lv") > m_lv)
             {

@@ -2,10 +2,17 @@
 // scene's objects, runs frames, and takes typed input as a player's fingers would:
 //   click <path>         NGUI's click on the object (UIEventListener.onClick and SendMessage("OnClick"))
 //   type <path> <text>   sets the UIInput's value
+//   pick <path> <item>   picks an item of the NGUI popup list (UIPopupList) at the path; the item is the last word
+//   press <path> [x y]   puts the finger down on the object (NGUI's OnPress(true)), at screen point x y if given
+//   drag <x> <y>         moves the finger to screen point x y (NGUI's OnDrag on the pressed object)
+//   release              lifts the finger (NGUI's OnPress(false) on the pressed object)
 //   frames <n>           runs n frames
-//   show <path>          prints the active labels, sprites, inputs and buttons under the object
+//   show <path>          prints the active labels, sprites, audio sources, bars, inputs and buttons under the object
+//   sdk <message>        the phone SDK's native side sends a message of its own (off# when the user logs out
+//                        in the SDK's user centre, pause#, play#)
 //   quit
-// A path names objects from a scene root down, as "UI Root (2D)/Camera/Anchor/Panel".
+// A path names objects from a scene root down, as "UI Root (2D)/Camera/Anchor/Panel"; "name#2" in a path is the
+// second active child of that name.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -29,6 +36,8 @@ public class GameHost
         GameObject camera = new GameObject("Camera");
         camera.transform.parent = uiRoot.transform;
         camera.AddComponent<Camera>();
+        // the scene's sound keeper: drops the camera's finished sound-effect sources
+        camera.AddComponent("MusicComponentMgr");
         GameObject panel = new GameObject("Anchor");
         panel.transform.parent = camera.transform;
         new GameObject("Panel").transform.parent = panel.transform;
@@ -72,8 +81,26 @@ public class GameHost
                 return Type(rest);
             case "show":
                 return Show(rest);
+            case "press":
+                return Press(rest);
+            case "drag":
+                return Drag(rest);
+            case "release":
+                if (pressed == null)
+                    return "nothing pressed";
+                Input.FingerUp();
+                pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                pressed = null;
+                EngineLoop.Frame();
+                return "released";
+            case "pick":
+                return Pick(rest);
+            case "sdk":
+                PhoneSdk.Notify(rest);
+                EngineLoop.Frame();
+                return "sdk sent " + rest;
             default:
-                return "unknown command: " + verb + " (click, type, frames, show, quit)";
+                return "unknown command: " + verb + " (click, type, pick, press, drag, release, frames, show, sdk, quit)";
         }
     }
 
@@ -103,6 +130,71 @@ public class GameHost
         field.GetComponent<UIInput>().value = rest.Substring(cut + 1);
         EngineLoop.Frame();
         return "typed into " + rest.Substring(0, cut);
+    }
+
+    // Picks an item of a popup list, as a finger does in the list it opens. A popup list that no script has asked
+    // for yet stands in the prefab all the same, under an active parent.
+    string Pick(string rest)
+    {
+        int cut = rest.LastIndexOf(' ');
+        if (cut < 0)
+            return "pick needs a path and an item";
+        string path = rest.Substring(0, cut);
+        GameObject go = Find(path);
+        if (go == null)
+        {
+            int slash = path.LastIndexOf('/');
+            GameObject parent = slash < 0 ? null : Find(path.Substring(0, slash));
+            if (parent == null)
+                return "no active object at " + path;
+            go = parent.transform.Find(path.Substring(slash + 1)).gameObject;
+        }
+        go.GetComponent<UIPopupList>().value = rest.Substring(cut + 1);
+        EngineLoop.Frame();
+        return "picked " + rest.Substring(cut + 1) + " in " + path;
+    }
+
+    GameObject pressed;
+
+    // The finger goes down on an object (and at a screen point, if the line ends with two numbers).
+    string Press(string rest)
+    {
+        string[] parts = rest.Split(' ');
+        float x, y;
+        string path = rest;
+        Vector3 at = Input.mousePosition;
+        if (parts.Length >= 3 && Number(parts[parts.Length - 2], out x) && Number(parts[parts.Length - 1], out y))
+        {
+            path = string.Join(" ", parts, 0, parts.Length - 2);
+            at = new Vector3(x, y, 0f);
+        }
+        GameObject target = Find(path);
+        if (target == null)
+            return "no active object at " + path;
+        pressed = target;
+        Input.FingerDown(at);
+        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        EngineLoop.Frame();
+        return "pressed " + path;
+    }
+
+    static bool Number(string text, out float value)
+    {
+        return float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+    }
+
+    string Drag(string rest)
+    {
+        string[] parts = rest.Split(' ');
+        float x, y;
+        if (parts.Length != 2 || !Number(parts[0], out x) || !Number(parts[1], out y))
+            return "drag needs a screen point x y";
+        Vector3 from = Input.mousePosition;
+        Input.FingerMove(new Vector3(x, y, 0f));
+        if (pressed != null && pressed)
+            pressed.SendMessage("OnDrag", new Vector2(x - from.x, y - from.y), SendMessageOptions.DontRequireReceiver);
+        EngineLoop.Frame();
+        return "dragged to " + x + " " + y;
     }
 
     string Show(string path)
@@ -135,6 +227,12 @@ public class GameHost
         foreach (UISprite sprite in t.GetComponents<UISprite>())
             if (sprite.enabled)
                 sb.Append(path).Append(": sprite ").Append(sprite.spriteName).Append('\n');
+        foreach (AudioSource source in t.GetComponents<AudioSource>())
+            if (source.clip != null)
+                sb.Append(path).Append(": audio ").Append(source.clip.name).Append(source.isPlaying ? " playing" : " stopped").Append('\n');
+        foreach (UIProgressBar bar in t.GetComponents<UIProgressBar>())
+            if (bar.enabled)
+                sb.Append(path).Append(": bar ").Append(bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append('\n');
         foreach (UIInput input in t.GetComponents<UIInput>())
             sb.Append(path).Append(": input \"").Append(input.value).Append("\"\n");
         foreach (UIEventListener listener in t.GetComponents<UIEventListener>())
@@ -167,10 +265,22 @@ public class GameHost
     {
         if (index == parts.Length)
             return t;
+        // "name#n" is the n-th active child of that name (the items of a list often share one name)
+        string name = parts[index];
+        int hash = name.LastIndexOf('#');
+        int nth;
+        if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth))
+            nth = 0;
+        else
+            name = name.Substring(0, hash);
+        int seen = 0;
         for (int i = 0; i < t.childCount; i++)
         {
             Transform c = t.GetChild(i);
-            if (c.name != parts[index] || !c.gameObject.activeSelf)
+            if (c.name != name || !c.gameObject.activeSelf)
+                continue;
+            seen++;
+            if (nth > 0 && seen != nth)
                 continue;
             Transform found = Walk(c, parts, index + 1);
             if (found != null)

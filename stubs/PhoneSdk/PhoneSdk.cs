@@ -49,6 +49,16 @@ public static class PhoneSdk
         Debug.Log("[PhoneSdk] order " + billNo + " price " + price + " zone " + zoneid + ": unpaid");
     }
 
+    /// <summary>
+    /// A message the native side sends on its own, when the user acts in the SDK's own screens: "off#" when the
+    /// user logs out in the user centre, "pause#" / "play#" when the SDK's screens cover and uncover the game.
+    /// </summary>
+    public static void Notify(string message)
+    {
+        Debug.Log("[PhoneSdk] " + message);
+        Send(message);
+    }
+
     static void Send(string message)
     {
         GameObject listener = GameObject.Find(LISTENER_OBJECT);

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine (not Unity's code): loading of assets and web requests, written from
 // the game's callers. There are no prefab, sound or picture files: a prefab is a blank placeholder
-// GameObject named after its path, a clip or texture is named after its path; a TextAsset reads the
-// file under src/Assets/Resources/, and WWW really fetches http:// and file:// URLs.
+// GameObject named after its path (holding the children and scripts that a <path>.prefab text lists,
+// where the code counts a prefab's children or relies on a script it holds), a clip or texture is named
+// after its path; a TextAsset reads the file under src/Assets/Resources/, and WWW really fetches http://
+// and file:// URLs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -99,7 +101,7 @@ namespace UnityEngine
         internal static Object Make(string path, Type type, string file)
         {
             string name = Path.GetFileName(path);
-            if (type == typeof(TextAsset) || (type == null && file != null))
+            if (type == typeof(TextAsset) || (type == null && file != null && !file.EndsWith(".prefab")))
                 return file == null ? null : new TextAsset(name, File.ReadAllBytes(file));
             if (type == typeof(AudioClip))
                 return new AudioClip(name);
@@ -112,9 +114,64 @@ namespace UnityEngine
                 return asset;
             }
             GameObject prefab = new GameObject(name, false);
+            FillPrefab(prefab, Path.Combine(ResourcesFolder, path + ".prefab"));
             if (type != null && typeof(Component).IsAssignableFrom(type))
                 return prefab.GetComponent(type);
             return prefab;
+        }
+
+        // A prefab's text lists the children its placeholder holds, one path a line ("." is the prefab
+        // itself), each followed by the scripts that object holds and the fields set on them in the prefab:
+        // "Background/Parent/LevelItem1", "Panel/roundAnim/wave FightSceneWaveAnim",
+        // "Background/Background MoveBackground parent=Background/Parent". A field that holds an object
+        // names its path in the prefab; a script's property is set the same way ("Finger CreateRuntime
+        // enabled=False"), and "active=False" before any script marks an object the prefab holds inactive.
+        static void FillPrefab(GameObject prefab, string file)
+        {
+            if (!File.Exists(file))
+                return;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 0 || parts[0].StartsWith("#"))
+                    continue;
+                GameObject child = PrefabObject(prefab, parts[0]);
+                Component script = null;
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    int eq = parts[i].IndexOf('=');
+                    if (eq < 0)
+                    {
+                        script = child.AddComponent(parts[i]);
+                        continue;
+                    }
+                    string key = parts[i].Substring(0, eq);
+                    string value = parts[i].Substring(eq + 1);
+                    if (script == null && key == "active")
+                    {
+                        child.SetActive(bool.Parse(value));
+                        continue;
+                    }
+                    System.Reflection.FieldInfo field = script.GetType().GetField(key);
+                    if (field == null)
+                    {
+                        System.Reflection.PropertyInfo property = script.GetType().GetProperty(key);
+                        property.SetValue(script, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+                        continue;
+                    }
+                    if (field.FieldType == typeof(GameObject))
+                        field.SetValue(script, PrefabObject(prefab, value));
+                    else if (typeof(Component).IsAssignableFrom(field.FieldType))
+                        field.SetValue(script, PrefabObject(prefab, value).GetComponent(field.FieldType));
+                    else
+                        field.SetValue(script, Convert.ChangeType(value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+        }
+
+        static GameObject PrefabObject(GameObject prefab, string path)
+        {
+            return path == "." ? prefab : prefab.transform.Find(path).gameObject;
         }
 
         public static void UnloadUnusedAssets()

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): the frame loop that the host runs. Each frame
 // advances Time by a fixed step, calls Start before a script's first Update, Update, the coroutines
-// and Invokes, LateUpdate, and destroys what Destroy named at the end of the frame.
+// and Invokes, the animation clips' events, LateUpdate, and destroys what Destroy named at the end of the frame.
 using System;
 using System.Collections.Generic;
 
@@ -35,6 +35,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in ActiveScripts())
                 if (Live(mb))
                     mb.RunTimers();
+            ClipEvents.Fire();
             foreach (MonoBehaviour mb in ActiveScripts())
                 if (Live(mb) && mb.m_started)
                     mb.CallWith("LateUpdate", null, false);

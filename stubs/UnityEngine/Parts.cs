@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (not Unity's code): animation, sound, camera, colliders, renderers and
 // physics, written from the game's callers. Nothing is drawn or heard; what a script reads back is kept
-// (an animation is over as soon as it is played, a playing clip's name and isPlaying can be read).
+// (an animation is over as soon as it is played, a playing clip's name and isPlaying can be read), and a
+// clip's events are sent to the object's scripts at their times (the clips are listed in
+// src/Assets/Animation/clips.txt, as there are no .anim assets).
 using System;
 using System.Collections.Generic;
 
@@ -61,20 +63,96 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             lastPlayed = animation;
+            ClipEvents.Start(this, animation);
             return true;
         }
 
         public void CrossFade(string animation)
         {
             lastPlayed = animation;
+            ClipEvents.Start(this, animation);
         }
 
         public void Stop()
         {
+            ClipEvents.Cancel(this, null);
         }
 
         public void Stop(string name)
         {
+            ClipEvents.Cancel(this, name);
+        }
+    }
+
+    // The events of the game's clips, read from src/Assets/Animation/clips.txt: one clip a line,
+    // "<clip> <function>@<seconds> ...". Playing a clip (again) starts its events over; at each event's
+    // time the function is sent to the scripts of the animation's object, if it is still active.
+    internal static class ClipEvents
+    {
+        class Pending
+        {
+            public Animation owner;
+            public string clip;
+            public string function;
+            public float at;
+        }
+
+        static Dictionary<string, List<KeyValuePair<float, string>>> s_clips;
+        static readonly List<Pending> s_pending = new List<Pending>();
+
+        static Dictionary<string, List<KeyValuePair<float, string>>> Clips
+        {
+            get
+            {
+                if (s_clips != null)
+                    return s_clips;
+                s_clips = new Dictionary<string, List<KeyValuePair<float, string>>>();
+                string file = Application.dataPath + "/Animation/clips.txt";
+                if (!System.IO.File.Exists(file))
+                    return s_clips;
+                foreach (string line in System.IO.File.ReadAllLines(file))
+                {
+                    string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length < 2 || parts[0].StartsWith("#"))
+                        continue;
+                    List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
+                    for (int i = 1; i < parts.Length; i++)
+                    {
+                        int at = parts[i].IndexOf('@');
+                        events.Add(new KeyValuePair<float, string>(float.Parse(parts[i].Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture), parts[i].Substring(0, at)));
+                    }
+                    s_clips[parts[0]] = events;
+                }
+                return s_clips;
+            }
+        }
+
+        internal static void Start(Animation owner, string clip)
+        {
+            Cancel(owner, null);
+            List<KeyValuePair<float, string>> events;
+            if (clip == null || !Clips.TryGetValue(clip, out events))
+                return;
+            foreach (KeyValuePair<float, string> e in events)
+                s_pending.Add(new Pending { owner = owner, clip = clip, function = e.Value, at = Time.time + e.Key });
+        }
+
+        internal static void Cancel(Animation owner, string clip)
+        {
+            s_pending.RemoveAll(p => ReferenceEquals(p.owner, owner) && (clip == null || p.clip == clip));
+        }
+
+        // Called each frame by the engine loop.
+        internal static void Fire()
+        {
+            foreach (Pending p in s_pending.ToArray())
+            {
+                if (p.at > Time.time || !s_pending.Remove(p))
+                    continue;
+                GameObject go = p.owner.alive ? p.owner.gameObject : null;
+                if (go != null && go.alive && go.activeInHierarchy)
+                    go.SendMessage(p.function, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 

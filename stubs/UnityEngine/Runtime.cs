@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): time, input, screen, saved settings, paths and
-// logging, written from the game's callers. Input has no fingers: the host types clicks instead.
+// logging, written from the game's callers. Input has one finger, which the host presses, drags and lifts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -87,9 +87,34 @@ namespace UnityEngine
         T = 116
     }
 
+    // One finger, which the host puts down, moves and lifts (the mouse's first button): a button is down or up
+    // in the frame after the finger went down or up.
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        static Vector3 s_mouse;
+        static bool s_held;
+        static int s_downFrame = -1;
+        static int s_upFrame = -1;
+
+        public static void FingerDown(Vector3 screenPos)
+        {
+            s_mouse = screenPos;
+            s_held = true;
+            s_downFrame = EngineLoop.frameCount + 1;
+        }
+
+        public static void FingerMove(Vector3 screenPos)
+        {
+            s_mouse = screenPos;
+        }
+
+        public static void FingerUp()
+        {
+            s_held = false;
+            s_upFrame = EngineLoop.frameCount + 1;
+        }
+
+        public static Vector3 mousePosition { get { return s_mouse; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static int touchCount { get { return 0; } }
         public static bool multiTouchEnabled;
@@ -102,9 +127,9 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_held; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_downFrame == EngineLoop.frameCount; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && s_upFrame == EngineLoop.frameCount; }
         public static float GetAxis(string axis) { return 0f; }
     }
 

@@ -96,7 +96,7 @@ namespace GameLogical.GameEnitity
                     {
                         StartAttack();
                     }
-                    else if (m_owner.CanMove())
+                    else if (m_owner.CanMove() && (m_moveTarget != null || m_owner.m_camp != 0))
                     {
                         Move(deltaTime);
                     }
@@ -157,7 +157,8 @@ namespace GameLogical.GameEnitity
                 return;
             }
             m_target = null;
-            m_attackCity = m_owner.CanMove() && m_owner.GetPosition().x <= EnitityMgr.CITY_X;
+            // 只有敌方(怪物)走到城门会攻击城门；我方宠物没有目标就站着
+            m_attackCity = m_owner.m_camp != 0 && m_owner.CanMove() && m_owner.GetPosition().x <= EnitityMgr.CITY_X;
             if (!m_attackCity && nearest != null && m_owner.CanMove())
             {
                 m_moveTarget = nearest;

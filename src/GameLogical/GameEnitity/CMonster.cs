@@ -14,7 +14,7 @@ namespace GameLogical.GameEnitity
         // 正在放的技能
         public CSkillBass m_curUsingSkill;
 
-        // 是否会走(PVP对方的宠物站着不动)
+        // 是否会走
         public bool m_isMove = true;
 
         protected CCreature m_skillTarget;

@@ -1,10 +1,15 @@
 namespace GameLogical.GameEnitity
 {
     /// <summary>
-    /// 战斗中的宠物：站在阵位上攻击进入范围的敌人，没血后虚弱
+    /// 战斗中的宠物：站在阵位上攻击进入范围的敌人(竞技场里走向视野里的敌人)，没血后虚弱
     /// </summary>
     public class CPet : CCreature
     {
+        public override bool CanMove()
+        {
+            return AppUtility.Singleton<GameLogical.GameLevel.GameLevelMgr>.GetInstance().m_levelType == GameLogical.GameLevel.LevelType.LEVEL_TYPE_PVP;
+        }
+
         public EffectData effectData
         {
             get { return m_effectData; }

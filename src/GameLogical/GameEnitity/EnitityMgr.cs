@@ -107,7 +107,7 @@ namespace GameLogical.GameEnitity
         }
 
         /// <summary>
-        /// 我方宠物(camp 0)出战在左边；PVP对方宠物(camp 1)站在右边
+        /// 我方宠物(camp 0)出战在左边；PVP对方宠物(camp 1)从右边像怪物一样走过来打
         /// </summary>
         public CCreature CreatePet(PetDto dto, int camp)
         {
@@ -120,9 +120,7 @@ namespace GameLogical.GameEnitity
             }
             else
             {
-                CMonster other = new CMonster();
-                other.m_isMove = false;
-                pet = other;
+                pet = new CMonster();
             }
             pet.id = m_nextId++;
             pet.m_camp = camp;

@@ -48,6 +48,9 @@ namespace GameLogical.GameLevel
 
         protected GameObject m_updateObject;
 
+        // 竞技场界面加载中，加载完(m_finishLoad)再显示
+        protected bool m_isWaitPvPUI;
+
         public void Init()
         {
             AppUtility.Singleton<EventMgr>.GetInstance().AddLinsener(this);
@@ -138,6 +141,7 @@ namespace GameLogical.GameLevel
 
             if (gameGlobal.g_PvPFightSceneUI == null)
             {
+                m_isWaitPvPUI = true;
                 MGResouce.LoadUIData data = new MGResouce.LoadUIData("PVPFightSceneUI", "PVPFightSceneUI", "PVPFightScenePanelUI", gameGlobal.ShowPVPFightScenePanelUI);
                 MGResouce.BundleMgr.Instance.LoadUI(data);
             }
@@ -212,6 +216,11 @@ namespace GameLogical.GameLevel
 
         public void Update(float deltaTime)
         {
+            if (m_isWaitPvPUI && gameGlobal.g_PvPFightSceneUI != null && gameGlobal.g_PvPFightSceneUI.m_finishLoad)
+            {
+                m_isWaitPvPUI = false;
+                gameGlobal.g_PvPFightSceneUI.show();
+            }
             if (!m_isLoad || m_isStop || m_isEnd)
             {
                 return;

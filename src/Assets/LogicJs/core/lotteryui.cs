@@ -61,6 +61,7 @@ public class LotteryUI : UIBass
 			UIEventListener.Get(this.m_OpenBox.FindChild("Buttons/Back").gameObject).onClick += new UIEventListener.VoidDelegate(this.OpenBoxEnd);
 			UIEventListener.Get(this.m_OpenBox.FindChild("Buttons/OneMore").gameObject).onClick += new UIEventListener.VoidDelegate(this.OpenBoxEnd);
 			UIEventListener.Get(this.m_OpenBox.FindChild("Buttons/TenMore").gameObject).onClick += new UIEventListener.VoidDelegate(this.OpenBoxEnd);
+			EventDelegate.Add(this.m_OpenBox.FindChild("Box/BoxTop").GetComponent<TweenPosition>().onFinished, new EventDelegate.Callback(this.OpenOver));
 		}
 		this.isInist = true;
 		if (NewPlayerGuide.m_loseGuide)

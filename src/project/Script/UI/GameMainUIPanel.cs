@@ -122,6 +122,10 @@ public class GameMainUIPanel : UIBass
             MainUIButtonOnClick;                                        //世界BOSS
         UIEventListener.Get(transform.FindChild("Panel/ChatPanel/Chat").gameObject).onClick += MainUIButtonOnClick;
         UIEventListener.Get(transform.FindChild("Panel/Menu").gameObject).onClick += MainUIButtonOnClick;
+        foreach (string manu in new string[] { "2Recharge", "4Lottery", "5LivenessButton", "6Sign", "IllustratedHandbook" })
+        {
+            UIEventListener.Get(ManuList.FindChild(manu).gameObject).onClick += MainUIButtonOnClick;   //菜单列表
+        }
 
         transform.FindChild ("Panel/NewOpen/MoveObj/Open").GetComponent <UISprite >().width = 1;
         transform.FindChild ("Panel/NewOpen/MoveObj/Open").GetComponent <UISprite >().height = 1;
@@ -212,7 +216,7 @@ public class GameMainUIPanel : UIBass
         Token.text = GameDataCenter.GetInstance ().playerData.money.ToString ();
         Exp.text = GameDataCenter.GetInstance ().playerData.exp + "/" + GameDataCenter.GetInstance ().playerData.maxExp;
         Level.value = (float)GameDataCenter.GetInstance ().playerData.exp / (float)GameDataCenter.GetInstance ().playerData.maxExp;
-        MusicClipMgr.GetInstance().MusicClips("BG_play");
+        MusicClipMgr.GetInstance().MusicClips("BG_play", null);
         transform.FindChild("Panel/Building/City/CityEffect1/creature").GetComponent<Animation>().Play("LevelCloud");
         transform.FindChild("Panel/Building/1Mails/MailEffect1/creature").GetComponent<Animation>().Play("MailBird");
         transform.FindChild("Panel/Building/Fight/Fightdoor/creature").GetComponent<Animation >().Play("effect");

@@ -22,7 +22,7 @@ public class SelectPetOKButton : MonoBehaviour
 				(message);
 		}
 		//如果此时是宠物星星界面
-		if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petShowPage != GameLogical.GameDataCenter.ShowPageType.PetPage)
+		if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petShowPage != GameLogical.GameDataCenter.ShowPageType.PetPage || (gameGlobal.g_petPanel != null && gameGlobal.g_petPanel.gameObject.activeSelf))
 		{
 			//获取被选择闪光宠物
 			GameLogical.GameEnitity.PetBaseInfoDto itemDto = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().GetMyPetByID(m_Index);

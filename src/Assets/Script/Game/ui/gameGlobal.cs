@@ -126,6 +126,8 @@ public class gameGlobal : MonoBehaviour
 
         g_IconData = new IconInterface();
         g_IconData.Init();
+        g_ChoiceEffect = new ChoiceEffect();
+        g_ChoiceEffect.Init();
     }
     static void LoadFontHeiTi(MGResouce.LoadUIData data)
     {

@@ -11,6 +11,7 @@ namespace GameLogical
         public int imageId;             // 图标资源ID
         public int achieveNum;          // 成就点数
         public int tittleId;            // 奖励的称号ID，0 为没有
+        public int type;                // 分类：1 角色 2 宠物 3 闯关(PVE) 4 竞技(PVP)
 
         /// <summary>
         /// 生成成就数据

@@ -245,6 +245,11 @@ public class LivenessScr : UIBass
 
     void ShowItem()
     {
+        foreach (LivenessItem item in m_LivenessList)
+        {
+            item.Destroy();
+        }
+        m_LivenessList.Clear();
         for (int i = 0; i < Singleton<GameDataCenter>.GetInstance().livenessDto.activeDtoList.Count; i++)
         {
             LivenessItem item = new LivenessItem(transform.FindChild("Main/LivenessList").gameObject, ItemGo, Singleton<GameDataCenter>.GetInstance().livenessDto.activeDtoList[i], Singleton<GameDataCenter>.GetInstance().livenessDto.activeDtoList.Count - i);
