@@ -3,7 +3,7 @@
 /// </summary>
 public enum Gem_Sanctuary
 {
-    Gem_Sanctuary_One = 1,      // 攻击
+    Gem_Sanctuary_One = 7001,   // 攻击（主角宝石 7001~7020，与 InlaidPlayerEquipment 的 detalType 相同）
     Gem_Sanctuary_two,          // 暴击
     Gem_Sanctuary_three,        // 英雄经验掉率
     Gem_Sanctuary_four,         // 伤害

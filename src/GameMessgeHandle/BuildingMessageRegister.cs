@@ -232,7 +232,7 @@ namespace GameMessgeHandle
 
         public static void RegisterMessage()
         {
-            MessgeHandle.RegisterMsgHanle(UPGRADE_BUILD, BuildingMessageHandle.UpgradeBuild);
+            MessgeHandle.RegisterMsgHanle(UPGRADE_BUILD, BuildingMessageHandle.UpgradeBuilding);
             MessgeHandle.RegisterMsgHanle(CLEAR_BUILD_CD, BuildingMessageHandle.ClearBuildCd);
             MessgeHandle.RegisterMsgHanle(BUILD_UNLOCK_BUILD, BuildingMessageHandle.UnLockBuilding);
 

@@ -164,6 +164,37 @@ public class AccountAndPlayerTests
         Assert.DoesNotContain("GameMainUI", output);
     }
 
+    // Job 8: after a lost fight the hero button opens the player's info: name and level from the server, the fight
+    // pets' fight power, and the hero gems of the pack with their value from the item table.
+    [Fact]
+    public void PlayerInfoShowsTheHeroAfterALostFight()
+    {
+        const string Info = "UI/NewPlayerUI";
+        string output = HostRun.Run(Lines.Of(LogInAs("tester"),
+            "click UI/GameMainUI/Panel/Building/City",
+            "frames 5",
+            "click UI/FuBenSelectPanel/scale/right/enterBtn",
+            "frames 5",
+            "click UI/FuBenLevel/LevelPoints/Points/point2",
+            "frames 1200",
+            "click UI/ResultPanel/FailPanel/hero",
+            "frames 5",
+            "show " + Info,
+            "click " + Info + "/ReturnButton",
+            "frames 5",
+            "show UI/GameMainUI/Panel/CharacterSheet",
+            "show " + Info));
+
+        Assert.Contains(Info + "/PlayerUser/name: label \"Hero\"", output);
+        Assert.Contains(Info + "/PlayerUser/lv: label \"Lv.10\"", output);
+        Assert.Contains(Info + "/PlayerUser/fightPower: label \"367\"", output);
+        Assert.Contains(Info + "/GemPack/GemList/0/Icon: sprite item_11", output);
+        Assert.Contains(Info + "/GemPack/GemList/0/Label: label \"4\"", output);
+        Assert.Contains(Info + "/GemPack/GemList/0/name: label \"攻击    +10\"", output);
+        Assert.Contains("CharacterSheet/UserNameLabel: label \"Hero\"", output);
+        Assert.Contains("no active object at " + Info, output);
+    }
+
     // Job 8: an equipment's tip in the package shows the player's item from the server with its table values;
     // closing the tip (Job 42, TipsPanelUI) brings the package back.
     [Fact]

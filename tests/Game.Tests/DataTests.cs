@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using AppUtility;
 using GameLogical;
+using GameLogical.Building;
 using GameLogical.GameEnitity;
+using GameMessgeHandle;
 using Xunit;
 
 // How the server's dictionaries become the game's data: nested lists, and keys the server leaves out.
@@ -28,5 +30,20 @@ public class DataTests
         Assert.Equal(1, item.useLv);
         Assert.Equal(1, item.isBind);
         Assert.Equal("铁剑", Assert.Single(item.boxItems).name);
+    }
+
+    [Fact]
+    public void AnUpgradedBuildingReplacesItsOldLevelAndKeepsTheOthers()
+    {
+        MessgeHandle.RegisterAllMessage();
+        MessgeHandle.HandleMessage(BuildingMessageRegister.BUILD_UNLOCK_BUILD, "0", Json.Deserialize(
+            "{\"unlockBuildList\":[{\"id\":1,\"type\":1,\"lv\":2},{\"id\":2,\"type\":2,\"lv\":1}]}"));
+        MessgeHandle.HandleMessage(BuildingMessageRegister.UPGRADE_BUILD, "0", Json.Deserialize(
+            "{\"buildDto\":{\"id\":1,\"type\":1,\"lv\":3}}"));
+
+        BuildingMgr buildings = BuildingMgr.GetInstance();
+        Assert.Equal(3, buildings.GetBuilding(1).lv);
+        Assert.Equal(1, buildings.GetBuilding(2).lv);
+        Assert.Equal(2, buildings.GetBuildList().Count);
     }
 }

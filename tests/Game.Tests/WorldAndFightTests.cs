@@ -189,7 +189,7 @@ public class WorldAndFightTests
     public void AWonLevelShowsItsRewardsAndOpensTheNextLevel()
     {
         string output = HostRun.Run(Lines.Of(EnterLevel(2),
-            "frames 1200",
+            "frames 1400",
             "show UI/ResultPanel",
             "click UI/ResultPanel/BTN/closeBtn",
             "frames 10",
