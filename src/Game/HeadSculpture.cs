@@ -3,10 +3,10 @@
 /// </summary>
 public enum HeadSculpture
 {
-    BOY1 = 1,
-    BOY2 = 2,
-    BOY3 = 3,
-    GIRL1 = 4,
-    GIRL2 = 5,
-    GIRL3 = 6,
+    BOY1 = 11001,
+    BOY2 = 11002,
+    BOY3 = 11003,
+    GIRL1 = 11004,
+    GIRL2 = 11005,
+    GIRL3 = 11006,
 }

@@ -200,7 +200,7 @@ namespace GameServer
             player["playerId"] = playerId;
             player["name"] = name;
             player["profession"] = profession;
-            player["figureurl"] = profession;
+            player["figureurl"] = 11000 + profession;
             player["sex"] = sex;
             foreach (Dictionary<string, object> item in D.Dics(D.List(rec, "items")))
             {

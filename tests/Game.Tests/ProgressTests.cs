@@ -295,12 +295,14 @@ public class ProgressTests
     };
 
     const string GuideLabel = "UI/Camera/Guide/Panel/GuideMask/Label";
+    const string GuideMiddle = "UI/Camera/Guide/Panel/GuideMask/Middle";
 
-    // Job 40: a new player's first entry runs the guide: each step's mask shows its line from the guide
-    // table, and clicking the button it points at goes on to the next step; the task talk of the guide's
-    // level shows its lines with the NPC's and the player's names.
+    // Job 40: a new player's first entry runs the guide from the main screen through the map, the level's task
+    // talk, a fight, its result and back to the main screen: each step shows its line from the guide table and
+    // the click it waits for goes on; the last step sends the server the new step once, and the mask is not
+    // shown again when the main screen and the map check the guide next.
     [Fact]
-    public void ANewPlayersFirstEntryRunsTheGuide()
+    public void ANewPlayersGuideRunsToItsEndAndIsNotShownAgain()
     {
         string output = HostRun.Run(Lines.Of(NewPlayer,
             "show " + GuideLabel,
@@ -312,21 +314,72 @@ public class ProgressTests
             "show " + GuideLabel,
             "click UI/PoinsUI/Panel/LevelPoint/Background/Parent/LevelItem1",
             "frames 2",
+            "show " + GuideLabel,
             "click " + LevelTasks + "LevelTaskItem001",
             "frames 2",
+            "show " + GuideLabel,
             "show UI/PoinsUI/Panel/LevelPoint/DialogBox",
             "click UI/PoinsUI/Panel/LevelPoint/DialogBox",
-            "show UI/PoinsUI/Panel/LevelPoint/DialogBox"));
+            "frames 1",
+            "show UI/PoinsUI/Panel/LevelPoint/DialogBox",
+            "click UI/PoinsUI/Panel/LevelPoint/DialogBox",
+            "frames 1",
+            "show " + GuideLabel,
+            "click UI/PoinsUI/Panel/LevelPoint/CurSelectTask/EnsureButton",
+            "frames 3",
+            "show " + GuideLabel,
+            "click " + GuideMiddle,
+            "frames 2",
+            "show " + GuideLabel,
+            "click " + GuideMiddle,
+            "frames 2",
+            "show " + GuideLabel,
+            "frames 120",
+            "show " + GuideLabel,
+            "show UI/ResultPanel/RightPanel/resultpar",
+            "click " + GuideMiddle,
+            "frames 2",
+            "show " + GuideLabel,
+            "click UI/ResultPanel/BTN/closeBtn",
+            "frames 3",
+            "click UI/PoinsUI/ReturnButton",
+            "frames 3",
+            "show " + GuideLabel,
+            "click " + GuideMiddle,
+            "frames 1",
+            "show " + GuideLabel,
+            "click " + GuideMiddle,
+            "frames 1",
+            "show UI/Camera/Guide",
+            "click UI/GameMainUI/Panel/Building/Fight",
+            "frames 3",
+            "click UI/MapUI/Panel/MapButton1",
+            "frames 3",
+            "show UI/Camera/Guide"));
 
-        int map = output.IndexOf("clicked UI/GameMainUI/Panel/Building/Fight");
-        int points = output.IndexOf("clicked UI/MapUI/Panel/MapButton1");
-        Assert.Contains("GuideMask/Label: label \"点击闯关，开始新的冒险。\"", output.Substring(0, map));
-        Assert.Contains("GuideMask/Label: label \"这是世界地图，点击第一个区域。\"", output.Substring(map, points - map));
-        Assert.Contains("GuideMask/Label: label \"看看据点的任务，点击出发。\"", output.Substring(points));
+        string[] steps =
+        {
+            "点击闯关，开始新的冒险。", "这是世界地图，点击第一个区域。", "选择要攻打的据点。", "点击任务，听听村长怎么说。",
+            "点击对话继续。", "点击确定，出发去完成任务。", "战斗开始了，记得用宠物的技能。", "技能好了就拖到怪物身上。",
+            "打完所有怪物就胜利了。", "胜利后会得到金币、经验和道具。", "点击返回。", "回到主城可以培养宠物。",
+            "以后还可以和其他玩家的宠物对战。",
+        };
+        int at = 0;
+        foreach (string step in steps)
+        {
+            at = output.IndexOf("GuideMask/Label: label \"" + step + "\"", at);
+            Assert.True(at >= 0, "guide step not shown in order: " + step);
+        }
         Assert.Contains("DialogBox/Text: label \"年轻的驯兽师，欢迎来到森林村！\"", output);
         Assert.Contains("DialogBox/Panel/NpcName: label \"村长\"", output);
         Assert.Contains("DialogBox/Text: label \"我会守护好这里的。\"", output);
         Assert.Contains("DialogBox/PanelR/NpcName: label \"Rookie\"", output);
+        Assert.Contains("resultpar/result: sprite UI_jiesuan_002", output);
+        Assert.Equal(1, output.Split("send message: guide#next_step").Length - 1);
+        string after = output.Substring(output.IndexOf("send message: guide#next_step"));
+        Assert.Contains("clicked UI/MapUI/Panel/MapButton1", after);
+        Assert.DoesNotContain("GuideMask/Label:", after);
+        Assert.DoesNotContain("GuideMask/Top:", after);
         Assert.DoesNotContain("Exception", output);
     }
 
