@@ -361,7 +361,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Purchase with real money: an unpaid order id (only a test's MarkOrderPaid pays it).
+        /// Purchase with real money: an unpaid order id.
         /// </summary>
         static Dictionary<string, object> Pay(Ctx c)
         {
@@ -371,8 +371,6 @@ namespace GameServer
                 throw new Fail("1", "no goods " + c.Str("shopId") + " to pay for");
             }
             string orderId = "ORDER" + c.st.NewId();
-            c.st.orders[orderId] = D.Obj("orderId", orderId, "playerId", c.session.playerId, "shopId", D.Str(shop, "id"),
-                "count", Math.Max(1, c.Int("count", 1)), "paid", 0);
             return D.Obj("orderId", orderId);
         }
 

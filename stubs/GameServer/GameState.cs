@@ -30,7 +30,6 @@ namespace GameServer
         public readonly Dictionary<string, object> players;     // playerId -> player record
         public readonly List<object> accounts;
         public readonly List<object> others;                    // the other players of the world
-        public readonly Dictionary<string, Dictionary<string, object>> orders = new Dictionary<string, Dictionary<string, object>>();
         int m_nextId;
 
         public GameState(string seedFile)

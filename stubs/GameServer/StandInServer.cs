@@ -9,7 +9,7 @@
 // of the same cmd, built from one small in-memory world seeded from seed.json (accounts, the player "Hero", pets, items,
 // friends, mails, shop, tasks, levels, arena, events, ...) and the request's values, plus pushes (currency updates,
 // level-up, chat to the other connected players). It keeps no game rules beyond what a reply needs; purchases with real
-// money answer an unpaid order id, and only a test's own call to MarkOrderPaid pays one.
+// money answer an unpaid order id, and nothing pays one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -76,66 +76,6 @@ namespace GameServer
             }
             s_http = null;
             s_tcp = null;
-        }
-
-        /// <summary>
-        /// Marks a purchase with real money paid (for tests only; nothing in the game calls it): the goods' gold is
-        /// given to the buyer, who gets common#update_gold when connected. False when there is no such unpaid order.
-        /// </summary>
-        public static bool MarkOrderPaid(string orderId)
-        {
-            List<Outgoing> pushes = new List<Outgoing>();
-            lock (s_state.Lock)
-            {
-                Dictionary<string, object> order;
-                if (orderId == null || !s_state.orders.TryGetValue(orderId, out order) || D.Int(order, "paid") == 1)
-                {
-                    return false;
-                }
-                order["paid"] = 1;
-                Dictionary<string, object> rec = s_state.Record(D.Str(order, "playerId"));
-                Dictionary<string, object> shop = D.Find(D.List(s_state.seed, "shop"), "id", D.Str(order, "shopId"));
-                if (rec != null)
-                {
-                    Dictionary<string, object> player = D.Dic(rec, "player");
-                    D.Add(player, "gold", D.Int(shop, "payGold") * D.Int(order, "count", 1));
-                    foreach (Session session in Sessions())
-                    {
-                        if (session.playerId == D.Str(player, "playerId"))
-                        {
-                            pushes.Add(new Outgoing(session, "common#update_gold", D.Obj("gold", D.Int(player, "gold"))));
-                        }
-                    }
-                }
-                foreach (Outgoing push in pushes)
-                {
-                    push.Serialize();
-                }
-            }
-            foreach (Outgoing push in pushes)
-            {
-                push.Send();
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// The ids of the orders not paid yet (for tests).
-        /// </summary>
-        public static List<string> UnpaidOrders()
-        {
-            List<string> ids = new List<string>();
-            lock (s_state.Lock)
-            {
-                foreach (KeyValuePair<string, Dictionary<string, object>> kv in s_state.orders)
-                {
-                    if (D.Int(kv.Value, "paid") == 0)
-                    {
-                        ids.Add(kv.Key);
-                    }
-                }
-            }
-            return ids;
         }
 
         #region config

@@ -2,7 +2,6 @@
 // SDKMGR.ViewControl calls (PlatformInit, UserLogin, PPCenter, PPBuyGoods). It is not the game's code.
 // It answers the way the SDK does: a login sends "login#<session id>" to the SDKMesListen object's
 // Listen method (as the native side's UnitySendMessage would); a purchase is recorded and stays unpaid.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class PhoneSdk
@@ -19,9 +18,6 @@ public static class PhoneSdk
 
     /// <summary>True once PlatformInit ran.</summary>
     public static bool initialized;
-
-    /// <summary>Orders sent to billing (bill number -> price); none is ever paid by this stand-in.</summary>
-    public static readonly Dictionary<string, int> unpaidOrders = new Dictionary<string, int>();
 
     public static void PlatformInit()
     {
@@ -45,7 +41,6 @@ public static class PhoneSdk
     /// <summary>Opens a purchase; the stand-in never completes payment.</summary>
     public static void PPBuyGoods(string billNo, int price, int zoneid)
     {
-        unpaidOrders[billNo] = price;
         Debug.Log("[PhoneSdk] order " + billNo + " price " + price + " zone " + zoneid + ": unpaid");
     }
 
