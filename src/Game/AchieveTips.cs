@@ -45,7 +45,7 @@ public class AchieveTips : UIBass
             return;
         }
         m_num.text = count.ToString();
-        base.show();
+        gameObject.SetActive(true);
         if (gameGlobal.isshowManu)
         {
             play();
@@ -54,6 +54,11 @@ public class AchieveTips : UIBass
         {
             stop();
         }
+    }
+
+    public override void hide()
+    {
+        gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class EvoTips : UIBass
         }
 
         UIEventListener.Get(transform.FindChild("OkButton").gameObject).onClick += OnClick;
-        show();
+        gameObject.SetActive(true);
     }
 
     private void OnClick(GameObject go)

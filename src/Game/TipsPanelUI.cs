@@ -129,12 +129,12 @@ public class TipsPanelUI : UIBass
         {
             m_lastObj.SetActive(false);
         }
-        base.show();
+        gameObject.SetActive(true);
     }
 
     public override void hide()
     {
-        base.hide();
+        gameObject.SetActive(false);
         HideAllPanel();
         if (m_lastObj != null)
         {

@@ -3,6 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// 界面基类：加载界面用到的资源，显示与隐藏
+/// 显示一个界面时关掉当前界面；关掉的界面销毁，再打开时重新加载（弹出框不经过这里）
 /// </summary>
 public class UIBass : MonoBehaviour
 {
@@ -22,6 +23,10 @@ public class UIBass : MonoBehaviour
     public virtual void show()
     {
         //当前界面（宠物信息等弹出界面会先隐藏它，战斗技能取它加载的资源）
+        if (gameGlobal.g_curPage != null && gameGlobal.g_curPage != this)
+        {
+            gameGlobal.g_curPage.hide();
+        }
         gameGlobal.g_lastPage = gameGlobal.g_curPage;
         gameGlobal.g_curPage = this;
         gameObject.SetActive(true);
@@ -30,6 +35,7 @@ public class UIBass : MonoBehaviour
     public virtual void hide()
     {
         gameObject.SetActive(false);
+        Destroy(gameObject);
     }
 
     /// <summary>

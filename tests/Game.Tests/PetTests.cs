@@ -309,7 +309,6 @@ public class PetTests
     {
         string seats = Formation + "Mainfram/Pet/PetList/";
         string list = Formation + "PVXSelectUI/Panel/AllItems/";
-        // the formation left with Return stays open beneath the main screen: the reopened one is the second
         string output = HostRun.Run(Play(
             "click UI/GameMainUI/Panel/BotPanel/Bot/BotManu/5Team",
             "frames 3",
@@ -325,14 +324,14 @@ public class PetTests
             "frames 3",
             "click UI/GameMainUI/Panel/BotPanel/Bot/BotManu/5Team",
             "frames 3",
-            "show UI/FormationUI#2/title",
-            "show UI/FormationUI#2/PVXSelectUI/Panel/AllItems",
-            "click UI/FormationUI#2/TypeButton/PVPButton",
+            "show UI/FormationUI/title",
+            "show UI/FormationUI/PVXSelectUI/Panel/AllItems",
+            "click UI/FormationUI/TypeButton/PVPButton",
             "frames 2",
-            "show UI/FormationUI#2/PVXSelectUI/Panel/AllItems"));
+            "show UI/FormationUI/PVXSelectUI/Panel/AllItems"));
 
         string reopened = output.Substring(output.LastIndexOf("clicked UI/GameMainUI/Panel/BotPanel/Bot/BotManu/5Team")).Replace("\r", "");
-        string pve = reopened.Substring(0, reopened.IndexOf("clicked UI/FormationUI#2/TypeButton/PVPButton"));
+        string pve = reopened.Substring(0, reopened.IndexOf("clicked UI/FormationUI/TypeButton/PVPButton"));
         string pvp = reopened.Substring(pve.Length);
         Assert.Contains("title/Label: label \"1170\"", pve);
         Assert.Contains(Fighting("lv5"), pve);
@@ -344,7 +343,7 @@ public class PetTests
     // A pet of the reopened formation's list that carries the fight mark.
     static string Fighting(string lv)
     {
-        string item = "UI/FormationUI#2/PVXSelectUI/Panel/AllItems/CommonPetItem/Out/";
+        string item = "UI/FormationUI/PVXSelectUI/Panel/AllItems/CommonPetItem/Out/";
         return item + "fight: sprite chuzhan\n" + item + "lv: label \"" + lv + "\"";
     }
 }

@@ -299,10 +299,10 @@ public class ProgressTests
 
     // Job 40: a new player's first entry runs the guide from the main screen through the map, the level's task
     // talk, a fight, its result and back to the main screen: each step shows its line from the guide table and
-    // the click it waits for goes on; the last step sends the server the new step once, and the mask is not
-    // shown again when the main screen and the map check the guide next.
+    // the click it waits for goes on; the stage's last step sends the server the new step once, the main screen
+    // shows no mask after it, and the next stage starts when the level points open again.
     [Fact]
-    public void ANewPlayersGuideRunsToItsEndAndIsNotShownAgain()
+    public void ANewPlayersGuideRunsItsFirstStageAndTheNextStartsOnTheMap()
     {
         string output = HostRun.Run(Lines.Of(NewPlayer,
             "show " + GuideLabel,
@@ -342,6 +342,7 @@ public class ProgressTests
             "show " + GuideLabel,
             "click UI/ResultPanel/BTN/closeBtn",
             "frames 3",
+            "show " + GuideLabel,
             "click UI/PoinsUI/ReturnButton",
             "frames 3",
             "show " + GuideLabel,
@@ -355,13 +356,13 @@ public class ProgressTests
             "frames 3",
             "click UI/MapUI/Panel/MapButton1",
             "frames 3",
-            "show UI/Camera/Guide"));
+            "show " + GuideLabel));
 
         string[] steps =
         {
             "点击闯关，开始新的冒险。", "这是世界地图，点击第一个区域。", "选择要攻打的据点。", "点击任务，听听村长怎么说。",
             "点击对话继续。", "点击确定，出发去完成任务。", "战斗开始了，记得用宠物的技能。", "技能好了就拖到怪物身上。",
-            "打完所有怪物就胜利了。", "胜利后会得到金币、经验和道具。", "点击返回。", "回到主城可以培养宠物。",
+            "打完所有怪物就胜利了。", "胜利后会得到金币、经验和道具。", "点击关闭，回到地图。", "点击返回。", "回到主城可以培养宠物。",
             "以后还可以和其他玩家的宠物对战。",
         };
         int at = 0;
@@ -377,9 +378,8 @@ public class ProgressTests
         Assert.Contains("resultpar/result: sprite UI_jiesuan_002", output);
         Assert.Equal(1, output.Split("send message: guide#next_step").Length - 1);
         string after = output.Substring(output.IndexOf("send message: guide#next_step"));
-        Assert.Contains("clicked UI/MapUI/Panel/MapButton1", after);
-        Assert.DoesNotContain("GuideMask/Label:", after);
-        Assert.DoesNotContain("GuideMask/Top:", after);
+        Assert.DoesNotContain("GuideMask/Label:", after.Substring(0, after.IndexOf("clicked UI/MapUI/Panel/MapButton1")));
+        Assert.Contains("GuideMask/Label: label \"点击新的据点。\"", after);
         Assert.DoesNotContain("Exception", output);
     }
 
