@@ -42,6 +42,5 @@ public class EvoTips : UIBass
     {
         AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips(MuscClip.MusicClipMgr.MusicType.ClickButtonSound);
         hide();
-        Destroy(gameObject);
     }
 }
