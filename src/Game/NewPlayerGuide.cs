@@ -56,6 +56,9 @@ public class NewPlayerGuide : AppUtility.Singleton<NewPlayerGuide>, IEvent
     // 等进入地图后再按步数继续的标记
     public const int GUIDE_WAIT_MAP = 10001;
 
+    // 等回到主城再按步数继续的标记
+    public const int GUIDE_WAIT_MAIN = 10000;
+
     // 等进入招募界面的标记
     public const int GUIDE_WAIT_RECRUIT = 10007;
 
@@ -208,10 +211,23 @@ public class NewPlayerGuide : AppUtility.Singleton<NewPlayerGuide>, IEvent
     }
 
     /// <summary>
-    /// 检查：当前步骤还没显示就显示；已显示就进入下一步。没有步骤时看有没有要提示的可选引导
+    /// 检查：主线停了就继续，在主城开始的段回到主城才开始；当前步骤还没显示就显示；已显示就进入下一步。没有步骤时看有没有要提示的可选引导
     /// </summary>
     protected void Check()
     {
+        // 选宠结束时停了引导，回到主城后按服务器进度继续主线，主城那段从200开始
+        if (!isGuide && m_Webstep < GUIDE_WEB_STEP_END)
+        {
+            Set();
+            if (m_Webstep < 2 && curGuide < 200)
+            {
+                curGuide = 200;
+            }
+        }
+        if (curGuide == GUIDE_WAIT_MAIN && gameGlobal.g_curPage == gameGlobal.g_mainUI)
+        {
+            curGuide = (m_Webstep + 1) * 100;
+        }
         if (curGuide != m_showGuide && GetGuideData(curGuide) != null)
         {
             ShowStep(curGuide);
@@ -267,7 +283,7 @@ public class NewPlayerGuide : AppUtility.Singleton<NewPlayerGuide>, IEvent
 
     /// <summary>
     /// 一段主线开始前等待的步骤：前两段从主城开始(主城界面跳到200)，
-    /// 招募那段等进招募界面(10007)，在主城开始的段直接等显示第一步，其余等进入地图(10001)
+    /// 招募那段等进招募界面(10007)，在主城开始的段等回到主城(10000)，其余等进入地图(10001)
     /// </summary>
     protected int WaitStep()
     {
@@ -281,7 +297,7 @@ public class NewPlayerGuide : AppUtility.Singleton<NewPlayerGuide>, IEvent
         }
         if (m_Webstep == 5 || m_Webstep == 7 || m_Webstep == 8)
         {
-            return (m_Webstep + 1) * 100;
+            return GUIDE_WAIT_MAIN;
         }
         return GUIDE_WAIT_MAP;
     }

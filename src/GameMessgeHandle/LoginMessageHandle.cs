@@ -62,7 +62,7 @@ namespace GameMessgeHandle
         }
 
         /// <summary>
-        /// 角色登录：保存角色、宠物和背包数据，进入主界面
+        /// 角色登录：保存角色、宠物和背包数据，进入主界面(新玩家先选宠物)
         /// </summary>
         public static void PlayerLogin(string errorCode, object data)
         {
@@ -94,7 +94,16 @@ namespace GameMessgeHandle
                 {
                     gameGlobal.g_SelectPlayerUI.hide();
                 }
-                gameGlobal.GameMainShow();
+                if (GameDataCenter.GetInstance().playerData.webStep == 0 && GameDataCenter.GetInstance().petBassList.Count == 0)
+                {
+                    // 新玩家还没有宠物：先看开场介绍，再从引导给的宠物里选一只，选好后进入主界面
+                    main.SendNetMessage(BuildingMessageRegister.GUIDE_SELECT_PET_LIST, null);
+                    gameGlobal.g_petSelect.show();
+                }
+                else
+                {
+                    gameGlobal.GameMainShow();
+                }
             }
         }
     }

@@ -128,8 +128,8 @@ public class AccountAndPlayerTests
         Assert.DoesNotContain("LoginPanel/scale", afterLogout);
     }
 
-    // Job 6: an account without a player creates one: profession and name go to the server, and the
-    // main screen shows the new player with the head of the picked profession.
+    // Job 6: an account without a player creates one: profession and name go to the server, and after the
+    // guide's pet choice the main screen shows the new player with the head of the picked profession.
     [Fact]
     public void CreatingAPlayerEntersTheMainScreen()
     {
@@ -137,6 +137,9 @@ public class AccountAndPlayerTests
             "click UI/NewPlayerCreat/Buttons/G",
             "type UI/NewPlayerCreat/Input Lucy",
             "click UI/NewPlayerCreat/Button",
+            "frames 10",
+            "click UI/Selectpet/Pet/Pet/0/10021/root/creature",
+            "click UI/Selectpet/Pet/Button",
             "frames 10",
             "show UI/GameMainUI/Panel/CharacterSheet"));
 

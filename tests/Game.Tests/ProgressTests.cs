@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 // Jobs 34 to 40: tasks, achievements, activities, sign-in, liveness, handbook and the new-player guide, from the host.
@@ -297,66 +298,87 @@ public class ProgressTests
     const string GuideLabel = "UI/Camera/Guide/Panel/GuideMask/Label";
     const string GuideMiddle = "UI/Camera/Guide/Panel/GuideMask/Middle";
 
-    // Job 40: a new player's first entry runs the guide from the main screen through the map, the level's task
-    // talk, a fight, its result and back to the main screen: each step shows its line from the guide table and
-    // the click it waits for goes on; the stage's last step sends the server the new step once, the main screen
-    // shows no mask after it, and the next stage starts when the level points open again.
+    // Each typed line of the guide's run, followed by a look at the guide's line.
+    static string[] Guided(params string[] lines)
+    {
+        List<string> all = new List<string>();
+        foreach (string line in lines)
+        {
+            all.Add(line);
+            all.Add("show " + GuideLabel);
+        }
+        return all.ToArray();
+    }
+
+    // A fight on the level point, going on from its guide steps that wait for a click.
+    static string[] Fight(string point, int guideClicks)
+    {
+        List<string> clicks = new List<string>();
+        for (int i = 0; i < guideClicks; i++)
+        {
+            clicks.AddRange(Next);
+        }
+        return Lines.Of(
+            "click UI/PoinsUI/Panel/LevelPoint/Background/Parent/" + point, "frames 2",
+            "click UI/PoinsUI/Panel/LevelPoint/CurLevelTaskList/Attack/Attack", "frames 3",
+            clicks, "frames 70", "frames 1500",
+            "show UI/ResultPanel/RightPanel/resultpar",
+            "click UI/ResultPanel/BTN/closeBtn", "frames 3");
+    }
+
+    static readonly string[] ToLevelPoints =
+    {
+        "click UI/GameMainUI/Panel/Building/Fight", "frames 3", "click UI/MapUI/Panel/MapButton1", "frames 3",
+    };
+
+    static readonly string[] Next = { "click " + GuideMiddle, "frames 2" };
+
+    // Job 40: a new player first picks a pet from the guide's list after the opening movie; then the guide runs
+    // its nine stages from the main screen: the map, the level's task talk, six won fights, the pet upgrade,
+    // recruiting and the formation. Each step shows its line from the guide table and the click it waits for goes
+    // on; each stage's end sends the server the new step once, and after the last one the mask is gone.
     [Fact]
-    public void ANewPlayersGuideRunsItsFirstStageAndTheNextStartsOnTheMap()
+    public void ANewPlayersGuideRunsFromThePetChoiceToItsEnd()
     {
         string output = HostRun.Run(Lines.Of(NewPlayer,
+            "frames 5",
+            "show UI/Selectpet/Pet/Pet/0/Name",
+            "click UI/Selectpet/Pet/Pet/0/10021/root/creature",
+            "click UI/Selectpet/Pet/Button",
+            "frames 10",
             "show " + GuideLabel,
-            "click UI/GameMainUI/Panel/Building/Fight",
-            "frames 3",
-            "show " + GuideLabel,
-            "click UI/MapUI/Panel/MapButton1",
-            "frames 3",
-            "show " + GuideLabel,
-            "click UI/PoinsUI/Panel/LevelPoint/Background/Parent/LevelItem1",
-            "frames 2",
-            "show " + GuideLabel,
-            "click " + LevelTasks + "LevelTaskItem001",
-            "frames 2",
-            "show " + GuideLabel,
-            "show UI/PoinsUI/Panel/LevelPoint/DialogBox",
-            "click UI/PoinsUI/Panel/LevelPoint/DialogBox",
-            "frames 1",
-            "show UI/PoinsUI/Panel/LevelPoint/DialogBox",
-            "click UI/PoinsUI/Panel/LevelPoint/DialogBox",
-            "frames 1",
-            "show " + GuideLabel,
-            "click UI/PoinsUI/Panel/LevelPoint/CurSelectTask/EnsureButton",
-            "frames 3",
-            "show " + GuideLabel,
-            "click " + GuideMiddle,
-            "frames 2",
-            "show " + GuideLabel,
-            "click " + GuideMiddle,
-            "frames 2",
-            "show " + GuideLabel,
-            "frames 120",
-            "show " + GuideLabel,
-            "show UI/ResultPanel/RightPanel/resultpar",
-            "click " + GuideMiddle,
-            "frames 2",
-            "show " + GuideLabel,
-            "click UI/ResultPanel/BTN/closeBtn",
-            "frames 3",
-            "show " + GuideLabel,
-            "click UI/PoinsUI/ReturnButton",
-            "frames 3",
-            "show " + GuideLabel,
-            "click " + GuideMiddle,
-            "frames 1",
-            "show " + GuideLabel,
-            "click " + GuideMiddle,
-            "frames 1",
-            "show UI/Camera/Guide",
-            "click UI/GameMainUI/Panel/Building/Fight",
-            "frames 3",
-            "click UI/MapUI/Panel/MapButton1",
-            "frames 3",
-            "show " + GuideLabel));
+            Guided(Lines.Of(ToLevelPoints,
+                "click UI/PoinsUI/Panel/LevelPoint/Background/Parent/LevelItem1", "frames 2",
+                "click " + LevelTasks + "LevelTaskItem001", "frames 2",
+                "show UI/PoinsUI/Panel/LevelPoint/DialogBox",
+                "click UI/PoinsUI/Panel/LevelPoint/DialogBox", "frames 1",
+                "show UI/PoinsUI/Panel/LevelPoint/DialogBox",
+                "click UI/PoinsUI/Panel/LevelPoint/DialogBox", "frames 1",
+                "click UI/PoinsUI/Panel/LevelPoint/CurSelectTask/EnsureButton", "frames 3",
+                Next, Next, "frames 1500", "show UI/ResultPanel/RightPanel/resultpar", Next,
+                "click UI/ResultPanel/BTN/closeBtn", "frames 3",
+                "click UI/PoinsUI/ReturnButton", "frames 3", Next, Next,
+                ToLevelPoints, Fight("LevelItem2", 1),
+                Fight("LevelItem2", 2),
+                Fight("LevelItem3", 1),
+                "click UI/PoinsUI/ReturnButton", "frames 3",
+                "click UI/GameMainUI/Panel/BotPanel/Bot/BotManu/3StrengthenPet", "frames 5",
+                "click UI/PetStrengthUI/ViewPet/Panel/Grid/0", "frames 2",
+                "click UI/PetStrengthUI/NGUIPixelFix/UpGrade/ViewPet/SelectPetPanel/Grid/0", "frames 1",
+                "click UI/PetStrengthUI/NGUIPixelFix/UpGrade/Result/NoChange/Button", "frames 40", Next,
+                "click UI/PetStrengthUI/NGUIPixelFix/moneyOBj/ReturnButton", "frames 3",
+                "click UI/GameMainUI/Panel/Building/PetTower", "frames 3",
+                "click UI/PetRecruitPetPanel/LeftBottom/RecruitButton", "frames 60",
+                "click UI/PetRecruitPetPanel/PetInfo/EnSure", "frames 3",
+                "click UI/PetRecruitPetPanel/RightTop/goBack", "frames 3",
+                "click UI/GameMainUI/Panel/BotPanel/Bot/BotManu/5Team", "frames 3",
+                "click UI/FormationUI/Mainfram/Pet/PetList/PetItem2", "frames 1",
+                "click UI/FormationUI/PVXSelectUI/Panel/AllItems/CommonPetItem#3", "frames 1",
+                "click UI/FormationUI/Mainfram/Pet/PetList/PetItem2", "frames 1",
+                "click UI/FormationUI/title/Return", "frames 3",
+                ToLevelPoints, Fight("LevelItem3", 1),
+                Fight("LevelItem3", 1), Next,
+                "click UI/PoinsUI/ReturnButton", "frames 3"))));
 
         string[] steps =
         {
@@ -364,6 +386,15 @@ public class ProgressTests
             "点击对话继续。", "点击确定，出发去完成任务。", "战斗开始了，记得用宠物的技能。", "技能好了就拖到怪物身上。",
             "打完所有怪物就胜利了。", "胜利后会得到金币、经验和道具。", "点击关闭，回到地图。", "点击返回。", "回到主城可以培养宠物。",
             "以后还可以和其他玩家的宠物对战。",
+            "点击新的据点。", "点击出发。", "这一关的怪物更强，注意宠物的气血。", "加油，打败所有怪物！",
+            "有任务的据点上有标记，点击它。", "点击出发去完成任务。", "打败任务要求的怪物就能完成任务。", "战斗中可以随时暂停。", "加油！",
+            "新的据点开放了，点击它。", "点击出发。", "替补宠物可以拖到出战宠物上换下它。", "加油！",
+            "点击宠物强化，让宠物变得更强。", "选择要强化的宠物。", "选择要吃掉的宠物。", "点击升级。", "宠物升级了，攻击和气血都提高了。",
+            "点击收宠塔招募新的宠物。", "点击招募。", "得到了新的宠物！", "点击确定。",
+            "点击队伍，安排出战的宠物。", "点击一个阵位。", "选一只新宠物放上阵位。",
+            "点击闯关，去完成任务。", "点击区域。", "点击有任务的据点。", "点击出发去完成任务。", "打败任务的怪物。", "加油！",
+            "选择一个据点，再打一场。", "点击出发。", "宠物会自己攻击，技能好了就拖到怪物身上。", "战斗结束后会回到地图。",
+            "地图上还有更多据点等你挑战。", "恭喜你完成了新手引导，去冒险吧！",
         };
         int at = 0;
         foreach (string step in steps)
@@ -371,16 +402,32 @@ public class ProgressTests
             at = output.IndexOf("GuideMask/Label: label \"" + step + "\"", at);
             Assert.True(at >= 0, "guide step not shown in order: " + step);
         }
+        Assert.Contains("send message: guide#select_pet_list", output);
+        Assert.Contains("Pet/Pet/0/Name: label \"冰原狼\"", output);
         Assert.Contains("DialogBox/Text: label \"年轻的驯兽师，欢迎来到森林村！\"", output);
-        Assert.Contains("DialogBox/Panel/NpcName: label \"村长\"", output);
-        Assert.Contains("DialogBox/Text: label \"我会守护好这里的。\"", output);
         Assert.Contains("DialogBox/PanelR/NpcName: label \"Rookie\"", output);
-        Assert.Contains("resultpar/result: sprite UI_jiesuan_002", output);
-        Assert.Equal(1, output.Split("send message: guide#next_step").Length - 1);
-        string after = output.Substring(output.IndexOf("send message: guide#next_step"));
-        Assert.DoesNotContain("GuideMask/Label:", after.Substring(0, after.IndexOf("clicked UI/MapUI/Panel/MapButton1")));
-        Assert.Contains("GuideMask/Label: label \"点击新的据点。\"", after);
+        Assert.Equal(6, output.Split("resultpar/result: sprite UI_jiesuan_001").Length - 1);
+        Assert.Equal(9, output.Split("send message: guide#next_step").Length - 1);
+        string after = output.Substring(output.LastIndexOf("send message: guide#next_step"));
+        Assert.DoesNotContain("GuideMask/Label:", after);
+        Assert.Contains("clicked UI/PoinsUI/ReturnButton", after);
         Assert.DoesNotContain("Exception", output);
+    }
+
+    // Job 40: the pet choice's button sends nothing until a pet is picked; its tip asks for one.
+    [Fact]
+    public void ThePetChoiceWantsAPetPicked()
+    {
+        string output = HostRun.Run(Lines.Of(NewPlayer,
+            "frames 5",
+            "click UI/Selectpet/Pet/Button",
+            "frames 1",
+            "show UI Root (2D)/Camera/Anchor/Panel/TipOneButtom",
+            "show UI/Selectpet/Pet")).Replace("\r", "");
+
+        Assert.Contains("TipOneButtom/Label: label \"Pleast select a Pet\"", output);
+        Assert.DoesNotContain("send message: guide#select\n", output);
+        Assert.Contains("UI/Selectpet/Pet/Button: button", output);
     }
 
     // Job 40: a player whose guide is done (the server's step at its end) gets no guide mask.
