@@ -336,7 +336,8 @@ public class ProgressTests
     // Job 40: a new player first picks a pet from the guide's list after the opening movie; then the guide runs
     // its nine stages from the main screen: the map, the level's task talk, six won fights, the pet upgrade,
     // recruiting and the formation. Each step shows its line from the guide table and the click it waits for goes
-    // on; each stage's end sends the server the new step once, and after the last one the mask is gone.
+    // on; each stage's end sends the server the new step once, and after the last one the mask is gone, also
+    // when the player logs in again.
     [Fact]
     public void ANewPlayersGuideRunsFromThePetChoiceToItsEnd()
     {
@@ -378,7 +379,15 @@ public class ProgressTests
                 "click UI/FormationUI/title/Return", "frames 3",
                 ToLevelPoints, Fight("LevelItem3", 1),
                 Fight("LevelItem3", 1), Next,
-                "click UI/PoinsUI/ReturnButton", "frames 3"))));
+                "click UI/PoinsUI/ReturnButton", "frames 3")),
+            "sdk off#",
+            "frames 10",
+            "click UI/LoginUIPanel/LoginButton",
+            "frames 5",
+            "click UI/LoginPanel/scale/LoginSuccess/EnterBtn",
+            "frames 10",
+            "show UI/GameMainUI/Panel/CharacterSheet",
+            "show " + GuideLabel));
 
         string[] steps =
         {
@@ -411,6 +420,7 @@ public class ProgressTests
         string after = output.Substring(output.LastIndexOf("send message: guide#next_step"));
         Assert.DoesNotContain("GuideMask/Label:", after);
         Assert.Contains("clicked UI/PoinsUI/ReturnButton", after);
+        Assert.Contains("CharacterSheet/UserNameLabel: label \"Rookie\"", after.Substring(after.IndexOf("sdk sent off#")));
         Assert.DoesNotContain("Exception", output);
     }
 
