@@ -123,7 +123,8 @@ public class BuildingTowerUp : UIBass
     /// </summary>
     public void UpdateBuildDate(BuildDto buildInfo)
     { 
-    
+        m_CurBuildDto = buildInfo;
+        UpdateMoney();
     }
 
     public void UpdateUI(BuildDto buildDto)

@@ -248,7 +248,6 @@ namespace GameServer
         static List<object> GivePetExp(Ctx c, int exp)
         {
             List<object> pets = new List<object>();
-            int perLevel = D.Int(c.st.seed, "petExpPerLevel", 50);
             foreach (Dictionary<string, object> entry in D.Dics(D.List(c.st.Pack(c.Rec, 0), "pets")))
             {
                 Dictionary<string, object> pet = c.st.Pet(c.Rec, D.Str(entry, "id"));
@@ -256,13 +255,7 @@ namespace GameServer
                 {
                     continue;
                 }
-                D.Add(pet, "curExp", exp);
-                while (D.Int(pet, "curExp") >= D.Int(pet, "maxExp") && D.Int(pet, "maxExp") > 0)
-                {
-                    D.Add(pet, "curExp", -D.Int(pet, "maxExp"));
-                    D.Add(pet, "lv", 1);
-                    pet["maxExp"] = D.Int(pet, "lv") * perLevel;
-                }
+                AddPetExp(c.st, pet, exp, D.Int(c.Player, "lv") + 5);
                 pets.Add(c.st.PetDic(c.Rec, pet));
             }
             return pets;

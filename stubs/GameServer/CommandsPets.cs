@@ -11,7 +11,9 @@ namespace GameServer
 
         static Dictionary<string, object> Build(Ctx c)
         {
-            Dictionary<string, object> build = D.Find(D.List(c.Rec, "builds"), "id", c.Str("buildId"));
+            // The tower page (BuildingTowerUp) names no building: it is about the player's tower (type 2).
+            Dictionary<string, object> build = c.Str("buildId") == null ? D.Find(D.List(c.Rec, "builds"), "type", 2)
+                : D.Find(D.List(c.Rec, "builds"), "id", c.Str("buildId"));
             if (build == null)
             {
                 throw new Fail("1", "no building " + c.Str("buildId"));
@@ -20,7 +22,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A building goes up one level for its price in gold.
+        /// A building goes up one level for its price in gold, and waits its upgradeTime (cdEndTime) after it.
         /// </summary>
         static Dictionary<string, object> UpgradeBuild(Ctx c)
         {
@@ -31,12 +33,21 @@ namespace GameServer
             }
             c.Pay("gold", D.Int(build, "upgradeRequestGold"));
             D.Add(build, "lv", 1);
+            build["cdEndTime"] = (GameState.Now() + D.Long(build, "upgradeTime")).ToString();
             return D.Obj("buildDto", D.CopyOf(build));
         }
 
+        /// <summary>
+        /// Ends a building's wait for the price the client shows for it (the building's money, TowerPage).
+        /// </summary>
         static Dictionary<string, object> ClearBuildCd(Ctx c)
         {
-            Build(c)["cdEndTime"] = "0";
+            Dictionary<string, object> build = Build(c);
+            if (D.Long(build, "cdEndTime") > GameState.Now())
+            {
+                c.Pay("money", D.Int(build, "money"));
+            }
+            build["cdEndTime"] = "0";
             return Empty(c);
         }
 
@@ -137,20 +148,36 @@ namespace GameServer
             return D.Obj("petDto", c.st.PetDic(c.Rec, MyPet(c, c.Str("petId"))));
         }
 
-        static void AddPetExp(GameState st, Dictionary<string, object> pet, int exp)
+        /// <summary>
+        /// Adds exp to a pet: it goes up the levels of the expupgrade table as far as maxLv.
+        /// </summary>
+        static void AddPetExp(GameState st, Dictionary<string, object> pet, int exp, int maxLv)
         {
-            int perLevel = D.Int(st.seed, "petExpPerLevel", 50);
             D.Add(pet, "curExp", exp);
-            while (D.Int(pet, "maxExp") > 0 && D.Int(pet, "curExp") >= D.Int(pet, "maxExp"))
+            while (D.Int(pet, "lv") < maxLv && D.Int(pet, "curExp") >= st.PetExpNeed(D.Int(pet, "lv")))
             {
-                D.Add(pet, "curExp", -D.Int(pet, "maxExp"));
+                D.Add(pet, "curExp", -st.PetExpNeed(D.Int(pet, "lv")));
                 D.Add(pet, "lv", 1);
-                pet["maxExp"] = D.Int(pet, "lv") * perLevel;
             }
+            pet["maxExp"] = st.PetExpNeed(D.Int(pet, "lv"));
         }
 
         /// <summary>
-        /// A pet eats others: their exp (30 a level + 20 each) goes to it, they are gone.
+        /// All the exp a pet holds: the table's exp of each level below its own, and its curExp.
+        /// </summary>
+        static int PetAllExp(GameState st, Dictionary<string, object> pet)
+        {
+            int exp = D.Int(pet, "curExp");
+            for (int lv = 1; lv < D.Int(pet, "lv"); lv++)
+            {
+                exp += st.PetExpNeed(lv);
+            }
+            return exp;
+        }
+
+        /// <summary>
+        /// A pet eats others, by the rule PetUpgrade previews: each gives starLv * starLv * 700 / 2 and 0.8 of all its
+        /// exp, for 1.1 of that exp in gold; the pet levels by the table up to the player's level + 5.
         /// </summary>
         static Dictionary<string, object> EatPet(Ctx c)
         {
@@ -164,10 +191,12 @@ namespace GameServer
             int exp = 0;
             foreach (string id in eaten)
             {
-                exp += D.Int(c.st.Pet(c.Rec, id), "lv") * 30 + 20;
+                Dictionary<string, object> food = c.st.Pet(c.Rec, id);
+                exp += (int)(D.Int(food, "starLv") * D.Int(food, "starLv") * 700 / 2 + PetAllExp(c.st, food) * 0.8f);
             }
+            c.Pay("gold", (int)(exp * 1.1f));
             c.st.RemovePets(c.Rec, eaten);
-            AddPetExp(c.st, pet, exp);
+            AddPetExp(c.st, pet, exp, D.Int(c.Player, "lv") + 5);
             return D.Obj("petDto", c.st.PetDic(c.Rec, pet), "eatPetIds", new List<object>(eaten));
         }
 
@@ -347,18 +376,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sells pets for gold (petSellPrice a level each).
+        /// Sells pets for gold, by the rule SellPetPanel shows: (700 * starLv * starLv / 2 + all its exp) / 1.2 each.
         /// </summary>
         static Dictionary<string, object> SoldPet(Ctx c)
         {
             List<string> ids = D.Strs(D.Get(c.req, "petIds"));
-            int gold = 0;
+            float gold = 0;
             foreach (string id in ids)
             {
-                gold += D.Int(MyPet(c, id), "lv") * D.Int(c.st.seed, "petSellPrice", 50);
+                Dictionary<string, object> pet = MyPet(c, id);
+                gold += (700 * D.Int(pet, "starLv") * D.Int(pet, "starLv") / 2 + PetAllExp(c.st, pet)) / 1.2f;
             }
             c.st.RemovePets(c.Rec, ids);
-            D.Add(c.Player, "gold", gold);
+            D.Add(c.Player, "gold", (int)gold);
             return D.Obj("petIds", new List<object>(ids));
         }
 

@@ -51,6 +51,15 @@ namespace GameServer
             return m_nextId.ToString();
         }
 
+        /// <summary>
+        /// The exp a pet needs from a level to the next: the client's expupgrade table (row lv * 10 + 2), as the seed's petExpNeed.
+        /// </summary>
+        public int PetExpNeed(int lv)
+        {
+            List<object> need = D.List(seed, "petExpNeed");
+            return D.Int(need[Math.Min(Math.Max(lv, 1), need.Count) - 1]);
+        }
+
         public static long Now()
         {
             return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -124,7 +133,7 @@ namespace GameServer
             D.Fill(pet, D.Dic(Table("defaults"), "pet"));
             if (!pet.ContainsKey("maxExp"))
             {
-                pet["maxExp"] = D.Int(pet, "lv", 1) * D.Int(seed, "petExpPerLevel", 50);
+                pet["maxExp"] = PetExpNeed(D.Int(pet, "lv", 1));
             }
             foreach (Dictionary<string, object> equip in D.Dics(pet["equipmentDtoList"]))
             {

@@ -173,13 +173,7 @@ public class AccountAndPlayerTests
     public void PlayerInfoShowsTheHeroAfterALostFight()
     {
         const string Info = "UI/NewPlayerUI";
-        string output = HostRun.Run(Lines.Of(LogInAs("tester"),
-            "click UI/GameMainUI/Panel/Building/City",
-            "frames 5",
-            "click UI/FuBenSelectPanel/scale/right/enterBtn",
-            "frames 5",
-            "click UI/FuBenLevel/LevelPoints/Points/point2",
-            "frames 1200",
+        string output = HostRun.Run(Lines.Of(LogInAs("tester"), WorldAndFightTests.LostFight,
             "click UI/ResultPanel/FailPanel/hero",
             "frames 5",
             "show " + Info,
@@ -198,8 +192,8 @@ public class AccountAndPlayerTests
         Assert.Contains("no active object at " + Info, output);
     }
 
-    // Job 8: an equipment's tip in the package shows the player's item from the server with its table values;
-    // closing the tip (Job 42, TipsPanelUI) brings the package back.
+    // Job 8: an equipment's tip in the package shows the player's item from the server with its table values (an
+    // armour with no crit shows its life); closing the tip (Job 42, TipsPanelUI) brings the package back.
     [Fact]
     public void PlayerEquipmentTipShowsItsTableValues()
     {
@@ -213,7 +207,10 @@ public class AccountAndPlayerTests
             "show UI/PackageUIPanel/View",
             "click " + Tips + "/CloseButton",
             "show " + Tips,
-            "show UI/PackageUIPanel/View/Panel/PackageGrid/200001"));
+            "show UI/PackageUIPanel/View/Panel/PackageGrid/200001",
+            "click UI/PackageUIPanel/View/Panel/PackageGrid/200002",
+            "click UI/PackageUIPanel/View/Panel/Poptip/PopUpGameObject/Info",
+            "show " + Tips));
 
         Assert.Contains("playerWeaponPanel/name: label \"[00ff00]铁剑\"", output);
         Assert.Contains("playerWeaponPanel/part: label \"武器\"", output);
@@ -224,6 +221,7 @@ public class AccountAndPlayerTests
         Assert.Contains("no active object at UI/PackageUIPanel/View\n", output.Replace("\r", ""));
         Assert.Contains("no active object at " + Tips, output);
         Assert.Contains("PackageGrid/200001/PackageSprite: sprite item_01", output);
+        Assert.Contains("playerWeaponPanel/attack: label \"生  命：120\"", output);
     }
 
     // Job 41: the login screen and the main screen each play their own music on the camera; a button plays its

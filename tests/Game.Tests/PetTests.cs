@@ -66,7 +66,8 @@ public class PetTests
         Assert.DoesNotContain("ViewPet/Panel/Grid/3", sorted);
     }
 
-    // Job 10: a pet eats two others; the server's new level shows in the result panel and the eaten pets are gone.
+    // Job 10: a pet eats two others; the level and gold cost that the page previews from the exp table are what the
+    // server gives and takes, the result panel shows the new level and the eaten pets are gone.
     [Fact]
     public void UpgradeEatsTheSelectedPetsAndShowsTheNewLevel()
     {
@@ -75,16 +76,20 @@ public class PetTests
             "frames 2",
             "click " + Pets + "NGUIPixelFix/UpGrade/ViewPet/SelectPetPanel/Grid/0",
             "click " + Pets + "NGUIPixelFix/UpGrade/ViewPet/SelectPetPanel/Grid/1",
-            "show " + Pets + "NGUIPixelFix/UpGrade/Operate",
+            "show " + Pets + "NGUIPixelFix/UpGrade",
             "click " + Pets + "NGUIPixelFix/UpGrade/Result/NoChange/Button",
             "frames 40",
             "show " + Tips + "PetEatResultPanel",
             "show UI/PetStrengthUI"));
 
-        Assert.Contains("UpGrade/Operate/SelectNum/Label: label \"2\"", output);
+        string preview = output.Substring(0, output.IndexOf("clicked " + Pets + "NGUIPixelFix/UpGrade/Result/NoChange/Button"));
+        Assert.Contains("UpGrade/Operate/SelectNum/Label: label \"2\"", preview);
+        Assert.Contains("Result/Attri/level: label \"7\"", preview);
+        Assert.Contains("Result/Attri/MoneyObj/Money: label \"2629\"", preview);
         Assert.Contains("PetEatResultPanel/name: label \"雷鹰\"", output);
-        Assert.Contains("PetEatResultPanel/lv: label \"Lv4 / [00ff00]15级\"", output);
-        Assert.Contains("ViewPet/Panel/Grid/4/Out/lv: label \"Lv4\"", output);
+        Assert.Contains("PetEatResultPanel/lv: label \"Lv7 / [00ff00]15级\"", output);
+        Assert.Contains("ViewPet/Panel/Grid/4/Out/lv: label \"Lv7\"", output);
+        Assert.Contains("moneyOBj/money: label \"2371\"", output);
         Assert.DoesNotContain("ViewPet/Panel/Grid/5", output);
         Assert.DoesNotContain("UpGrade/ViewPet/SelectPetPanel/Grid/0", output.Substring(output.IndexOf("ran 40 frames")));
     }
@@ -202,8 +207,8 @@ public class PetTests
         Assert.Contains("TrainAttr/MoneyObj/Money: label \"100\"", output);
     }
 
-    // Job 15: selling with nothing chosen shows its tip; two chosen pets are sold after the confirm, the gold rises
-    // and they leave the list.
+    // Job 15: selling with nothing chosen shows its tip; two chosen pets are sold after the confirm (Job 42's plain
+    // dialog, with its OK caption), the gold rises by the price the page showed and they leave the list.
     [Fact]
     public void SellingChosenPetsRaisesTheGoldAndTakesThemAway()
     {
@@ -229,7 +234,8 @@ public class PetTests
         Assert.Contains("TipOneButtom/Label: label \"请先选择要出售的宠物\"", output);
         Assert.Contains("right/soldgold: label \"2500\"", output);
         Assert.Contains("Show/Label: label \"确定出售选中的宠物吗？\"", output);
-        Assert.Contains("title/gold: label \"5200\"", output);
+        Assert.Contains("Show/OkButton/Label: label \"确定\"", output);
+        Assert.Contains("title/gold: label \"7500\"", output);
         Assert.Contains("bottom/Petpanel/grid/0/Out/lv: label \"Lv5\"", output);
         Assert.DoesNotContain("bottom/Petpanel/grid/1", output.Substring(output.IndexOf("clicked " + Tips + "Show/OkButton")));
     }

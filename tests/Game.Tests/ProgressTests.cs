@@ -134,8 +134,9 @@ public class ProgressTests
         Assert.DoesNotContain("achieve#submit_achieve", output);
     }
 
-    // Job 35: the titles of the title table show; a locked one (its achievement's reward not taken) cannot
-    // be worn, a got one is worn and shows its sprite and the bonus of its attribute item.
+    // Job 35: the titles page shows the player's name, profession and head and the titles of the title table; a locked
+    // one (its achievement's reward not taken) cannot be worn, a got one is worn and shows its sprite and the bonus of
+    // its attribute item.
     [Fact]
     public void TitlesShowAndAGotOneIsWorn()
     {
@@ -149,6 +150,9 @@ public class ProgressTests
             "click UI/AchieveUI/Title/TittleList/Grid/1",
             "show UI/AchieveUI/Title"));
 
+        Assert.Contains("Title/PlayerUser/name: label \"Hero\"", output);
+        Assert.Contains("Title/PlayerUser/profession: label \"战士\"", output);
+        Assert.Contains("Title/PlayerUser/playerIcon/icon: sprite head_warrior", output);
         Assert.Contains("TittleList/Grid/1/Name: label \"宠物大师\"", output);
         Assert.Contains("TittleList/Grid/2/Name: label \"常胜将军\"", output);
         int locked = output.IndexOf("clicked UI/AchieveUI/Title/TittleList/Grid/2");

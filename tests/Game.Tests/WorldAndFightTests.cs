@@ -14,6 +14,17 @@ public class WorldAndFightTests
         "click UI/MapUI/Panel/MapButton1",
         "frames 5");
 
+    // A dungeon's point too hard for the seed's pets, fought to its loss.
+    public static readonly string[] LostFight =
+    {
+        "click UI/GameMainUI/Panel/Building/City",
+        "frames 5",
+        "click UI/FuBenSelectPanel/scale/right/enterBtn",
+        "frames 5",
+        "click UI/FuBenLevel/LevelPoints/Points/point2",
+        "frames 1200",
+    };
+
     const string Points = "UI/PoinsUI/Panel/LevelPoint/Background/Parent/";
     const string LevelPanel = "UI/PoinsUI/Panel/LevelPoint/CurLevelTaskList";
     const string Fight = "UI/FightSceneUI";
@@ -106,6 +117,29 @@ public class WorldAndFightTests
         Assert.Contains("resultpar/result: sprite UI_jiesuan_002", output);
         Assert.Contains("Exp/playerExp: label \"0\"", output);
         Assert.Contains("FailPanel/buyPet: button", output);
+    }
+
+    // Job 19: the lost fight's build button opens the tower page; upgrading raises the player's tower for its price
+    // and the page shows the gold and money that are left and the upgrade's wait (an hour, less the game time since
+    // login); clearing the wait is answered too.
+    [Fact]
+    public void TheTowerPageUpgradesTheTowerForItsPrice()
+    {
+        string output = HostRun.Run(Lines.Of(Main, LostFight,
+            "click UI/ResultPanel/FailPanel/build",
+            "frames 10",
+            "click UI/buildingTower/Bottom/Button",
+            "frames 10",
+            "show UI/buildingTower",
+            "click UI/buildingTower/Right/ClearButton",
+            "frames 5"));
+
+        Assert.Contains("send message: build#upgrade_build", output);
+        Assert.Contains("buildingTower/Top/Gold: label \"4200\"", output);
+        Assert.Contains("buildingTower/Top/Money: label \"800\"", output);
+        Assert.Contains("buildingTower/Right/Time: label \"[ff0033]00:5", output);
+        Assert.Contains("send message: build#clear_build_cd", output);
+        Assert.DoesNotContain("errorCode", output);
     }
 
     // Job 21: the fight starts, its waves come from the level's data, the creatures fight over frames and the end

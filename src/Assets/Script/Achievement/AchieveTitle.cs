@@ -43,6 +43,12 @@ public class AchieveTitle : MonoBehaviour
 
     public void show()
     {
+        GameLogical.GameEnitity.PlayerDto player = AppUtility.Singleton<GameDataCenter>.GetInstance().playerData;
+        m_playerName.text = player.name;
+        //头像资源ID减去11000为职业ID（见 NewCreatPlayer）
+        m_professName.text = UICommon.professionString[player.figureurl - 11000];
+        ResourceMoudleData image = AppUtility.Singleton<fileMgr>.GetInstance().GetData(player.figureurl, CsvType.CSV_TYPE_RESOUCE) as ResourceMoudleData;
+        SetProfession(image.headName);
     }
 
     public void hide()
