@@ -57,7 +57,7 @@ namespace GameServer
         public int PetExpNeed(int lv)
         {
             List<object> need = D.List(seed, "petExpNeed");
-            return D.Int(need[Math.Min(Math.Max(lv, 1), need.Count) - 1]);
+            return D.Int(need[Math.Min(lv, need.Count) - 1]);
         }
 
         public static long Now()
