@@ -124,6 +124,13 @@ public class BuildingTowerUp : UIBass
     public void UpdateBuildDate(BuildDto buildInfo)
     { 
         m_CurBuildDto = buildInfo;
+        m_buildLevel.text = "lv." + buildInfo.lv;
+        m_costGold.text = buildInfo.upgradeRequestGold.ToString();
+        m_heroLevel.text = "lv." + buildInfo.upgradeRequestlv;
+        m_defense.text = buildInfo.hp.ToString();
+        m_nextDefense.text = buildInfo.nextHp.ToString();
+        m_attack.text = buildInfo.jiantaAttack.ToString();
+        m_nextAttack.text = buildInfo.nextAttack.ToString();
         UpdateMoney();
     }
 

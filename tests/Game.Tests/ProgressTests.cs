@@ -136,7 +136,7 @@ public class ProgressTests
 
     // Job 35: the titles page shows the player's name, profession and head and the titles of the title table; a locked
     // one (its achievement's reward not taken) cannot be worn, a got one is worn and shows its sprite and the bonus of
-    // its attribute item.
+    // its attribute item, and its list item stays marked when the page opens again.
     [Fact]
     public void TitlesShowAndAGotOneIsWorn()
     {
@@ -148,7 +148,14 @@ public class ProgressTests
             "click UI/AchieveUI/Title/TittleList/Grid/2",
             "show UI/AchieveUI/Title",
             "click UI/AchieveUI/Title/TittleList/Grid/1",
-            "show UI/AchieveUI/Title"));
+            "show UI/AchieveUI/Title",
+            "frames 1",
+            "show UI/AchieveUI/Title/TittleList/Grid/1/selected",
+            "click UI/AchieveUI/Title/TopFrame/ReturnButton",
+            "frames 1",
+            "click UI/AchieveUI/Achievement/TitleButton",
+            "frames 1",
+            "show UI/AchieveUI/Title/TittleList/Grid/1/selected"));
 
         Assert.Contains("Title/PlayerUser/name: label \"Hero\"", output);
         Assert.Contains("Title/PlayerUser/profession: label \"战士\"", output);
@@ -161,6 +168,8 @@ public class ProgressTests
         Assert.Contains("Title/PlayerUser/tittle: sprite title1", output.Substring(worn));
         Assert.Contains("ItemList/AttackItem/num: label \"15\"", output.Substring(worn));
         Assert.Contains("ItemList/StrikeItem/num: label \"0\"", output.Substring(worn));
+        Assert.Contains("clicked UI/AchieveUI/Achievement/TitleButton", output.Substring(worn));
+        Assert.DoesNotContain("no active object", output);
     }
 
     // Job 36: the notices show with their dates, times and levels from the server; a notice's detail opens.

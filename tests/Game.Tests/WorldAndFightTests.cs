@@ -121,7 +121,7 @@ public class WorldAndFightTests
 
     // Job 19: the lost fight's build button opens the tower page; upgrading raises the player's tower for its price
     // and the page shows the gold and money that are left and the upgrade's wait (an hour, less the game time since
-    // login); clearing the wait is answered too.
+    // login); clearing the wait ends it for the building's money.
     [Fact]
     public void TheTowerPageUpgradesTheTowerForItsPrice()
     {
@@ -132,13 +132,25 @@ public class WorldAndFightTests
             "frames 10",
             "show UI/buildingTower",
             "click UI/buildingTower/Right/ClearButton",
-            "frames 5"));
+            "frames 5",
+            "show UI/buildingTower"));
 
         Assert.Contains("send message: build#upgrade_build", output);
-        Assert.Contains("buildingTower/Top/Gold: label \"4200\"", output);
-        Assert.Contains("buildingTower/Top/Money: label \"800\"", output);
-        Assert.Contains("buildingTower/Right/Time: label \"[ff0033]00:5", output);
+        int cleared = output.IndexOf("clicked UI/buildingTower/Right/ClearButton");
+        string upgraded = output.Substring(0, cleared);
+        Assert.Contains("buildingTower/Top/Gold: label \"4200\"", upgraded);
+        Assert.Contains("buildingTower/Top/Money: label \"800\"", upgraded);
+        Assert.Contains("buildingTower/Right/Time: label \"[ff0033]00:5", upgraded);
+        Assert.Contains("buildingTower/Left/Lv: label \"lv.2\"", upgraded);
+        Assert.Contains("buildingTower/Right/MoneyNum: label \"800\"", upgraded);
+        Assert.Contains("buildingTower/Right/heroLv: label \"lv.5\"", upgraded);
+        Assert.Contains("buildingTower/Bottom/defense: label \"1000\"", upgraded);
+        Assert.Contains("buildingTower/Bottom/nextDefense: label \"1500\"", upgraded);
+        Assert.Contains("buildingTower/Bottom/attack: label \"50\"", upgraded);
+        Assert.Contains("buildingTower/Bottom/nextAttack: label \"80\"", upgraded);
         Assert.Contains("send message: build#clear_build_cd", output);
+        Assert.Contains("buildingTower/Top/Money: label \"500\"", output.Substring(cleared));
+        Assert.DoesNotContain("buildingTower/Right/Time", output.Substring(cleared));
         Assert.DoesNotContain("errorCode", output);
     }
 

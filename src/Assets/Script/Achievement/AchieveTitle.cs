@@ -49,6 +49,60 @@ public class AchieveTitle : MonoBehaviour
         m_professName.text = UICommon.professionString[player.figureurl - 11000];
         ResourceMoudleData image = AppUtility.Singleton<fileMgr>.GetInstance().GetData(player.figureurl, CsvType.CSV_TYPE_RESOUCE) as ResourceMoudleData;
         SetProfession(image.headName);
+
+        //称号列表：称号表里的称号，领取了奖励这个称号的成就后可以佩戴
+        GameDataCenter center = AppUtility.Singleton<GameDataCenter>.GetInstance();
+        if (center.TitleData.Count == 0)
+        {
+            foreach (KeyValuePair<int, AppUtility.BassStruct> data in AppUtility.Singleton<fileMgr>.GetInstance().titleCsvData.dataDic)
+            {
+                center.TitleData.Add(data.Value as TitleMoudleData);
+            }
+        }
+        Transform grid = this.transform.FindChild("TittleList/Grid");
+        foreach (TitleMoudleData data in center.TitleData)
+        {
+            GameObject go = NGUITools.AddChild(grid.gameObject, m_titlePrefab);
+            go.name = data.id.ToString();
+            TitleItem item = go.GetComponent<TitleItem>();
+            item.Init(go, data, IsTitleGot(data.id) ? 1 : 0);
+            UIEventListener.Get(go).onClick += OnTitleClick;
+            m_titleGoList.Add(go);
+            m_TitleList.Add(item);
+        }
+        grid.GetComponent<UIGrid>().repositionNow = true;
+        if (center.g_CurSelectTitle != null)
+        {
+            UpdateUI(center.g_CurSelectTitle);
+        }
+    }
+
+    /// <summary>
+    /// 奖励这个称号的成就已领奖
+    /// </summary>
+    private bool IsTitleGot(int titleId)
+    {
+        foreach (GameLogical.GameEnitity.PlayerAchieveDto data in AppUtility.Singleton<GameDataCenter>.GetInstance().playerAchieveData)
+        {
+            AchieveMoudleData moudle = AppUtility.Singleton<fileMgr>.GetInstance().GetData(data.configId, CsvType.CSV_TYPE_ACHIEVE) as AchieveMoudleData;
+            if (moudle != null && moudle.tittleId == titleId && data.status == 1)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// 点称号(TitleItem 记下佩戴的称号)后显示佩戴的称号
+    /// </summary>
+    private void OnTitleClick(GameObject go)
+    {
+        TitleMoudleData data = AppUtility.Singleton<GameDataCenter>.GetInstance().g_CurSelectTitle;
+        if (data != null)
+        {
+            UpdateUI(data);
+        }
     }
 
     public void hide()
@@ -61,6 +115,7 @@ public class AchieveTitle : MonoBehaviour
             Destroy(obj);
         }
         m_titleGoList.Clear();
+        m_TitleList.Clear();
     }
 
     public void Init()

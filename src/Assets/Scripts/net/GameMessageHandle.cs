@@ -1005,6 +1005,11 @@ namespace GameMessgeHandle
 		{
 			if(errorcode == "0")
 			{
+				if (gameGlobal.g_BuildingTower != null && gameGlobal.g_BuildingTower.m_CurBuildDto != null)
+				{
+					gameGlobal.g_BuildingTower.m_CurBuildDto.cdEndTime = "0";
+					gameGlobal.g_BuildingTower.UpdateMoney();
+				}
 			}
 		}
         public static void LotteryOpen(string error, object date)
