@@ -317,6 +317,13 @@ public class PetEvolve : UIParent
 
             Debug.Log("material ID; " + materialType[1]);
         }
+        else
+        {
+            Transform material = parent.FindChild("Current/material2");
+            material.FindChild("name").GetComponent<UILabel>().text = gameGlobal.GetStr(418);
+            material.FindChild("Count").GetComponent<UILabel>().text = "0";
+            material.FindChild("CommonObjectItem/Sprite").GetComponent<UISprite>().spriteName = "UI_dikuang_012";
+        }
 
     }
 }
@@ -366,6 +373,8 @@ public class EvolveResult
             quality.text = UICommon.colorString[2] + gameGlobal.GetStr(421);
         }
         int tmpIndex = 0;
+        for (int i = 0; i < attrAddList.Count; i++)
+            attrAddList[i].gameObject.SetActive(true);
         if (petData.changeAttack > 0)
         {
             if (tmpIndex >= 3)
