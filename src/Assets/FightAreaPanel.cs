@@ -156,6 +156,7 @@ public class FightAreaPanel : UIBass
         else
         {
             UICommon.TimeToDataFont(t, out ms, out h, out m, out s);
+            cdMoney = 0;
             CDtimes.text = "[4eff18]" + "00:00:00";
             CDtimes.gameObject.SetActive(true);
             transform.FindChild("OperateUI/ClearCD").gameObject.SetActive(false);
