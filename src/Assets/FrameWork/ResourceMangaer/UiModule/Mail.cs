@@ -165,7 +165,7 @@ public class Mail : UIParent {
             clienCreateTild = Singleton<GlobolFun>.GetInstance().SeverTimeToClientTime(clienCreateTild);
             System.DateTime dt = new System.DateTime(clienCreateTild);
 
-            if (TimeCountBack(dt.Day) > 0) {
+            if (TimeCountBack(dt) > 0) {
                 Transform tfm = NGUITools.AddChild(m_MailList.gameObject, m_MailPrefab.gameObject).transform;
                 tfm.name = i.ToString();
                 UIEventListener.Get(tfm.FindChild("Button").gameObject).onClick += DeleteOnClick;
@@ -178,7 +178,7 @@ public class Mail : UIParent {
                     tfm.FindChild("Time").GetComponent<UILabel>().text = dt.Hour + ":" + dt.Minute;
                 }
 
-                tfm.FindChild("Day").GetComponent<UILabel>().text = TimeCountBack(dt.Day) + day.str;
+                tfm.FindChild("Day").GetComponent<UILabel>().text = TimeCountBack(dt) + day.str;
                 UIEventListener.Get(tfm.gameObject).onClick += ReadOnClick;
 
                 //如果没有附件
@@ -566,5 +566,16 @@ public class Mail : UIParent {
         clienCreateTild = AppUtility.GlobolFun.GetInstance().SeverTimeToClientTime(clienCreateTild);
         System.DateTime dt = new System.DateTime(clienCreateTild);
         return 7 - (dt.Day - Day);
+    }
+    /// <summary>
+    /// 按完整日期计算邮件剩余天数
+    /// </summary>
+    /// <param name="create">邮件创建时间</param>
+    /// <returns>大于0是没过期</returns>
+    private int TimeCountBack(System.DateTime create) {
+        long clienCreateTild = GameDataCenter.GetInstance().userLoginData.time;
+        clienCreateTild = AppUtility.GlobolFun.GetInstance().SeverTimeToClientTime(clienCreateTild);
+        System.DateTime dt = new System.DateTime(clienCreateTild);
+        return 7 - (dt.Date - create.Date).Days;
     }
 }
