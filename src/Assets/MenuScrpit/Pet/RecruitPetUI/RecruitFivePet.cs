@@ -110,7 +110,7 @@ public class RecruitFivePet : MonoBehaviour {
 	}
 	
 	void PlayOverEffet(){
-		if(m_petCount == 4){
+		if(m_petCount == 5){
 			((BoxCollider)transform.FindChild ("Agian").GetComponent<BoxCollider> ()).enabled=true;
 		}
 		m_iconList[m_effectIndex].transform.FindChild("Effect").gameObject.SetActive(true);
