@@ -61,6 +61,7 @@ public class ChangePetUI : UIBass , SelectPetInterface{
 		//不论是否被重填，一律先清空
 		PetUIComman.Clear(NeededPetTabel);
 		PetUIComman.Clear(UpdateMaterialsTabel);
+		ShowNeededPet(NeededPetTabel , prefabs);
 		//如果当前精灵被选择
 		if(selectPetIndex != null)
 		{
