@@ -326,12 +326,12 @@ namespace GameLogical
 
                 case ElementType.ELEMENT_TYPE_SEVEN:
                     createName = "sword";
-                    go = m_ResourcesObjectList[6];
+                    go = gameGlobal.g_rescoureMgr.GetGameObjectResource(createName);
                     break;
 
                 case ElementType.ELEMENT_TYPE_EIGHT:
                     createName = "vegetable";
-                    go = m_ResourcesObjectList[7];
+                    go = gameGlobal.g_rescoureMgr.GetGameObjectResource(createName);
                     break;
 
                 default:
@@ -394,6 +394,7 @@ namespace GameLogical
                         lastElement.SetArrow(SmoothElementEffectType.SMOOTH_ELEMENT_EFFECT_NONE, Quaternion.identity, Vector3.one);
                         FartherElement.SetArrow(SmoothElementEffectType.SMOOTH_ELEMENT_EFFECT_ARROW, Quaternion.identity, Vector3.one);
                         m_removeList.RemoveAt(m_removeList.Count - 1);
+                        m_specialList.Remove(lastElement);
                         return;
                     }
                 }
@@ -420,6 +421,9 @@ namespace GameLogical
                     JumpNum();
                     RemoveSmoothElement();
                     AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("gem_clear");
+                    m_removeList.Clear();
+                    m_smoothElementType = ElementType.ELEMENT_TYPE_NONE;
+                    return;
 
 
                 }
@@ -547,17 +551,14 @@ namespace GameLogical
             tempElement = m_lastSelectElement;
             if (redStoneNum > 0)
             {
-                m_removeStoneRedNum += redStoneNum;
                 mpStone += redStoneNum;
             }
             if (greenStoneNum > 0)
             {
-                m_removeStoneGreenNum += greenStoneNum;
                 mpStone += greenStoneNum;
             }
             if (blueStoneNum > 0)
             {
-                m_removeStoneBlueNum += blueStoneNum;
                 mpStone += blueStoneNum;
             }
             EventMessageSmoothSum message_sum = new EventMessageSmoothSum();
