@@ -168,7 +168,7 @@ public class AccountAndPlayerTests
     }
 
     // Job 8: after a lost fight the hero button opens the player's info: name and level from the server, the fight
-    // pets' fight power, and the hero gems of the pack with their value from the item table.
+    // pets' fight power, the hero gems of the pack with their value from the item table, and the gear to dress up in.
     [Fact]
     public void PlayerInfoShowsTheHeroAfterALostFight()
     {
@@ -188,6 +188,7 @@ public class AccountAndPlayerTests
         Assert.Contains(Info + "/GemPack/GemList/0/Icon: sprite item_11", output);
         Assert.Contains(Info + "/GemPack/GemList/0/Label: label \"4\"", output);
         Assert.Contains(Info + "/GemPack/GemList/0/name: label \"攻击    +10\"", output);
+        Assert.Contains(Info + "/EquipObjectLisr/Grid/0/Sprite: sprite item_01", output);
         Assert.Contains("CharacterSheet/UserNameLabel: label \"Hero\"", output);
         Assert.Contains("no active object at " + Info, output);
     }

@@ -293,11 +293,8 @@ public class PlayerDressUpUI : UIParent
                 }
                 else
                 {
-                    if (type != 1)
-                    {
-                        ItemDto itemdto = ItemDtoList[i];
-                        modelList.Add(itemdto);
-                    }
+                    ItemDto itemdto = ItemDtoList[i];
+                    modelList.Add(itemdto);
                 }
             }
         }
@@ -546,7 +543,7 @@ public class PlayerDressUpUI : UIParent
 
         for (int i = 0; i < GameDataCenter.GetInstance().playerPackDto.itemDtoList.Count; i++)
         {
-            if (playerEquipment.itemDto.itemconfigId == GameDataCenter.GetInstance().playerPackDto.itemDtoList[i].itemconfigId)
+            if (playerEquipment.itemDto.id == GameDataCenter.GetInstance().playerPackDto.itemDtoList[i].id)
             {
                 GameDataCenter.GetInstance().playerPackDto.itemDtoList[i] = playerEquipment.itemDto;
             }
