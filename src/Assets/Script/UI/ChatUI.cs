@@ -372,7 +372,7 @@ public class ChatUI : UIBass
             newly.transform.position = Vector3.zero;
             m_chatListTable.GetComponent<UITable>().repositionNow = true;
             RecBroadCast(msg);
-            if (!isAddList)
+            if (!isAddList || m_chatChanelType != type)
             {
                 return newly;
             }
@@ -554,7 +554,10 @@ public class ChatUI : UIBass
         {
             ChanelOnClick(gameGlobal.g_ChatUI.transform.FindChild("ChanelPanel/privateMemu").gameObject);  
         }
-        LoadMsgList(ChatChanelType.CHAT_CHANEL_TYPE_WORLD);
+        else
+        {
+            LoadMsgList(ChatChanelType.CHAT_CHANEL_TYPE_WORLD);
+        }
     }
 
     public override void hide()
@@ -597,9 +600,9 @@ public class ChatUI : UIBass
         }
         
         UILabel detailLabel1 = broadcastItem.FindChild("chatMsg").GetComponent<UILabel>();
-        chat.content = chat.content.Replace(" ","  ");
-        ShowStrExpression(detailLabel1, chat.content);
-        ShowStrGood(detailLabel1, chat.content);
+        string content = chat.content.Replace(" ","  ");
+        ShowStrExpression(detailLabel1, content);
+        ShowStrGood(detailLabel1, content);
         detailLabel1.transform.localPosition = firstPos;
     }
 
