@@ -19,7 +19,8 @@ namespace common{
                 
                 Dictionary<string, System.Object> paramDic = new Dictionary<string, System.Object>();
                 
-                 paramDic.Add("playerId",  Singleton<GameDataCenter>.GetInstance().playerData.playerId);
+                 if (Singleton<GameDataCenter>.GetInstance().playerData != null)
+                     paramDic.Add("playerId",  Singleton<GameDataCenter>.GetInstance().playerData.playerId);
 
                  paramDic.Add("conent", ob+"is null !!" );
 
