@@ -187,7 +187,7 @@ public class LevelPoint
 	public void UpdatePointTask()
 	{
 		int count = pointList.Count;
-		for(int i = 0; i < count; i++)
+		for(int i = 0; i < count && i < levelItemArray.Length; i++)
 		{
 			levelItemArray[i].UpdateLevelTaskState(pointList[i]);	
 		}
