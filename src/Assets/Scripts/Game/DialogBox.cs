@@ -243,11 +243,15 @@ public class DialogBox : BassStruct
 
                         BundleMgr.Instance.LoadUI(res);
                     }
+                    else
+                    {
+                        LoadChildObj(null);
+                    }
                 }
                 else if (data.talkerType == (int)TalkerTypeConst.TALKER_TYPE_NPC)
                 {
                     ResourceMoudleData rData = Singleton<fileMgr>.GetInstance().GetData(data.npcResId, CsvType.CSV_TYPE_RESOUCE) as ResourceMoudleData;
-                    name = rData.headName;
+                    name = rData != null ? rData.headName : string.Empty;
                     if (!name.Equals(string.Empty))
                     {
                         LoadUIData res = new LoadUIData();
@@ -258,6 +262,14 @@ public class DialogBox : BassStruct
 
                         BundleMgr.Instance.LoadUI(res);
                     }
+                    else
+                    {
+                        LoadChildObj(null);
+                    }
+                }
+                else
+                {
+                    LoadChildObj(null);
                 }
             }
 
@@ -272,13 +284,16 @@ public class DialogBox : BassStruct
     void LoadChildObj(LoadUIData data)
     {
         loadnum++;
-        GameObject obj = data.ob as GameObject;
-
-        UIAtlas atlas = obj.transform.GetComponent<UIAtlas>();
-
-        if (!m_IconData.ContainsKey(data.name))
+        if (data != null)
         {
-            m_IconData.Add(data.name, atlas);
+            GameObject obj = data.ob as GameObject;
+
+            UIAtlas atlas = obj.transform.GetComponent<UIAtlas>();
+
+            if (!m_IconData.ContainsKey(data.name))
+            {
+                m_IconData.Add(data.name, atlas);
+            }
         }
 
         if (loadnum == m_sTalkList.Count)
@@ -424,6 +439,7 @@ public class DialogBox : BassStruct
             case ButtonState.NPC_TASK:
                 for (int i = 0; i < tData.attackNpcTalkId.Count; i++)
                 {
+                    talkdata = null;
                     if (tData.attackNpcTalkId[i] != -1)
                     {
                         talkdata = Singleton<fileMgr>.GetInstance().GetData(tData.attackNpcTalkId[i], CsvType.CSV_TYPE_TALK) as TalkMoudleDate;
