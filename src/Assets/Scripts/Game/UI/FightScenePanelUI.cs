@@ -634,6 +634,16 @@ public class FightScenePanelUI : UIBass
             if (mSkillItemList[AppUtility.Singleton<GameDataCenter>.GetInstance().m_curSelectSkillIndex].m_isEnable == false)
             {
                 AppUtility.Singleton<GameDataCenter>.GetInstance().m_curSelectSkillIndex = -1;
+                skillPoint.SetActive(false);
+                mIsPlayerControl = false;
+                for (int i = 0; i < petSelectList.Count; i++)
+                {
+                    if (petSelectList[i] != null)
+                    {
+                        petSelectList[i].SetColor(new Color(1, 1, 1));
+                    }
+                }
+                petSelectList.Clear();
                 return;
             }
             skillPoint.SetActive(false);
@@ -920,7 +930,7 @@ public class FightScenePanelUI : UIBass
         {
             tmpLabel.text = "[ff66ff]" + msg.senderName;
         }
-        tmpLabel.text = tmpLabel.text + "   [ffffff]" + msg.content;
+        tmpLabel.text = tmpLabel.text + "   [ffffff]";
         for (int i = 0; i < message1.transform.childCount; i++)
         {
             if (message1.transform.GetChild(i).name.IndexOf("_000") != -1)
@@ -944,10 +954,10 @@ public class FightScenePanelUI : UIBass
         int enterPos = str.IndexOf("_000");
         if (enterPos == -1 || enterPos + 5 > str.Length)
         {
-            label.text = "  " + str;
+            label.text += "  " + str;
             return;
         }
-        label.text = "  ";
+        label.text += "  ";
         while (enterPos >= 0)
         {
             label.text += str.Substring(0, enterPos);
