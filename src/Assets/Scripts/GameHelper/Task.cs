@@ -340,7 +340,10 @@ public class Task
            TaskData = AppUtility.Singleton<fileMgr>.GetInstance().GetData(m_taskConfigList[i].id, CsvType.CSV_TYPE_TASK) as TaskMoudleData;
 
            if (TaskData == null)
+           {
                Debug.LogError(m_taskConfigList[i].id + " task is null!!!!");
+               continue;
+           }
 
            if (pointDto.id == TaskData.taskLevelId)
            {
