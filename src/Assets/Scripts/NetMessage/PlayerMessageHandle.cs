@@ -309,7 +309,10 @@ namespace GameMessgeHandle
                     gameGlobal.g_signIn.show();
                 }
 
-                gameGlobal.g_signIn.ShowUI();
+                if (gameGlobal.g_signIn != null)
+                {
+                    gameGlobal.g_signIn.ShowUI();
+                }
 
                 if (plood.rewardGold > 0)
                 {
@@ -339,7 +342,10 @@ namespace GameMessgeHandle
                     }
                 }
 
-                gameGlobal.g_signIn.SetRewardInfo(stringinfoList);
+                if (gameGlobal.g_signIn != null)
+                {
+                    gameGlobal.g_signIn.SetRewardInfo(stringinfoList);
+                }
                 gameGlobal.g_tipsText.Init(stringinfoList);
             }
         }
