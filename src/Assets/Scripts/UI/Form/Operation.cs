@@ -76,7 +76,7 @@ public class OperationType:UIParent
         else if (go.name.Equals("Inliad"))
         {
 
-            GameLogical.MinLevelMoudleData inlaidMinLevelData = (GameLogical.MinLevelMoudleData)common.fileMgr.GetInstance().GetData(16, common.CsvType.CSV_TYPE_MINLEVEL);
+            GameLogical.MinLevelMoudleData inlaidMinLevelData = (GameLogical.MinLevelMoudleData)common.fileMgr.GetInstance().GetData(17, common.CsvType.CSV_TYPE_MINLEVEL);
             if (GameLogical.GameDataCenter.GetInstance().playerData.lv < inlaidMinLevelData.level)
             {
                 go.GetComponent<UIToggle>().value = false;
