@@ -94,8 +94,8 @@ public class PetTests
         Assert.DoesNotContain("UpGrade/ViewPet/SelectPetPanel/Grid/0", output.Substring(output.IndexOf("ran 40 frames")));
     }
 
-    // Job 10: a pet five levels above the player is refused with its tip; confirming with no pet chosen is refused
-    // by the server and nothing is eaten.
+    // Job 10: a pet five levels above the player is refused with its tip; confirming with no pet chosen (a choice that
+    // sorting the list undid) is refused by the server and nothing is eaten.
     [Fact]
     public void UpgradeRefusesAPetAtTheLevelCapAndAnEmptyChoice()
     {
@@ -105,6 +105,11 @@ public class PetTests
             "show " + Tips + "TipOneButtom",
             "click " + Pets + "ViewPet/Panel/Grid/4",
             "frames 2",
+            "click " + Pets + "NGUIPixelFix/UpGrade/ViewPet/SelectPetPanel/Grid/0",
+            "click " + Pets + "NGUIPixelFix/UpGrade/SelectBtn/Button",
+            "frames 3",
+            "click " + Tips + "sortPetPanel/okButton",
+            "frames 3",
             "click " + Pets + "NGUIPixelFix/UpGrade/Result/NoChange/Button",
             "frames 5",
             "show UI/PetStrengthUI",

@@ -297,7 +297,9 @@ public class PetUpgrade : UIParent
         upgradePetList = newList;
         GetPetListView(upgradePetList);
 
+        eatPetIndexList.Clear();
         AllSelectCancel();
+        petUpgradeResult.Update(eatPetIndexList);
         newList.Clear();
 
     }
