@@ -140,6 +140,8 @@ public class PointState
         }
         else
         {
+            showNeedNum.gameObject.SetActive(true);
+            showNeedName.gameObject.SetActive(true);
             ItemMoudleData dataitem = fileMgr.GetInstance().GetData(m_data.costItemId, CsvType.CSV_TYPE_ITEM) as ItemMoudleData;
             showNeedName.text = dataitem.name;
             showNeedNum.text = "0/" + m_data.coustItemCout;
@@ -160,6 +162,8 @@ public class PointState
         }
         else
         {
+            showNeedNum.gameObject.SetActive(true);
+            showNeedName.gameObject.SetActive(true);
             ItemMoudleData dataitem = fileMgr.GetInstance().GetData(m_data.costItemId, CsvType.CSV_TYPE_ITEM) as ItemMoudleData;
             showNeedName.text = dataitem.name;
             showNeedNum.text = "0/" + m_data.coustItemCout;
