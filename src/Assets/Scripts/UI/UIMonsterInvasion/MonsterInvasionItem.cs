@@ -233,6 +233,7 @@ public class MonsterInvasionItem
 			SetIcon(list[index].image);
 			SetUserName(list[index].name);
 			SetUserLv(list[index].playerLv);
+			SetResult(list[index].result);
 			SetEndTime(list[index].endTime);
 			SetEventType(list[index].type);
 			SetBossBlood(list[index].maxHp,list[index].lastHp);
@@ -249,6 +250,7 @@ public class MonsterInvasionItem
 		SetIcon(iamgeId);
 		SetUserName(name);
 		SetUserLv(lv);
+		SetResult(Result);
 		SetEndTime(time);
 		SetEventType(type);
 		SetBossBlood(maxBlood,lastBlood);
