@@ -178,7 +178,8 @@ public class FuBenSelectPanel : UIBass {
         string sec="";
         string sss="";
         m_UIlCDTime.text=GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate;
-        UICommon.TimeToDataFont(long.Parse(GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate),out hour,out min,out sec,out sss);
+        if(GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate!=string.Empty)
+            UICommon.TimeToDataFont(long.Parse(GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate),out hour,out min,out sec,out sss);
         Debug.Log("time:  "+min+":"+sec+":"+sss);
         UICommon.TimeToDataFont(GameDataCenter.GetInstance().userLoginData.time,out hour,out min,out sec,out sss);
         Debug.Log("time2:  "+min+":"+sec+":"+sss);
@@ -199,7 +200,7 @@ public class FuBenSelectPanel : UIBass {
             if(temptime>0)
             {
                 UICommon.TimeToDataFont(temptime,out day,out hour,out min,out sec);
-                m_UIlCDTime.text=hour+":"+min+":"+sec;
+                m_UIlCDTime.text=(temptime/3600000)+":"+min+":"+sec;
             }
             else
             {
