@@ -188,7 +188,7 @@ public class CommonFunction
                 for (int j = 0; j < AppUtility.Singleton<GameDataCenter>.GetInstance().playerPackDto.itemDtoList.Count; j++)
                 {
                     int type = AppUtility.Singleton<GameDataCenter>.GetInstance().playerPackDto.itemDtoList[j].type;
-                    if (type==i)
+                    if (type==i || (i == 8 && (type < 1 || type > 8)))
                     {
                         tempList.Add(AppUtility.Singleton<GameDataCenter>.GetInstance().playerPackDto.itemDtoList[j]);
                     }
@@ -196,7 +196,7 @@ public class CommonFunction
                 /***
                  * 按品质降序排序
                  * **/
-                for (int k = 5; k > 0; k--)
+                for (int k = 5; k >= 0; k--)
                 {
                     for (int q = 0; q < tempList.Count; q++)
                     {
