@@ -121,10 +121,16 @@ namespace SDKMGR
             {
                 ppLogin.state.code = 0;
                 SetUsrId(id);
+                return;
             }
             else if (ppLogin.state.code == 1)
             {
                 accoutId = ppLogin.data.accountId;
+            }
+            else
+            {
+                Debug.LogError("login state code=" + ppLogin.state.code);
+                return;
             }
             Debug.Log("accoutId=" + accoutId);
 
