@@ -124,7 +124,7 @@ namespace MyVersionManager
         public VersionManager()
         {
             configPath = Application.persistentDataPath + "/ResourceConfig";
-            memeryConfigPath = "file:///" + Application.dataPath + "/Raw";
+            memeryConfigPath = Application.dataPath + "/Raw";
 
         }
         public void SetassestPath(string path)
