@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using MGResouce;
 using NetWork;
@@ -146,26 +147,41 @@ public class ServerListPanel : UIBass {
             return;
         }
 
-        HttpTect(ServerID);
-
-        UserLoginData userLogin = new UserLoginData();
-        userLogin.userName = AppUtility.Singleton<GameDataCenter>.GetInstance().userName;
-        userLogin.password = AppUtility.Singleton<GameDataCenter>.GetInstance().password;
-        main.SendNetMessage(LoginMessageRegister.COMMON_USER_LOGIN, userLogin.structToDic());
+        StartCoroutine(HttpTectRoutine(ServerID, () =>
+        {
+            UserLoginData userLogin = new UserLoginData();
+            userLogin.userName = AppUtility.Singleton<GameDataCenter>.GetInstance().userName;
+            userLogin.password = AppUtility.Singleton<GameDataCenter>.GetInstance().password;
+            main.SendNetMessage(LoginMessageRegister.COMMON_USER_LOGIN, userLogin.structToDic());
+        }));
     }
 
 
 
     public  void HttpTect(int areaId)
     {
+        StartCoroutine(HttpTectRoutine(areaId, null));
+    }
+
+    private IEnumerator HttpTectRoutine(int areaId, Action onDone)
+    {
         gameGlobal.g_LoadingPage.show();
         string url = "http://" + common.fileMgr.GetInstance().config.userServerIP + ":" + common.fileMgr.GetInstance().config.userServerPort + "/LoginServer/webservice/game/updateArea"
          + "?id=" + playId + "&areaId=" + areaId;
         AppUtility.Singleton<GameDataCenter>.GetInstance().areaId = areaId;
-        string retString = CreateGetHttpResponse(url, 10000, null);
+        bool done = false;
+        System.Threading.ThreadPool.QueueUserWorkItem(s =>
+        {
+            string retString = CreateGetHttpResponse(url, 10000, null);
+            done = true;
+        });
+        while (!done)
+            yield return null;
 
         gameGlobal.g_LoadingPage.hide();
         Debug.Log("send server: ");
+        if (onDone != null)
+            onDone();
     }
 
     /// <summary>
