@@ -259,6 +259,7 @@ namespace GameLogical.GameSkill
                 {
                     AllBuffCreatureData buffData = new AllBuffCreatureData();
                     buffData.buffModuleID = moudleData.buffer;
+                    buffData.buffRate = moudleData.buffRate;
                     buffData.srcCreatureID = m_data.carryID;
                     buffData.rangeType = BuffRangeType.BUFF_RANGE_ALL;
                     if (moudleData.useObject == 1)
