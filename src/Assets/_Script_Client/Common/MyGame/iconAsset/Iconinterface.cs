@@ -199,6 +199,8 @@ public class IconInterface : AppUtility.BassStruct
         ResourceMoudleData resMoudleData = (fileMgr.GetInstance().resouceCsvData.dataDic[monsterMoudleData.resourceID]) as ResourceMoudleData;
         spriteName = resMoudleData.headName;
         atlasName = monsterIconAtlas.GetComponent<UIAtlas>();
+        CommonPetItem.transform.FindChild("Mid/petIcon").GetComponent<UISprite>().atlas = atlasName;
+        CommonPetItem.transform.FindChild("Mid/petIcon").GetComponent<UISprite>().spriteName = spriteName;
         
 
         return CommonPetItem;
