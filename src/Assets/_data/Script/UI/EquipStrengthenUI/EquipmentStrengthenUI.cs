@@ -134,7 +134,7 @@ public class EquipmentStrengthenUI : UIBass
             if (petList.Count <= 6) go.GetComponent<UIDragCamera>().enabled = false;
 
 
-            if (data.id == currentPetDto.id)
+            if (currentPetDto != null && data.id == currentPetDto.id)
             {
                 go.GetComponent<UIToggle>().startsChecked = true;
                 gameGlobal.g_ChoiceEffect.shows(go.transform, new Vector3(1, 1, 1));
