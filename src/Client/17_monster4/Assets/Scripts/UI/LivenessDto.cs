@@ -18,16 +18,16 @@ namespace GameLogical
             rewardList = new List<ActiveGetRewardDto>();
 
            
-            List<object> itemListDic = dic["activeDtoList"] as List<object>;
-            for (int i = 0; i < itemListDic.Count; i++)
+            List<object> itemListDic = (dic != null && dic.ContainsKey("activeDtoList")) ? dic["activeDtoList"] as List<object> : null;
+            for (int i = 0; itemListDic != null && i < itemListDic.Count; i++)
             {
                 ActiveDto item = new ActiveDto((Dictionary<string, object>)itemListDic[i]);
                 activeDtoList.Add(item);
             }
 
 
-            List<object> rlistDic = dic["rewardList"] as List<object>;
-            for (int i = 0; i < rlistDic.Count; i++)
+            List<object> rlistDic = (dic != null && dic.ContainsKey("rewardList")) ? dic["rewardList"] as List<object> : null;
+            for (int i = 0; rlistDic != null && i < rlistDic.Count; i++)
             {
                 ActiveGetRewardDto item = new ActiveGetRewardDto((Dictionary<string, object>)rlistDic[i]);
                 rewardList.Add(item);
