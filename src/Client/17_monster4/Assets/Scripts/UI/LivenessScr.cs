@@ -73,7 +73,7 @@ public class LivenessScr : UIBass
         BundleMgr.Instance.UnloadBundle("liveness","liveness");
         
         gameGlobal.gAchieveTips();
-        gameObject.SetActive(true);
+        gameObject.SetActive(false);
         foreach (LivenessItem item in m_LivenessList)
         {
             item.Destroy();
