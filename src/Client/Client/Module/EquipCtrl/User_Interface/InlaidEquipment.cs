@@ -153,15 +153,15 @@ public class InlaidEquipment : UIParent {
                         gemItems.GetGemItem(i).Icon.gameObject.SetActive(true);
                         gemItems.GetGemItem(i).LVSprite.gameObject.SetActive(true);
                         gemItems.GetGemItem(i).Icon.spriteName = "AttackGem";
-                        gemDetailItems.GetGemDetailItem(i).GemItem.Icon.gameObject.SetActive(true);
-                        gemDetailItems.GetGemDetailItem(i).GemItem.Icon.spriteName = "AttackGem";
+                        gemDetailItems.GetGemDetailItem(i).Icon.gameObject.SetActive(true);
+                        gemDetailItems.GetGemDetailItem(i).Icon.spriteName = "AttackGem";
                     }
                     else if (petEquipmentDto.mosaicItemList[i].itemConfigId == 80021) {
                         gemItems.GetGemItem(i).Icon.gameObject.SetActive(true);
                         gemItems.GetGemItem(i).LVSprite.gameObject.SetActive(true);
                         gemItems.GetGemItem(i).Icon.spriteName = "BloodGem";
-                        gemDetailItems.GetGemDetailItem(i).GemItem.Icon.gameObject.SetActive(true);
-                        gemDetailItems.GetGemDetailItem(i).GemItem.Icon.spriteName = "BloodGem";
+                        gemDetailItems.GetGemDetailItem(i).Icon.gameObject.SetActive(true);
+                        gemDetailItems.GetGemDetailItem(i).Icon.spriteName = "BloodGem";
                     }
                 }
                 HideGem(petEquipmentDto.mosaicItemList.Count);
@@ -176,7 +176,7 @@ public class InlaidEquipment : UIParent {
         for (int i = index; i < 4; i++) {
             gemItems.GetGemItem(i).Icon.gameObject.SetActive(false);
             gemItems.GetGemItem(i).LVSprite.gameObject.SetActive(false);
-            gemDetailItems.GetGemDetailItem(i).GemItem.Icon.gameObject.SetActive(false);
+            gemDetailItems.GetGemDetailItem(i).Icon.gameObject.SetActive(false);
         }
     }
     public void InlaidGem() {
