@@ -133,11 +133,12 @@ public class NewPlayerGuide : AppUtility.Singleton<NewPlayerGuide>, IEvent
     /// </summary>
     public static void SetNextStep(bool isSend)
     {
+        int doneStep = curGuide;
         GetInstance().NextStep();
         if (isSend)
         {
             Dictionary<string, object> dic = new Dictionary<string, object>();
-            dic.Add("step", curGuide / 100);
+            dic.Add("step", doneStep / 100);
             main.SendNetMessage(BuildingMessageRegister.GUIDE_NEXTSTEP, dic);
         }
     }
