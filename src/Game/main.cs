@@ -71,6 +71,15 @@ public class main : MonoBehaviour
             MessgeHandle.HandleMessage(msg.cmd, msg.errorCode, msg.data);
         }
 
+        if (m_client != null && m_isWaitReturn && !m_client.IsWaiting)
+        {
+            m_isWaitReturn = false;
+            if (gameGlobal.gLoadingPage != null)
+            {
+                gameGlobal.gLoadingPage.hide();
+            }
+        }
+
         if (m_client != null && m_client.IsLost)
         {
             OnConnectLost();
