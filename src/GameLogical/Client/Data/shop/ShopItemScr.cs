@@ -192,7 +192,7 @@ public class ShopItemScr : MonoBehaviour {
             if (m_shentime > 0)
             {
                 UICommon.TimeToDataFont(m_shentime, out day, out hour, out min, out second);
-                temp += int.Parse(hour);
+                temp = (int)(m_shentime / 3600000);
                 m_ShenTime.text = temp.ToString()+":"+ min + ":" + second;
             }
             else
