@@ -196,9 +196,9 @@ namespace GameLogical.GameEnitity
                 return;
             }
             m_data.blood += blood;
-            if (m_data.blood > m_data.maxBlood)
+            if (m_data.blood > GetMaxBlood())
             {
-                m_data.blood = m_data.maxBlood;
+                m_data.blood = GetMaxBlood();
             }
         }
 
