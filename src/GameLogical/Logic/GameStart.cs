@@ -28,7 +28,7 @@ public class GameStart : MonoBehaviour
 
     void Awake()
     {
-        LOCAL_CODE_PATH = "file:///" + Application.streamingAssetsPath + "/Logical";
+        LOCAL_CODE_PATH = Application.streamingAssetsPath + "/Logical";
         LOCAL_MEMORY_CODE_PATH = "file:///" + Application.dataPath + "/Raw/Player";
         LOCAL_RESOURCE_PATH = "file:///" + Application.streamingAssetsPath + "/RescourceConfig.txt";
     }
@@ -88,7 +88,7 @@ public class GameStart : MonoBehaviour
         }
         else
         {
-            WWW www = new WWW(LOCAL_CODE_PATH + ".unity3d");
+            WWW www = new WWW("file:///" + LOCAL_CODE_PATH + ".unity3d");
             yield return www;
 
             TextAsset txt = www.assetBundle.Load ("Logical", typeof (TextAsset)) as TextAsset;
