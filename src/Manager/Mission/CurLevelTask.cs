@@ -479,9 +479,9 @@ public class CurLevelTask:BassStruct{
 
 
 
-				m_LevelTaskItemList[1].SetIndex(index);
+				m_LevelTaskItemList[j].SetIndex(index);
 
-				m_LevelTaskItemList[k].SetIndex(1);
+				m_LevelTaskItemList[k].SetIndex(j);
 
 
 
