@@ -105,10 +105,6 @@ public class SkillUpUI : UIBass,SelectPetInterface
 
         PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel"), selectPetIndex);
 
-        ShowPetSkills(SkillsTabel, skillPrefabs);
-
-        ShowSkillUpNeededPet(SkillsUpNeededPetTabel, petPrefabs);
-
         if (selectPetIndex != null)
         {
             var selectPet = PetUIComman.FindPetDto(selectPetIndex.id);
@@ -117,6 +113,11 @@ public class SkillUpUI : UIBass,SelectPetInterface
                 GameDataCenter.GetInstance().curSelectPet = selectPet;
             }
         }
+
+        ShowPetSkills(SkillsTabel, skillPrefabs);
+
+        ShowSkillUpNeededPet(SkillsUpNeededPetTabel, petPrefabs);
+
         gameObject.SetActive(true);
     }
     void OnClick(GameObject go)
@@ -140,6 +141,10 @@ public class SkillUpUI : UIBass,SelectPetInterface
         }
         else if (go.name.Equals("OKButton"))
         {
+            if (this.currentSelectSkill == null)
+            {
+                return;
+            }
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("petId", GameDataCenter.GetInstance().curSelectPet.id );
             int j = int.Parse(this.currentSelectSkill.Background.transform.parent.name);
@@ -188,6 +193,7 @@ public class SkillUpUI : UIBass,SelectPetInterface
     {
         int j = 0;
         int length = 150;
+        currentSelectSkill = null;
         if (selectIndex != null)
         {
             PetDto curPet = GameDataCenter.GetInstance().curSelectPet;
@@ -248,9 +254,12 @@ public class SkillUpUI : UIBass,SelectPetInterface
     void OnChooseSkill(GameObject go)
     {
         int i = int.Parse(go.name);
-        if (IsSkillUpdateable(i) && GameDataCenter.GetInstance().curSelectPet.skillDtoList[i].isOpen == 1)
+        if (i < GameDataCenter.GetInstance().curSelectPet.skillDtoList.Count && IsSkillUpdateable(i) && GameDataCenter.GetInstance().curSelectPet.skillDtoList[i].isOpen == 1)
         {
-            currentSelectSkill.OnLeave();
+            if (currentSelectSkill != null)
+            {
+                currentSelectSkill.OnLeave();
+            }
 
             PetSkillItem item = new PetSkillItem(go.transform);
             item.OnChoose();
@@ -353,6 +362,7 @@ public class UpgradePetUI : UIBass
     public override void show()
     {
         eatPetIndexList = new List<int>();
+        upgradePetIndex = -1;
         for (int iter = 0; iter < bagPetTable.transform.GetChildCount(); iter++)
         {
             Destroy((bagPetTable.transform.GetChild(iter)).gameObject);
@@ -438,6 +448,7 @@ public class UpgradePetUI : UIBass
         showRes.transform.localScale = oldScale;
         showRes.transform.localPosition = Vector3.zero;
         showRes.collider.enabled = false;
+        upgradePetIndex = index;
     }
 
     //选择吃饭宠物
@@ -488,6 +499,7 @@ public class UpgradePetUI : UIBass
     //进化成功
     public void UpgradeSucess()
     {
+        eatPetIndexList.Clear();
         for (int i = 0; i < eatPetTable.transform.GetChildCount(); i++)
         {
             Destroy(eatPetTable.transform.GetChild(i).gameObject);
