@@ -11,6 +11,7 @@ public class FightSceneWaveAnim : MonoBehaviour {
         if (AppUtility.Singleton<GameLogical.GameLevel.GameLevelMgr>.GetInstance().m_curWave - 1 >= npcs.Count)
         {
             AppUtility.Singleton<common.debug>.GetInstance().Error("level out of range");
+            return;
         }
         msg.pointData = npcs[AppUtility.Singleton<GameLogical.GameLevel.GameLevelMgr>.GetInstance().m_curWave - 1];
         AppUtility.Singleton<GameEvent.EventMgr>.GetInstance().OnEventMgr(msg);
