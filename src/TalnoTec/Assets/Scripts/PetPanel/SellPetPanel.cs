@@ -230,6 +230,10 @@ public class SellPetPanel : UIBass
 		{
 			PetGrid.parent.GetComponent<UIScrollView>().enabled = false;
 		}
+		else
+		{
+			PetGrid.parent.GetComponent<UIScrollView>().enabled = true;
+		}
 		PetGrid.GetComponent<UIGrid>().repositionNow = true;
 		if (maxdragNum == 8)
 		{
