@@ -63,6 +63,8 @@ public class LoginPanel : UIBass
     private UIToggle m_agreen;
 
     private UISprite loadIcon;
+
+    private bool m_registerOk = false;
     #endregion
 
     //显示记住密码
@@ -482,6 +484,10 @@ public class LoginPanel : UIBass
         if (b)
         {
             HttpTect(UserName.text, PassWord.text);
+            if (!m_registerOk)
+            {
+                return (int)AccID_LOGIN.AccID_REGISTER_USERNAME_ERROR;
+            }
             return (int)AccID_LOGIN.AccID_REGISTER_SUCCESS;
         }
         else
@@ -499,10 +505,33 @@ public class LoginPanel : UIBass
     {
         string url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/register?username=" + account + "&password=" + password;
         Debug.Log(url.Substring(0, url.IndexOf('?')));
-        HttpWebResponse response = CreateGetHttpResponse(url, 10000, null);
-        Stream responseStream = response.GetResponseStream();
-        StreamReader reader = new StreamReader(responseStream);
-        string serString = reader.ReadToEnd();
+        m_registerOk = false;
+        HttpWebResponse response = null;
+        string serString = null;
+        try
+        {
+            response = CreateGetHttpResponse(url, 10000, null);
+            Stream responseStream = response.GetResponseStream();
+            StreamReader reader = new StreamReader(responseStream);
+            serString = reader.ReadToEnd();
+            reader.Close();
+        }
+        catch (Exception)
+        {
+        }
+        finally
+        {
+            if (response != null)
+            {
+                response.Close();
+            }
+        }
+        if (serString == null)
+        {
+            gameGlobal.g_tipOneButtom.Show(gameGlobal.GetStr(317));
+            return;
+        }
+        m_registerOk = true;
         Dictionary<string, object> jsonNode = (Dictionary<string, object>)AppUtility.Json.Deserialize(serString);
         int loginflag = (int)jsonNode["flag"];
         if (loginflag == (int)LOGIN_FLAG.LOGIN_FLAG_USERNAME_EXIST)
@@ -716,7 +745,7 @@ public class LoginPanel : UIBass
         {
             loadIcon.transform.Rotate(0, 0, -3);
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (NGUITools.GetActive(RegisterBtn.gameObject))
             {
