@@ -47,6 +47,14 @@ public class PVXSelectUI : UIBass
         {
             for (int a = 0; a < GameDataCenter.GetInstance().PetBassList.Count; a++)
             {
+                if (a >= m_PetGoList.Count)
+                {
+                    GameObject ob = NGUITools.AddChild(transform.FindChild("Panel/AllItems").gameObject, m_PetPrefab);
+                    ob.SetActive(true);
+                    ob.transform.GetComponent<UIDragCamera>().enabled = true;
+                    ob.transform.GetComponent<UIDragCamera>().draggableCamera = transform.FindChild("Camera").GetComponent<UIDraggableCamera>();
+                    m_PetGoList.Add(ob.AddComponent<PVXPetItem>());
+                }
                 m_PetGoList[a].Init(GameDataCenter.GetInstance().PetBassList[a]);
             }
         }
