@@ -85,8 +85,8 @@ public class GetTaskItem : BassStruct
 			}
 			else if (taskDto[index].isSuccess == 1)//完成任务
 			{
-				m_TaskName.text = "[00ff00]" + taskDto[index].submitTaskPoint + "1/1";
-				m_TaskInfo.text = "[00ff00]" + extenTask + taskDto[index].taskName + finish;
+				m_TaskInfo.text = "[00ff00]" + taskDto[index].submitTaskPoint + "1/1";
+				m_TaskName.text = "[00ff00]" + (taskDto[index].taskType == 1 ? mainTask : extenTask) + taskDto[index].taskName + finish;
 			}
 		}
 		else if (taskDto[index].type == 0)//被动任务
