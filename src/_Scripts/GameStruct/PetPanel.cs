@@ -174,7 +174,7 @@ public class PetPanel : UIBass
 				itemObj.GetComponent<UIDragCamera>().enabled = false;
 			}
 
-            if (pet.id == AppUtility.Singleton<GameDataCenter>.GetInstance().curSelectPet.id)
+            if (AppUtility.Singleton<GameDataCenter>.GetInstance().curSelectPet != null && pet.id == AppUtility.Singleton<GameDataCenter>.GetInstance().curSelectPet.id)
             {
                 itemObj.GetComponent<UIToggle>().startsChecked = true;
                 gameGlobal.g_ChoiceEffect.shows(itemObj.transform, Vector3.one);
