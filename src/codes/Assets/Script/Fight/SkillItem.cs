@@ -353,8 +353,8 @@ public class SkillItem
                 foreach( RaycastHit item in hits )
                 {
                     int tempIndex;
-                    int.TryParse( item.collider.gameObject.name, out tempIndex );
-                    if( tempIndex < 4  )
+                    bool parsed = int.TryParse( item.collider.gameObject.name, out tempIndex );
+                    if( parsed && tempIndex < 4  )
                     {
                         curIndex = tempIndex;
                     }
