@@ -48,6 +48,10 @@ class PackageCoolDown
     public void Dispose()
     {
         coolDowndataList=null;
+        if (currentInstance == this)
+        {
+            currentInstance = null;
+        }
     }
         
 }
