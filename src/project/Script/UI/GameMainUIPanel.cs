@@ -333,11 +333,10 @@ public class GameMainUIPanel : UIBass
 
     void Update()
     {
-        if (curTime == -1)
+        if (curTime != -1)
         {
-            return;
+            curTime += Time.deltaTime;
         }
-        curTime += Time.deltaTime;
         if (curTime >= 0.1f)
         {
             base.hide();
@@ -951,9 +950,9 @@ public class GameMainUIPanel : UIBass
         content.transform.localPosition = temp;
         content.lineHeight = 40;
         content.text = ":  " + msg.content;
-        msg.content = msg.content.Replace(" ", "???");
-        ShowStrExpression(content, msg.content, false);
-        ShowStrGood(content, msg.content);
+        string text = msg.content.Replace(" ", "???");
+        ShowStrExpression(content, text, false);
+        ShowStrGood(content, text);
     }
     public void AddBroadCast()
     {
