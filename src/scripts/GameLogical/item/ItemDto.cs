@@ -43,7 +43,7 @@ namespace GameLogical
 			if(dic!=null)
 			{ 
 				boxItems = new List<ItemBaseDto>();
-				List<object> boxItemsList = dic["boxItems"] as List<object>;
+				List<object> boxItemsList = dic.ContainsKey("boxItems") ? dic["boxItems"] as List<object> : null;
 				if(boxItemsList != null)
 				{
 					for( int i = 0;i < boxItemsList.Count;i++ )
