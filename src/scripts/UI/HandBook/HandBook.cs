@@ -733,14 +733,16 @@ public class HandBook : UIParent {
         }
         else if (petMoudleDatas[i] == light[n].configId) {
           m_petlight.Add(true);
-          n++;
+          n = 0;
         }
         else {
-          m_petlight.Add(false);
+          n++;
+          i--;
         }
       }
       else {
         m_petlight.Add(false);
+        n = 0;
       }
     }
     #endregion
@@ -763,15 +765,17 @@ public class HandBook : UIParent {
 
           if (skillMoudleDatas[i] == light[z].configId) {
             m_petSkilllight.Add(true);
-            z++;
+            z = 0;
           }
           else {
-            m_petSkilllight.Add(false);
+            z++;
+            i--;
           }
         }
       }
       else {
         m_petSkilllight.Add(false);
+        z = 0;
       }
     }
     #endregion
