@@ -57,7 +57,7 @@ public class BuildInfo : AppUtility.BassStruct
 
     public void UpdateUI(BuildDto buildDto, BuildDto oldbuildDto, int state)
     {
-        attackFi = true;
+        attackFi = state == 1;
         attackAf = buildDto.hp;
         if (oldbuildDto!=null)
         {
