@@ -266,7 +266,8 @@ public class ProgressTests
         Assert.DoesNotContain("active#active_reward", output);
     }
 
-    // Job 39: the handbook shows the pets of the pet table by star, filters them, and opens a pet's details.
+    // Job 39: the handbook shows the pets of the pet table by star, filters them, and opens a pet's details (after
+    // another pet's, whose fewer skills leave none of theirs behind).
     [Fact]
     public void HandbookShowsThePetsAndTheirDetails()
     {
@@ -274,6 +275,10 @@ public class ProgressTests
             "click UI/GameMainUI/Panel/ManuList/IllustratedHandbook",
             "frames 3",
             "show UI/IHUI/HandBook",
+            "click UI/IHUI/HandBook/Items/0",
+            "frames 1",
+            "click UI Root (2D)/Camera/Anchor/Panel/TipsPanel/CloseButton",
+            "frames 1",
             "click UI/IHUI/HandBook/Items/4",
             "frames 1",
             "show UI Root (2D)/Camera/Anchor/Panel/TipsPanel",
@@ -288,6 +293,7 @@ public class ProgressTests
         Assert.Contains("HandBook/Items/11/Sprite: sprite 30023", output);
         Assert.Contains("petPanel/Pet/Camp/Name: label \"烈焰狐\"", output);
         Assert.Contains("petPanel/Skill/Skill0/Name: label \"[3399ff]火球术\"", output);
+        Assert.Contains("petPanel/Skill/Skill/Skill2/Label: label \"[9900ff]雷霆一击\"", output);
         int filtered = output.IndexOf("clicked UI/IHUI/HandBook/Right/2");
         Assert.Contains("HandBook/Items/0/Sprite: sprite 30013", output.Substring(filtered));
         Assert.DoesNotContain("HandBook/Items/3/Sprite", output.Substring(filtered));

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
 using UnityEngine;
 using common;
 using MGResouce;
@@ -27,6 +28,7 @@ namespace GameLogical
         public Transform m_star;
         public Transform m_panelTran;
         public Transform m_petparent;
+        private List<GameObject> m_created = new List<GameObject>();
 
         public void Init(Transform root)
         {
@@ -51,6 +53,11 @@ namespace GameLogical
         public void SetData(int moudleId)
         {
             PetMoudleData moudleData = (PetMoudleData)fileMgr.GetInstance().GetData(moudleId, CsvType.CSV_TYPE_PET);
+            foreach (GameObject go in m_created)
+            {
+                if (go != null) UnityEngine.Object.Destroy(go);
+            }
+            m_created.Clear();
 
             if (moudleData.camp != 4)
             {
@@ -109,6 +116,7 @@ namespace GameLogical
             //固有技能
             SkillMoudleData skillData = (SkillMoudleData)fileMgr.GetInstance().GetData(moudleData.FristSkill, CsvType.CSV_TYPE_SKILL);
             GameObject obj = UnityEngine.Object.Instantiate(gameGlobal.g_IconData.GetData(IconType.Skill, moudleData.FristSkill)) as GameObject;
+            m_created.Add(obj);
             obj.transform.parent = m_skill0;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;
@@ -129,7 +137,9 @@ namespace GameLogical
                     obj = gameGlobal.g_IconData.GetData(IconType.Skill, int.Parse(skilllist[i]));
                     GameObject skillInco = UnityEngine.Object.Instantiate(obj) as GameObject;
                     Debug.Log(skillInco.transform.FindChild("Icon").GetComponent<UISprite>().spriteName);
+                    m_created.Add(skillInco);
                     skillInco.transform.parent = m_skill.FindChild("Skill" + (i + 1));
+                    skillInco.transform.parent.gameObject.SetActive(true);
                     skillInco.transform.localPosition = Vector3.zero;
                     skillInco.transform.localScale = Vector3.one;
                     skillInco.transform.parent.FindChild("Label").GetComponent<UILabel>().text = UICommon.colorString[skillData.strength] + skillData.name;
@@ -149,6 +159,7 @@ namespace GameLogical
             GameObject objCreature = UnityEngine.Object.Instantiate(ob) as GameObject;
             objCreature.transform.FindChild("root/creature").collider.enabled=false;
 
+            m_created.Add(objCreature);
             objCreature.transform.parent = m_petparent;
             objCreature.transform.localScale = Vector3.one;
             objCreature.transform.localPosition = Vector3.one;
