@@ -59,108 +59,108 @@ namespace GameLogical
                 {
                     this.m_attack.text = "攻  击：[00ff00]" + attack.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "攻  击：[00ff00]" + attack.ToString();
                 }
             }
-            else if (itemData.heavy != -1)
+            if (itemData.heavy != -1)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "暴  击：[00ff00]" + itemData.heavy.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "暴  击：[00ff00]" + itemData.heavy.ToString();
                 }
             }
-            else if (itemDto.hp != 0)
+            if (itemDto.hp != 0)
             {
                 int hp = itemDto.hp + itemDto.strongHp;
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "生  命：[00ff00]" + hp.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "生  命：[00ff00]" + hp.ToString();
                 }
             }
-            else if (itemDto.spell != 0)
+            if (itemDto.spell != 0)
             {
                 int spell = itemDto.spell + itemDto.strongSpell;
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "魔  法：[00ff00]" + spell.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "魔  法：[00ff00]" + spell.ToString();
                 }
             }
-            else if (itemData.water != 0)
+            if (itemData.water != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "水  属：[00ff00]" + itemData.water.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "水  属：[00ff00]" + itemData.water.ToString();
                 }
             }
-            else if (itemData.fire != 0)
+            if (itemData.fire != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "火  属：[00ff00]" + itemData.fire.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "火  属：[00ff00]" + itemData.fire.ToString();
                 }
             }
-            else if (itemData.land != 0)
+            if (itemData.land != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "土  属：[00ff00]" + itemData.land.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "土  属：[00ff00]" + itemData.land.ToString();
                 }
             }
-            else if (itemData.dark != 0)
+            if (itemData.dark != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "暗  属：[00ff00]" + itemData.dark.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "暗  属：[00ff00]" + itemData.dark.ToString();
                 }
             }
-            else if (itemData.light != 0)
+            if (itemData.light != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "光  属：[00ff00]" + itemData.light.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "光  属：[00ff00]" + itemData.light.ToString();
                 }
             }
-            else if (itemData.wind != 0)
+            if (itemData.wind != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "风  属：[00ff00]" + itemData.wind.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "风  属：[00ff00]" + itemData.wind.ToString();
                 }
@@ -230,6 +230,7 @@ namespace GameLogical
             {
                 if (indexIndex < itemDto.hole)
                 {
+                    m_panelTran.FindChild("xianqian/" + (indexIndex + 1)).gameObject.SetActive(true);
                     m_panelTran.FindChild("xianqian/" + (indexIndex + 1) + "/Bound").gameObject.SetActive(false);
                     m_panelTran.FindChild("xianqian/" + (indexIndex + 1) + "/no").gameObject.SetActive(true);
                     m_panelTran.FindChild("xianqian/" + (indexIndex + 1) + "/label").gameObject.SetActive(false);
