@@ -69,106 +69,106 @@ namespace GameLogical
                 {
                     this.m_attack.text = "攻  击：" + itemData.attack.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "攻  击：" + itemData.attack.ToString();
                 }
             }
-            else if (itemData.heavy != -1)
+            if (itemData.heavy != -1)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "暴  击：" + itemData.heavy.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "暴  击：" + itemData.heavy.ToString();
                 }
             }
-            else if (itemData.blood != 0)
+            if (itemData.blood != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "生  命：" + itemData.blood.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "生  命：" + itemData.blood.ToString();
                 }
             }
-            else if (itemData.magic != 0)
+            if (itemData.magic != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "魔  法：" + itemData.magic.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "魔  法：" + itemData.magic.ToString();
                 }
             }
-            else if (itemData.water != 0)
+            if (itemData.water != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "水  属：" + itemData.water.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "水  属：" + itemData.water.ToString();
                 }
             }
-            else if (itemData.fire != 0)
+            if (itemData.fire != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "火  属：" + itemData.fire.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "火  属：" + itemData.fire.ToString();
                 }
             }
-            else if (itemData.land != 0)
+            if (itemData.land != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "土  属：" + itemData.land.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "土  属：" + itemData.land.ToString();
                 }
             }
-            else if (itemData.dark != 0)
+            if (itemData.dark != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "暗  属：" + itemData.dark.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "暗  属：" + itemData.dark.ToString();
                 }
             }
-            else if (itemData.light != 0)
+            if (itemData.light != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "光  属：" + itemData.light.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "光  属：" + itemData.light.ToString();
                 }
             }
-            else if (itemData.wind != 0)
+            if (itemData.wind != 0)
             {
                 if (this.m_attack.text == string.Empty)
                 {
                     this.m_attack.text = "风  属：" + itemData.wind.ToString();
                 }
-                else
+                else if (this.m_huit.text == string.Empty)
                 {
                     this.m_huit.text = "风  属：" + itemData.wind.ToString();
                 }
