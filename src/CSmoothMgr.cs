@@ -203,13 +203,13 @@ namespace GameLogical
                 case ElementType.ELEMENT_TYPE_SEVEN:
                     {
                         name = "sword";
-                        element = m_ResourcesObjectList[6];
+                        element = gameGlobal.g_rescoureMgr.GetGameObjectResource(name);
                         break;
                     }
                 case ElementType.ELEMENT_TYPE_EIGHT:
                     {
                         name = "vegetable";
-                        element = m_ResourcesObjectList[7];
+                        element = gameGlobal.g_rescoureMgr.GetGameObjectResource(name);
                         break;
                     }
                 default:
