@@ -343,7 +343,7 @@ public class UILevelPoints : UIBass
 		
 		if(AppUtility.Singleton<GameDataCenter>.GetInstance().ShowLevelPointType == 0)
 		{						
-			for(int i = 0; i < pointList.Count; i++)
+			for(int i = 0; i < pointList.Count && i < levelPoint.levelItemArray.Length; i++)
 			{
 				if(pointList[i].isAttack == 1 && pointList[i].starAssess == 0)
 				{
