@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 2, 5, 6, 8, 41 and 42: register, phone SDK login and logout, creating a player, player equipment,
+// Register, phone SDK login and logout, creating a player, player equipment,
 // sound and the shared tips, from the host.
 public class AccountAndPlayerTests
 {
@@ -30,7 +30,7 @@ public class AccountAndPlayerTests
         };
     }
 
-    // Job 2: a new account is registered on the login server and the game logs in with it.
+    // A new account is registered on the login server and the game logs in with it.
     [Fact]
     public void RegisteringANewAccountLogsInWithIt()
     {
@@ -50,7 +50,7 @@ public class AccountAndPlayerTests
         Assert.Contains("UI/NewPlayerCreat/Button: button", output);
     }
 
-    // Job 2: the client's own checks and the login server's refusals each show their tip; nothing logs in.
+    // The client's own checks and the login server's refusals each show their tip; nothing logs in.
     [Fact]
     public void RegisterRefusalsShowTheirTips()
     {
@@ -77,7 +77,7 @@ public class AccountAndPlayerTests
         Assert.DoesNotContain("webservice/game/login", output);
     }
 
-    // Job 42 (TipsShow): registering without agreeing asks for the agreement; OK agrees through the
+    // TipsShow: registering without agreeing asks for the agreement; OK agrees through the
     // dialog's callback and the next try registers, Cancel only closes it.
     [Fact]
     public void TheAgreementDialogAgreesOnOkOnly()
@@ -103,7 +103,7 @@ public class AccountAndPlayerTests
         Assert.Contains("History/Account: label \"player9\"", output);
     }
 
-    // Job 5: the SDK's sign-in asks the login server for the account and logs in with it; the SDK's
+    // The SDK's sign-in asks the login server for the account and logs in with it; the SDK's
     // logout returns to the login entry.
     [Fact]
     public void PhoneSdkLoginAndLogout()
@@ -128,7 +128,7 @@ public class AccountAndPlayerTests
         Assert.DoesNotContain("LoginPanel/scale", afterLogout);
     }
 
-    // Job 6: an account without a player creates one: profession and name go to the server, and after the
+    // An account without a player creates one: profession and name go to the server, and after the
     // guide's pet choice the main screen shows the new player with the head of the picked profession.
     [Fact]
     public void CreatingAPlayerEntersTheMainScreen()
@@ -148,7 +148,7 @@ public class AccountAndPlayerTests
         Assert.Contains("CharacterSheet/RoleIcon: sprite head_priest", output);
     }
 
-    // Job 6: an empty name is not sent; a name the server refuses leaves the player on the create page.
+    // An empty name is not sent; a name the server refuses leaves the player on the create page.
     [Fact]
     public void AnEmptyOrTakenNameCreatesNoPlayer()
     {
@@ -167,7 +167,7 @@ public class AccountAndPlayerTests
         Assert.DoesNotContain("GameMainUI", output);
     }
 
-    // Job 8: after a lost fight the hero button opens the player's info: name and level from the server, the fight
+    // After a lost fight the hero button opens the player's info: name and level from the server, the fight
     // pets' fight power, the hero gems of the pack with their value from the item table, and the gear to dress up in.
     [Fact]
     public void PlayerInfoShowsTheHeroAfterALostFight()
@@ -193,8 +193,8 @@ public class AccountAndPlayerTests
         Assert.Contains("no active object at " + Info, output);
     }
 
-    // Job 8: an equipment's tip in the package shows the player's item from the server with its table values (an
-    // armour with no crit shows its life); closing the tip (Job 42, TipsPanelUI) brings the package back.
+    // An equipment's tip in the package shows the player's item from the server with its table values (an
+    // armour with no crit shows its life); closing the tip (TipsPanelUI) brings the package back.
     [Fact]
     public void PlayerEquipmentTipShowsItsTableValues()
     {
@@ -225,7 +225,7 @@ public class AccountAndPlayerTests
         Assert.Contains("playerWeaponPanel/attack: label \"生  命：120\"", output);
     }
 
-    // Job 41: the login screen and the main screen each play their own music on the camera; a button plays its
+    // The login screen and the main screen each play their own music on the camera; a button plays its
     // click sound once.
     [Fact]
     public void EachScreenPlaysItsMusic()
@@ -251,8 +251,8 @@ public class AccountAndPlayerTests
         Assert.DoesNotContain("BG_login", parts[parts.Length - 1]);
     }
 
-    // Job 42 (TipsInfoList): the sign-in reward floats up as a tip text and is gone after its show time; while the
-    // phone SDK pauses the game (Job 5) the game's clock stands and the text stays.
+    // TipsInfoList: the sign-in reward floats up as a tip text and is gone after its show time; while the
+    // phone SDK pauses the game the game's clock stands and the text stays.
     [Fact]
     public void RewardTextFloatsAndGoesOnTheGameClock()
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 public class MopUpTests
 {
-    // Job 25: the mop-up map is dragged as NGUI delivers a drag, and stays inside the background.
+    // The mop-up map is dragged as NGUI delivers a drag, and stays inside the background.
     [Fact]
     public void DragMovesTheMapButNotPastItsEdges()
     {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 9 to 18: the pets, from the host. The seed's account holds seven pets (list order on the pet pages:
+// The pets, from the host. The seed's account holds seven pets (list order on the pet pages:
 // Lv20 霜牙狼 at its highest evolve, Lv15 烈焰狐, Lv12 冰原狼, Lv8 小岩龟, Lv3 雷鹰, Lv1 幼火狐, Lv5 雏鹰),
 // the first four in the PVE formation.
 public class PetTests
@@ -21,7 +21,7 @@ public class PetTests
         return Lines.Of(StartAndLoginTests.LogIn, StartAndLoginTests.EnterGame, Lines.Of(lines));
     }
 
-    // Job 9: the list shows each pet's icon, level, evolve frame and fight mark; the details page shows the pet.
+    // The list shows each pet's icon, level, evolve frame and fight mark; the details page shows the pet.
     [Fact]
     public void PetPanelListsThePetsAndShowsAPetsDetails()
     {
@@ -42,7 +42,7 @@ public class PetTests
         Assert.Contains("PetInfoPanel/PetDetailLabels/Blood: label \"2000\"", output);
     }
 
-    // Job 9: the sort panel keeps the pets of the checked star levels and camp, fighting pets and higher stars first.
+    // The sort panel keeps the pets of the checked star levels and camp, fighting pets and higher stars first.
     [Fact]
     public void SortKeepsThePetsOfTheCheckedStarsAndCamp()
     {
@@ -66,7 +66,7 @@ public class PetTests
         Assert.DoesNotContain("ViewPet/Panel/Grid/3", sorted);
     }
 
-    // Job 10: a pet eats two others; the level and gold cost that the page previews from the exp table are what the
+    // A pet eats two others; the level and gold cost that the page previews from the exp table are what the
     // server gives and takes, the result panel shows the new level and the eaten pets are gone.
     [Fact]
     public void UpgradeEatsTheSelectedPetsAndShowsTheNewLevel()
@@ -94,7 +94,7 @@ public class PetTests
         Assert.DoesNotContain("UpGrade/ViewPet/SelectPetPanel/Grid/0", output.Substring(output.IndexOf("ran 40 frames")));
     }
 
-    // Job 10: a pet five levels above the player is refused with its tip; confirming with no pet chosen (a choice that
+    // A pet five levels above the player is refused with its tip; confirming with no pet chosen (a choice that
     // sorting the list undid) is refused by the server and nothing is eaten.
     [Fact]
     public void UpgradeRefusesAPetAtTheLevelCapAndAnEmptyChoice()
@@ -122,7 +122,7 @@ public class PetTests
         Assert.Contains("UpGrade/ViewPet/SelectPetPanel/Grid/1/Out/lv: label \"Lv1\"", output);
     }
 
-    // Job 11: a skill goes up a level for a pet of the same star level; the next level and its cost come from the skill table.
+    // A skill goes up a level for a pet of the same star level; the next level and its cost come from the skill table.
     [Fact]
     public void SkillUpRaisesTheSkillAndShowsTheNextLevel()
     {
@@ -146,7 +146,7 @@ public class PetTests
         Assert.DoesNotContain("Skill/ViewPet/PetSelectPanel/Grid/0", output.Substring(output.IndexOf("upgrade_pet_skill")));
     }
 
-    // Job 11: without a pet of the same star level to eat, the skill up is refused with its tip.
+    // Without a pet of the same star level to eat, the skill up is refused with its tip.
     [Fact]
     public void SkillUpWithoutAPetToEatShowsItsTip()
     {
@@ -163,7 +163,7 @@ public class PetTests
         Assert.DoesNotContain("upgrade_pet_skill", output);
     }
 
-    // Job 12: a pet at its highest evolve shows Max; another evolves for its materials and pet, to its next step.
+    // A pet at its highest evolve shows Max; another evolves for its materials and pet, to its next step.
     [Fact]
     public void EvolveRaisesAnEvolvablePetAndShowsMaxForOneAtTheTop()
     {
@@ -190,7 +190,7 @@ public class PetTests
         Assert.Contains("Evolve/Current/material1/Count: label \"[00ff00]4[ffffff]/2\"", output);
     }
 
-    // Job 13: training adds the server's step to attack, blood and magic, up to their maximum.
+    // Training adds the server's step to attack, blood and magic, up to their maximum.
     [Fact]
     public void TrainingShowsTheNewValues()
     {
@@ -212,7 +212,7 @@ public class PetTests
         Assert.Contains("TrainAttr/MoneyObj/Money: label \"100\"", output);
     }
 
-    // Job 15: selling with nothing chosen shows its tip; two chosen pets are sold after the confirm (Job 42's plain
+    // Selling with nothing chosen shows its tip; two chosen pets are sold after the confirm (the plain
     // dialog, with its OK caption), the gold rises by the price the page showed and they leave the list.
     [Fact]
     public void SellingChosenPetsRaisesTheGoldAndTakesThemAway()
@@ -245,7 +245,7 @@ public class PetTests
         Assert.DoesNotContain("bottom/Petpanel/grid/1", output.Substring(output.IndexOf("clicked " + Tips + "Show/OkButton")));
     }
 
-    // Job 16: a free recruit shows the new pet's card from the pet table; five recruits for gold show five new pets,
+    // A free recruit shows the new pet's card from the pet table; five recruits for gold show five new pets,
     // and one more for gold shows the next.
     [Fact]
     public void RecruitingOneAndFiveShowsTheNewPets()
@@ -279,7 +279,7 @@ public class PetTests
         Assert.Contains("RightTop/MoneyNum: label \"4450\"", output);
     }
 
-    // Job 17: the first pet's equipment is strengthened (level, bonus and cost from the server) and a gem is inlaid
+    // The first pet's equipment is strengthened (level, bonus and cost from the server) and a gem is inlaid
     // into its free hole; raising the quality is refused below its player level.
     [Fact]
     public void EquipmentIsStrengthenedAndTakesAGem()
@@ -314,7 +314,7 @@ public class PetTests
         Assert.Contains("TipOneButtom/Label: label \"12级开放\"", output);
     }
 
-    // Job 18: a PVE seat and a PVP seat get other pets; the server keeps both and the formation shows them again.
+    // A PVE seat and a PVP seat get other pets; the server keeps both and the formation shows them again.
     [Fact]
     public void FormationSeatsAreSavedAndShownAgain()
     {

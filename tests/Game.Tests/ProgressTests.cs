@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// Jobs 34 to 40: tasks, achievements, activities, sign-in, liveness, handbook and the new-player guide, from the host.
+// Tasks, achievements, activities, sign-in, liveness, handbook and the new-player guide, from the host.
 public class ProgressTests
 {
     static readonly string[] Main = Lines.Of(StartAndLoginTests.LogIn, StartAndLoginTests.EnterGame);
@@ -14,7 +14,7 @@ public class ProgressTests
 
     const string LevelTasks = "UI/PoinsUI/Panel/LevelPoint/CurLevelTaskList/TaskList/TaskListPanel/TaskList/";
 
-    // Job 34: the task list shows the main and extra tasks with their state and progress; a level's
+    // The task list shows the main and extra tasks with their state and progress; a level's
     // tasks show on it; a task is accepted after its talk; a task the server reports done gives its reward.
     [Fact]
     public void TasksShowAndOneIsAcceptedAndADoneOneGivesItsReward()
@@ -58,7 +58,7 @@ public class ProgressTests
         Assert.DoesNotContain("初入森林", after);
     }
 
-    // Job 34: a task's monster is fought on its level: the fight holds the task's one wave, and its end is
+    // A task's monster is fought on its level: the fight holds the task's one wave, and its end is
     // reported for the task.
     [Fact]
     public void ATasksMonsterIsFoughtAndTheEndReportedForTheTask()
@@ -82,7 +82,7 @@ public class ProgressTests
         Assert.Contains("task#npc_result", output);
     }
 
-    // Job 35: the achievement types show their lists and progress from the achievement table and the
+    // The achievement types show their lists and progress from the achievement table and the
     // server's list; a finished one's reward is taken and its points count.
     [Fact]
     public void AchievementTypesShowTheirListsAndAFinishedRewardIsTaken()
@@ -114,7 +114,7 @@ public class ProgressTests
         Assert.DoesNotContain("Grid/3/achieveName", output);
     }
 
-    // Job 35: only a finished, untaken achievement offers its reward: an unfinished one and a taken one
+    // Only a finished, untaken achievement offers its reward: an unfinished one and a taken one
     // show no take button, so nothing is asked of the server.
     [Fact]
     public void UnfinishedAndTakenAchievementsOfferNoReward()
@@ -134,7 +134,7 @@ public class ProgressTests
         Assert.DoesNotContain("achieve#submit_achieve", output);
     }
 
-    // Job 35: the titles page shows the player's name, profession and head and the titles of the title table; a locked
+    // The titles page shows the player's name, profession and head and the titles of the title table; a locked
     // one (its achievement's reward not taken) cannot be worn, a got one is worn and shows its sprite and the bonus of
     // its attribute item, and its list item stays marked when the page opens again.
     [Fact]
@@ -172,7 +172,7 @@ public class ProgressTests
         Assert.DoesNotContain("no active object", output);
     }
 
-    // Job 36: the notices show with their dates, times and levels from the server; a notice's detail opens.
+    // The notices show with their dates, times and levels from the server; a notice's detail opens.
     [Fact]
     public void NoticesShowWithTheirDatesAndTheirDetailOpens()
     {
@@ -192,7 +192,7 @@ public class ProgressTests
         Assert.Contains("ShowDetail/Scroll View/Text/Des: label \"每周日晚竞技场排名发放奖励。\"", output);
     }
 
-    // Job 37: the sign-in shows each day's reward (gold, stones, items, pets); signing in takes today's
+    // The sign-in shows each day's reward (gold, stones, items, pets); signing in takes today's
     // reward once, and the sign button goes away.
     [Fact]
     public void SignInShowsTheDaysAndSignsInOnce()
@@ -220,7 +220,7 @@ public class ProgressTests
         Assert.Contains("UI/SignIn/CloseButton: button", output.Substring(signed));
     }
 
-    // Job 38: the liveness points, tasks and reward boxes show; a reached box's reward is taken.
+    // The liveness points, tasks and reward boxes show; a reached box's reward is taken.
     [Fact]
     public void LivenessShowsPointsAndTakesAReachedReward()
     {
@@ -249,7 +249,7 @@ public class ProgressTests
         Assert.Equal(after.IndexOf("LivenessItem002/Times"), after.LastIndexOf("LivenessItem002/Times"));
     }
 
-    // Job 38: a box whose reward was taken already shows its tip.
+    // A box whose reward was taken already shows its tip.
     [Fact]
     public void ATakenLivenessRewardShowsItsTip()
     {
@@ -266,7 +266,7 @@ public class ProgressTests
         Assert.DoesNotContain("active#active_reward", output);
     }
 
-    // Job 39: the handbook shows the pets of the pet table by star, filters them, and opens a pet's details (after
+    // The handbook shows the pets of the pet table by star, filters them, and opens a pet's details (after
     // another pet's, whose fewer skills leave none of theirs behind).
     [Fact]
     public void HandbookShowsThePetsAndTheirDetails()
@@ -352,7 +352,7 @@ public class ProgressTests
 
     static readonly string[] Next = { "click " + GuideMiddle, "frames 2" };
 
-    // Job 40: a new player first picks a pet from the guide's list after the opening movie; then the guide runs
+    // A new player first picks a pet from the guide's list after the opening movie; then the guide runs
     // its nine stages from the main screen: the map, the level's task talk, six won fights, the pet upgrade,
     // recruiting and the formation. Each step shows its line from the guide table and the click it waits for goes
     // on; each stage's end sends the server the new step once, and after the last one the mask is gone, also
@@ -443,7 +443,7 @@ public class ProgressTests
         Assert.DoesNotContain("Exception", output);
     }
 
-    // Job 40: the pet choice's button sends nothing until a pet is picked; its tip asks for one.
+    // The pet choice's button sends nothing until a pet is picked; its tip asks for one.
     [Fact]
     public void ThePetChoiceWantsAPetPicked()
     {
@@ -459,7 +459,7 @@ public class ProgressTests
         Assert.Contains("UI/Selectpet/Pet/Button: button", output);
     }
 
-    // Job 40: a player whose guide is done (the server's step at its end) gets no guide mask.
+    // A player whose guide is done (the server's step at its end) gets no guide mask.
     [Fact]
     public void AFinishedGuideIsNotShownAgain()
     {

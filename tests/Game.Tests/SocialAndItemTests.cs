@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 26 to 33: friends, chat, mail, rank, package, shop, VIP and lottery, from the host.
+// Friends, chat, mail, rank, package, shop, VIP and lottery, from the host.
 public class SocialAndItemTests
 {
     static readonly string[] Main = Lines.Of(StartAndLoginTests.LogIn, StartAndLoginTests.EnterGame);
@@ -45,7 +45,7 @@ public class SocialAndItemTests
         return output.Substring(at + line.Length);
     }
 
-    // Job 26: the friend list and the applications; agreeing to one makes a friend, clearing refuses the rest.
+    // The friend list and the applications; agreeing to one makes a friend, clearing refuses the rest.
     [Fact]
     public void AgreeingToAnApplicationMakesAFriendAndClearingRefusesTheRest()
     {
@@ -80,7 +80,7 @@ public class SocialAndItemTests
         Assert.DoesNotContain("铁牛", list);
     }
 
-    // Job 26: a typed name is searched: a player found shows with his data, an unknown name shows nobody.
+    // A typed name is searched: a player found shows with his data, an unknown name shows nobody.
     [Fact]
     public void SearchShowsThePlayerOfATypedNameAndNobodyForAnUnknownOne()
     {
@@ -105,7 +105,7 @@ public class SocialAndItemTests
         Assert.DoesNotContain("SearchList/SerItem", unknown);
     }
 
-    // Job 26: a recommended player is asked to be a friend and leaves the recommendations; the next list
+    // A recommended player is asked to be a friend and leaves the recommendations; the next list
     // no longer offers him.
     [Fact]
     public void AskingARecommendedPlayerTakesHimOffTheRecommendations()
@@ -132,7 +132,7 @@ public class SocialAndItemTests
         Assert.DoesNotContain("阿飞", refreshed);
     }
 
-    // Job 26: a friend's screen (OtherPlayer) shows his data and ranks; there he is deleted after a confirmation,
+    // A friend's screen (OtherPlayer) shows his data and ranks; there he is deleted after a confirmation,
     // and the friend list loses him.
     [Fact]
     public void AFriendsScreenShowsHisDataAndDeletesHimAfterAConfirmation()
@@ -160,7 +160,7 @@ public class SocialAndItemTests
         Assert.DoesNotContain("UI/OtherPlayer", deleted);
     }
 
-    // Job 27: a message typed in the world channel goes to the server and comes back into the list; an empty
+    // A message typed in the world channel goes to the server and comes back into the list; an empty
     // message is refused with its tip and sends nothing.
     [Fact]
     public void AWorldMessageComesBackIntoTheListAndAnEmptyOneIsRefused()
@@ -185,7 +185,7 @@ public class SocialAndItemTests
         Assert.Contains("TipOneButtom/Label: label \"不能发送空消息\"", sent.Substring(second));
     }
 
-    // Job 27: from a friend's screen the chat opens on the private channel; the message shows as said to him.
+    // From a friend's screen the chat opens on the private channel; the message shows as said to him.
     [Fact]
     public void APrivateMessageToAFriendShowsAsSaidToHim()
     {
@@ -205,7 +205,7 @@ public class SocialAndItemTests
         Assert.Contains("table/1/chatMsg: label \" hi friend\"", output);
     }
 
-    // Job 28: the mails show titles, dates and read state (the first is read on opening); another is read on
+    // The mails show titles, dates and read state (the first is read on opening); another is read on
     // a click; taking its rewards raises the money and the items, and the mail goes.
     [Fact]
     public void MailShowsReadStateAndTakingARewardRaisesMoneyAndItems()
@@ -244,7 +244,7 @@ public class SocialAndItemTests
         Assert.Contains("PackageGrid/200005/Num: label \"7\"", taken);
     }
 
-    // Job 28: a mail without rewards is deleted at once; one with rewards asks first, and "no" keeps it.
+    // A mail without rewards is deleted at once; one with rewards asks first, and "no" keeps it.
     [Fact]
     public void DeletingAMailWithRewardsAsksFirst()
     {
@@ -278,7 +278,7 @@ public class SocialAndItemTests
         Assert.Contains("MailItem/0/Title: label \"竞技场奖励\"", deleted);
     }
 
-    // Job 29: each rank type shows its list (top three with medals) and the player's own rank and value.
+    // Each rank type shows its list (top three with medals) and the player's own rank and value.
     [Fact]
     public void EachRankTypeShowsItsListAndThePlayersRank()
     {
@@ -313,7 +313,7 @@ public class SocialAndItemTests
         Assert.Contains("PlayerFrame/Level: label \"5000\"", wealth);
     }
 
-    // Job 30: the package shows its items by type; selling one raises the money and the item goes.
+    // The package shows its items by type; selling one raises the money and the item goes.
     [Fact]
     public void PackageShowsItemsByTypeAndSellingOneRaisesMoney()
     {
@@ -348,7 +348,7 @@ public class SocialAndItemTests
         Assert.DoesNotContain("PackageGrid/200006", sold);
     }
 
-    // Job 30: a worn item's menu offers no sale, a loose one does; sorting and expanding show their tips, and
+    // A worn item's menu offers no sale, a loose one does; sorting and expanding show their tips, and
     // the package has ten more places.
     [Fact]
     public void AWornItemOffersNoSaleAndSortAndExpandShowTheirTips()
@@ -379,7 +379,7 @@ public class SocialAndItemTests
         Assert.Contains("NGUIPixelFix/PackageCapacity: label \"14/70\"", output);
     }
 
-    // Job 31: goods bought with money lower the money and arrive in the package.
+    // Goods bought with money lower the money and arrive in the package.
     [Fact]
     public void BuyingWithMoneyLowersTheMoneyAndTheItemArrives()
     {
@@ -409,7 +409,7 @@ public class SocialAndItemTests
         Assert.Contains("PackageGrid/200005/Num: label \"7\"", bought);
     }
 
-    // Job 31: goods sent to a ticked friend are paid in gold for each of them, after a confirmation.
+    // Goods sent to a ticked friend are paid in gold for each of them, after a confirmation.
     [Fact]
     public void SendingGoodsToAFriendPaysForThemInGold()
     {
@@ -439,7 +439,7 @@ public class SocialAndItemTests
         Assert.Contains("RightTop/Panel/Money: label \"800\"", sent);
     }
 
-    // Job 31: goods that cost more money than the player holds are refused: the money stays, nothing arrives.
+    // Goods that cost more money than the player holds are refused: the money stays, nothing arrives.
     [Fact]
     public void BuyingWithTooLittleMoneyIsRefused()
     {
@@ -461,7 +461,7 @@ public class SocialAndItemTests
         Assert.Contains("PackageGrid/200005/Num: label \"5\"", refused);
     }
 
-    // Job 31: a recharge asks the server for an order and hands it to the billing stand-in, which answers
+    // A recharge asks the server for an order and hands it to the billing stand-in, which answers
     // unpaid: no gold arrives.
     [Fact]
     public void ARechargeStaysUnpaidAndBringsNoGold()
@@ -482,7 +482,7 @@ public class SocialAndItemTests
         Assert.DoesNotContain("update_gold", after);
     }
 
-    // Job 32: the VIP page shows the player's level, what the next one costs, and the privileges and rewards
+    // The VIP page shows the player's level, what the next one costs, and the privileges and rewards
     // of a level from the VIP table; the arrow shows the next level's; the daily reward is taken once.
     [Fact]
     public void VipShowsTheLevelAndItsPrivilegesFromTheTable()
@@ -515,7 +515,7 @@ public class SocialAndItemTests
         Assert.Contains("7.开启一键扫荡\n8.好友上限 30", next);
     }
 
-    // Job 33: a draw pays the money; the server's reward shows once the box has opened.
+    // A draw pays the money; the server's reward shows once the box has opened.
     [Fact]
     public void ADrawShowsTheServersRewardAfterTheBoxOpens()
     {
@@ -541,7 +541,7 @@ public class SocialAndItemTests
         Assert.Contains("RightTop/Money: label \"5100\"", opened);
     }
 
-    // Job 33: drawn items join the package and drawn pets the pets; once the money is short, one more draw is
+    // Drawn items join the package and drawn pets the pets; once the money is short, one more draw is
     // refused with its tip.
     [Fact]
     public void DrawnItemsAndPetsJoinThePlayerAndDrawingStopsWithoutMoney()

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 1, 3, 4 and 7: the start, logging in, picking a server and the main screen, from the host.
+// The start, logging in, picking a server and the main screen, from the host.
 public class StartAndLoginTests
 {
     public static readonly string[] LogIn =

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 20 to 25: the world map and levels, the PVE fight and its result, the arena, the monster invasion and the
+// The world map and levels, the PVE fight and its result, the arena, the monster invasion and the
 // mop-up, from the host. A fight runs on its own over frames: the start show and each wave show end by their
 // clips' events, the creatures fight by their AI, and the level's end reports to the server.
 public class WorldAndFightTests
@@ -39,7 +39,7 @@ public class WorldAndFightTests
             "click " + LevelPanel + "/Attack/Attack");
     }
 
-    // Job 20: maps are locked and open from the server's data; a map's points; a point's rewards and attacks.
+    // Maps are locked and open from the server's data; a map's points; a point's rewards and attacks.
     [Fact]
     public void TheWorldMapOpensAMapsLevelPoints()
     {
@@ -64,7 +64,7 @@ public class WorldAndFightTests
         Assert.Contains("CurLevelTaskList/Attack/curNum: label \"8\"", output);
     }
 
-    // Job 20: a locked map does not open; a locked point shows only its information, and attacking it starts no fight.
+    // A locked map does not open; a locked point shows only its information, and attacking it starts no fight.
     [Fact]
     public void ALockedMapOrLevelIsRefused()
     {
@@ -90,7 +90,7 @@ public class WorldAndFightTests
         Assert.Contains("no active object at " + Fight, output);
     }
 
-    // Job 20: the dungeons show open and locked; one shows its points; a point too hard is lost, and the result
+    // The dungeons show open and locked; one shows its points; a point too hard is lost, and the result
     // says so with no rewards.
     [Fact]
     public void ADungeonShowsItsPointsAndALostFightShowsTheFailure()
@@ -119,7 +119,7 @@ public class WorldAndFightTests
         Assert.Contains("FailPanel/buyPet: button", output);
     }
 
-    // Job 19: the lost fight's build button opens the tower page; upgrading raises the player's tower for its price
+    // The lost fight's build button opens the tower page; upgrading raises the player's tower for its price
     // and the page shows the gold and money that are left and the upgrade's wait (an hour, less the game time since
     // login); clearing the wait ends it for the building's money.
     [Fact]
@@ -154,7 +154,7 @@ public class WorldAndFightTests
         Assert.DoesNotContain("errorCode", output);
     }
 
-    // Job 21: the fight starts, its waves come from the level's data, the creatures fight over frames and the end
+    // The fight starts, its waves come from the level's data, the creatures fight over frames and the end
     // is reported to the server.
     [Fact]
     public void APveFightRunsItsWavesToTheEnd()
@@ -178,7 +178,7 @@ public class WorldAndFightTests
         Assert.Contains("resultpar/result: sprite UI_jiesuan_001", output);
     }
 
-    // Job 21: a charged pet skill is pressed and dropped: on empty ground it stays charged, on a monster it is spent.
+    // A charged pet skill is pressed and dropped: on empty ground it stays charged, on a monster it is spent.
     [Fact]
     public void AChargedPetSkillFiresOnlyWhenDroppedOnAMonster()
     {
@@ -205,7 +205,7 @@ public class WorldAndFightTests
         Assert.Matches("2/0/BloodYellowBar: bar 0\\.0", shows[2]);
     }
 
-    // Job 21: pausing stops the fight (the skills charge no more) until it is resumed.
+    // Pausing stops the fight (the skills charge no more) until it is resumed.
     [Fact]
     public void PauseStopsTheFightUntilItResumes()
     {
@@ -230,7 +230,7 @@ public class WorldAndFightTests
         Assert.Contains("stop: sprite UI_zhandou_014", output);
     }
 
-    // Job 22: a won level shows its stars, exp, gold and drops (its first-win pet), and opens the next level.
+    // A won level shows its stars, exp, gold and drops (its first-win pet), and opens the next level.
     [Fact]
     public void AWonLevelShowsItsRewardsAndOpensTheNextLevel()
     {
@@ -256,7 +256,7 @@ public class WorldAndFightTests
         Assert.Contains("CurLevelTaskList/Attack/Attack: button", output);
     }
 
-    // Job 23: the arena lists the players ranked above; a won challenge takes the opponent's rank; with no
+    // The arena lists the players ranked above; a won challenge takes the opponent's rank; with no
     // challenge left the next one is refused.
     [Fact]
     public void AnArenaWinTakesTheRankAndNoChallengeLeftIsRefused()
@@ -292,7 +292,7 @@ public class WorldAndFightTests
         Assert.Equal(1, output.Split("send message: fight#fight_pvp").Length - 1);
     }
 
-    // Job 24: the invasion events show each boss with its blood and time left; attacking one fights it and the
+    // The invasion events show each boss with its blood and time left; attacking one fights it and the
     // result shows the rank and the boss's blood left.
     [Fact]
     public void AnInvadingBossIsAttackedAndItsResultShows()
@@ -320,7 +320,7 @@ public class WorldAndFightTests
         Assert.Contains("GoldExp/playerMoney: label \"300\"", output);
     }
 
-    // Job 25: a cleared level is swept five times and the drops show; with no sweep left the next sweep offers to
+    // A cleared level is swept five times and the drops show; with no sweep left the next sweep offers to
     // buy one; a level never cleared cannot be swept.
     [Fact]
     public void MopUpSweepsAClearedLevelAndShowsTheDrops()
