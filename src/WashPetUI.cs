@@ -11,7 +11,7 @@ public class WashPetUI : UIBass, SelectPetInterface
 {
     public NormalTransformSTR normalTransformSTR;
     UILabel UpdateResult;
-    public GameLogical.GameEnitity.PetBaseInfoDto selectPetIndex
+    public GameLogical.GameEnitity.PetBaseInfoDto selectedPet
     {
         get
         {
@@ -22,7 +22,7 @@ public class WashPetUI : UIBass, SelectPetInterface
             gameGlobal.g_petUI.petGradeUpUI.gradeUpPetIndex = value;
         }
     }
-    public List<GameLogical.GameEnitity.PetBaseInfoDto> selectPetIndexList
+    public List<GameLogical.GameEnitity.PetBaseInfoDto> selectedPets
     {
         get
         {
@@ -48,7 +48,7 @@ public class WashPetUI : UIBass, SelectPetInterface
         gameObject.SetActive(true);
         
         PetUIComman.ShowSelectedPetDetail(normalTransformSTR, (SelectPetInterface)this);
-        PetUIComman.ShowSelectPet(transform.FindChild("Normal/ShowPetPanel"), this.selectPetIndex);
+        PetUIComman.ShowSelectPet(transform.FindChild("Normal/ShowPetPanel"), this.selectedPet);
         UpdateResultLabel();
         UpdateResultLabel();
     }

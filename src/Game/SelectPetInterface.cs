@@ -5,6 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public interface SelectPetInterface
 {
-    GameLogical.GameEnitity.PetBaseInfoDto selectPetIndex { get; set; }
-    List<GameLogical.GameEnitity.PetBaseInfoDto> selectPetIndexList { get; set; }
+    GameLogical.GameEnitity.PetBaseInfoDto selectedPet { get; set; }
+    List<GameLogical.GameEnitity.PetBaseInfoDto> selectedPets { get; set; }
 }

@@ -18,13 +18,13 @@ public class EquipStrCommon
     // 选择的装备的下标
     public int equipSelectIndex;
     // 选中的精灵对象
-    public GameLogical.GameEnitity.PetBaseInfoDto selectPetIndex
+    public GameLogical.GameEnitity.PetBaseInfoDto selectedPet
     {
         get { return index; }
         set { index = value; }
     }
     // 精灵对象列表
-    public List<GameLogical.GameEnitity.PetBaseInfoDto> selectPetIndexList { get; set; }
+    public List<GameLogical.GameEnitity.PetBaseInfoDto> selectedPets { get; set; }
 }
 
 #region 强化界面的“装备Item” 原来名为：UpgradeItem -> EquipmentItem
@@ -346,7 +346,7 @@ public class EquipmentStrengthen : UIParent
         if (go.name.Equals("StrengthenButton"))
         {
             Dictionary<string, object> buffer = new Dictionary<string, object>();
-            buffer.Add("petId", AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex.id);
+            buffer.Add("petId", AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectedPet.id);
             string equipId = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.equipmentDtoList[AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.equipSelectIndex].id;
             buffer.Add("equipmentId", equipId);
             buffer.Add("count", 1);
@@ -365,7 +365,7 @@ public class EquipmentStrengthen : UIParent
         else if (go.name.Equals("StrengthenTenButton"))
         {
             Dictionary<string, object> buffer = new Dictionary<string, object>();
-            buffer.Add("petId", AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex.id);
+            buffer.Add("petId", AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectedPet.id);
             string equipId = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.equipmentDtoList[AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.equipSelectIndex].id;
             buffer.Add("equipmentId", equipId);
             buffer.Add("count", 10);

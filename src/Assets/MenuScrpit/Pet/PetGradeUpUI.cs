@@ -17,12 +17,12 @@ public class PetGradeUpUI : UIBass,SelectPetInterface{
 	public NormalTransformSTR normalTransformSTR=null;
 	UILabel PetTowerAddition=null;
 
-	public PetBaseInfoDto selectPetIndex{
+	public PetBaseInfoDto selectedPet{
 		get{return gradeUpPetIndex;}
 		set{gradeUpPetIndex=value;}
 	}
 
-	public List<PetBaseInfoDto> selectPetIndexList{
+	public List<PetBaseInfoDto> selectedPets{
 		get{return eatPetIndexList;}
 		set{eatPetIndexList=value;}
 	}
@@ -53,10 +53,10 @@ public class PetGradeUpUI : UIBass,SelectPetInterface{
 
 	public override void show ()
 	{
-		if (selectPetIndex != null) {
-			GameDataCenter.GetInstance ().curSelectPet = PetUIComman.FindPetDto(selectPetIndex.id);
+		if (selectedPet != null) {
+			GameDataCenter.GetInstance ().curSelectPet = PetUIComman.FindPetDto(selectedPet.id);
 		}
-		PetUIComman.ShowSelectPet (transform.FindChild ("ShowPetPanel"),selectPetIndex);
+		PetUIComman.ShowSelectPet (transform.FindChild ("ShowPetPanel"),selectedPet);
 		ShowEatPet();
 		if (Normal == null) {
 			StartNormal();
@@ -120,7 +120,7 @@ public class PetGradeUpUI : UIBass,SelectPetInterface{
 	}
 
 	public void GradeUpSucess(){
-		PetUIComman.ShowSelectPet (transform.FindChild ("ShowPetPanel"),selectPetIndex);
+		PetUIComman.ShowSelectPet (transform.FindChild ("ShowPetPanel"),selectedPet);
 		eatPetIndexList.Clear ();
 		ShowEatPet();
 		show ();

@@ -339,7 +339,7 @@ namespace GameMessgeHandle
 			    AppUtility.Singleton<GameDataCenter>.GetInstance().curSelectPet = pet;
 			    
 
-			    PetBaseInfoDto petbaseInfoDto = AppUtility.Singleton<GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex;
+			    PetBaseInfoDto petbaseInfoDto = AppUtility.Singleton<GameDataCenter>.GetInstance().m_equipStrDat.selectedPet;
 
                 UpdatePetData(pet, petbaseInfoDto);
 
@@ -409,7 +409,7 @@ namespace GameMessgeHandle
 
                
 
-                PetBaseInfoDto petbaseInfoDto = AppUtility.Singleton<GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex;
+                PetBaseInfoDto petbaseInfoDto = AppUtility.Singleton<GameDataCenter>.GetInstance().m_equipStrDat.selectedPet;
 
                 if (petbaseInfoDto != null)
                 {
@@ -506,23 +506,23 @@ namespace GameMessgeHandle
                 {
                     AppUtility.Singleton<GameDataCenter>.GetInstance().curSelectPet.skillDtoList[gameGlobal.g_petUI.skillUpUI.currentIndex] = petskillDto;
 
-                    List<PetBaseInfoDto> petBaseInfoDto = gameGlobal.g_petUI.skillUpUI.selectPetIndexList;
+                    List<PetBaseInfoDto> petBaseInfoDto = gameGlobal.g_petUI.skillUpUI.selectedPets;
 
                     foreach (PetBaseInfoDto petBacinfo in petBaseInfoDto)
                     {
                         AppUtility.Singleton<GameDataCenter>.GetInstance().petBassList.Remove(petBacinfo);
                     }
 
-                    for (int i = 0; i < gameGlobal.g_petUI.skillUpUI.selectPetIndexList.Count; i++)
+                    for (int i = 0; i < gameGlobal.g_petUI.skillUpUI.selectedPets.Count; i++)
                     {
-                        if (gameGlobal.g_petUI.skillUpUI.selectPetIndexList[i] == gameGlobal.g_petUI.petGradeUpUI.selectPetIndex)
+                        if (gameGlobal.g_petUI.skillUpUI.selectedPets[i] == gameGlobal.g_petUI.petGradeUpUI.selectedPet)
                         {
-                            gameGlobal.g_petUI.petGradeUpUI.selectPetIndex = null;
-                            gameGlobal.g_petUI.petGradeUpUI.selectPetIndexList.Clear();
+                            gameGlobal.g_petUI.petGradeUpUI.selectedPet = null;
+                            gameGlobal.g_petUI.petGradeUpUI.selectedPets.Clear();
                         }
                     }
 
-                    gameGlobal.g_petUI.skillUpUI.selectPetIndexList.Clear();
+                    gameGlobal.g_petUI.skillUpUI.selectedPets.Clear();
                     gameGlobal.g_petUI.skillUpUI.RefleshSkillUI();
                 }
 			}

@@ -20,10 +20,10 @@ public class ChangePetUI : UIBass , SelectPetInterface{
 	private UILabel SelectNum;
 
 	//选择精灵
-	public GameLogical.GameEnitity.PetBaseInfoDto selectPetIndex
+	public GameLogical.GameEnitity.PetBaseInfoDto selectedPet
 	{get{ return gameGlobal.g_petUI.petGradeUpUI.gradeUpPetIndex;}set{gameGlobal.g_petUI.petGradeUpUI.gradeUpPetIndex = value;}}
 	//选择的精灵列表
-	public List<GameLogical.GameEnitity.PetBaseInfoDto> selectPetIndexList{get{ return SelectPetIndexList; }set{ SelectPetIndexList = value; }}
+	public List<GameLogical.GameEnitity.PetBaseInfoDto> selectedPets{get{ return SelectPetIndexList; }set{ SelectPetIndexList = value; }}
 	//当前宠物
 	private GameLogical.GameEnitity.PetDto currentSelectPet{get {return AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet;}}
 
@@ -56,17 +56,17 @@ public class ChangePetUI : UIBass , SelectPetInterface{
 		gameObject.SetActive(true);
 		//选择精灵显示
 		PetUIComman.ShowSelectedPetDetail(normalTransformSTR , (SelectPetInterface)this);
-		PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel") , selectPetIndex);
+		PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel") , selectedPet);
 		prefabs = gameGlobal.g_rescoureMgr.GetGameObjectResource("SelectPetItem");
 		//不论是否被重填，一律先清空
 		PetUIComman.Clear(NeededPetTabel);
 		PetUIComman.Clear(UpdateMaterialsTabel);
 		ShowNeededPet(NeededPetTabel , prefabs);
 		//如果当前精灵被选择
-		if(selectPetIndex != null)
+		if(selectedPet != null)
 		{
 			//选择数目展示
-			SelectNum.text = "已选择：" + selectPetIndexList.Count + "/" + currentSelectPet.count;
+			SelectNum.text = "已选择：" + selectedPets.Count + "/" + currentSelectPet.count;
 			SelectNum.enabled = true;
 		}
 		else
@@ -82,7 +82,7 @@ public class ChangePetUI : UIBass , SelectPetInterface{
 	private void ShowNeededPet(Transform parent , GameObject prefabs)
 	{
 		//获取所需精灵
-		List<GameLogical.GameEnitity.PetBaseInfoDto> neededPetList = selectPetIndexList;
+		List<GameLogical.GameEnitity.PetBaseInfoDto> neededPetList = selectedPets;
 		int length = neededPetList.Count;
 		GameObject itemObj;
 		//精灵等级信息
@@ -135,13 +135,13 @@ public class ChangePetUI : UIBass , SelectPetInterface{
 		else if(go.name.Equals("OKButton"))
 		{
 			//当被吃精灵数量等于需求的，才可以直接变异
-			if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.count == selectPetIndexList.Count)
+			if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.count == selectedPets.Count)
 			{
 				Dictionary<string , object> dict = new Dictionary<string, object>();
 				dict["petId"] = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.id;
 				//创建精灵ID数组
 				List<string> strList = new List<string>();
-				foreach (GameLogical.GameEnitity.PetBaseInfoDto item in selectPetIndexList) 
+				foreach (GameLogical.GameEnitity.PetBaseInfoDto item in selectedPets) 
 				{
 					strList.Add(item.id) ;
 				}

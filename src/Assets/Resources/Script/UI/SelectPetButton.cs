@@ -22,30 +22,30 @@ public class SelectPetButton : MonoBehaviour
 		//判断是否当前界面有多选
 		if(gameGlobal.g_petUI.selectPetUI.isSelectOne == false)
 		{
-			if(sourcePanel.selectPetIndexList.Contains(index))
+			if(sourcePanel.selectedPets.Contains(index))
 			{
 				claspGameObject.SetActive(false);
-				sourcePanel.selectPetIndexList.Remove(index);
+				sourcePanel.selectedPets.Remove(index);
 			}
 			else
 			{
 				//若是技能界面，则超过所需宠物数目则不可在添加宠物，若是改变宠物界面，则超过所需宠物数目则不可在添加宠物
 				if(gameGlobal.g_petUI.selectPetUI.scrPanel.name == "SkillUpPanel")
 				{
-					if(gameGlobal.g_petUI.skillUpUI.currentSkillMoudleData.level + 1 == sourcePanel.selectPetIndexList.Count)
+					if(gameGlobal.g_petUI.skillUpUI.currentSkillMoudleData.level + 1 == sourcePanel.selectedPets.Count)
 					{
 						return;
 					}
 				}
 				if(gameGlobal.g_petUI.selectPetUI.scrPanel.name == "ChangePetPanel")
 				{
-					if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.count == sourcePanel.selectPetIndexList.Count)
+					if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.count == sourcePanel.selectedPets.Count)
 					{
 						return;
 					}
 				}
 				claspGameObject.SetActive(true);
-				sourcePanel.selectPetIndexList.Add(index);
+				sourcePanel.selectedPets.Add(index);
 			}
 			//更新所需宠物数目
 			if(gameGlobal.g_petUI.selectPetUI.scrPanel.name == "SkillUpPanel")
@@ -59,18 +59,18 @@ public class SelectPetButton : MonoBehaviour
 		}
 		else
 		{
-			if(sourcePanel.selectPetIndex != null)
+			if(sourcePanel.selectedPet != null)
 			{
 				//若是同一选择，则不需移除掉前面选择的，否则 则移除掉前面选择的
-				if(sourcePanel.selectPetIndex != index)
+				if(sourcePanel.selectedPet != index)
 				{
-					SelectPetButton obj = gameGlobal.g_petUI.selectPetUI.buttonMap[sourcePanel.selectPetIndex];
+					SelectPetButton obj = gameGlobal.g_petUI.selectPetUI.buttonMap[sourcePanel.selectedPet];
 					obj.claspGameObject.SetActive(false);
 				}
-				sourcePanel.selectPetIndexList.Clear();
+				sourcePanel.selectedPets.Clear();
 			}
 			claspGameObject.SetActive(true);
-			sourcePanel.selectPetIndex = index;
+			sourcePanel.selectedPet = index;
 		}
 	}
 
@@ -84,7 +84,7 @@ public class SelectPetButton : MonoBehaviour
 		if(((SelectPetUI)sourcePanel).isSelectOne)
 		{
 			//判断宠物是否在列表中
-			if(gameGlobal.g_petUI.selectPetUI.selectPetIndex == index)
+			if(gameGlobal.g_petUI.selectPetUI.selectedPet == index)
 			{
 				claspGameObject.SetActive(true);
 			}
@@ -96,7 +96,7 @@ public class SelectPetButton : MonoBehaviour
 		else
 		{
 			//判断宠物是否在列表中
-			if(gameGlobal.g_petUI.selectPetUI.selectPetIndexList.Contains(index))
+			if(gameGlobal.g_petUI.selectPetUI.selectedPets.Contains(index))
 			{
 				claspGameObject.SetActive(true);
 			}

@@ -29,7 +29,7 @@ public class SelectPetOKButton : MonoBehaviour
 			if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petShowPage == GameLogical.GameDataCenter.ShowPageType.EquipPage)
 			{
 				gameGlobal.g_ChoiceEffect.shows(transform , new Vector3(1,1,1));
-				AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex = itemDto;
+				AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectedPet = itemDto;
 			}
 			else
 			{
@@ -48,18 +48,18 @@ public class SelectPetOKButton : MonoBehaviour
 			if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().isSelectOne)
 			{
 				//界面判断
-				sourcPanel.selectPetIndex = gameGlobal.g_petUI.selectPetUI.selectPetIndex;
+				sourcPanel.selectedPet = gameGlobal.g_petUI.selectPetUI.selectedPet;
 				//此判断暂时也可有可无
-				if(sourcPanel.selectPetIndexList != null)
+				if(sourcPanel.selectedPets != null)
 				{
-					sourcPanel.selectPetIndexList.Clear();
+					sourcPanel.selectedPets.Clear();
 				}
-				if(sourcPanel.selectPetIndex != null)
+				if(sourcPanel.selectedPet != null)
 				{
-					if(PetUIComman.FindPetDto(sourcPanel.selectPetIndex.id) == null)
+					if(PetUIComman.FindPetDto(sourcPanel.selectedPet.id) == null)
 					{
 						{
-							GameLogical.GameEnitity.PetBaseInfoDto pet = sourcPanel.selectPetIndex;
+							GameLogical.GameEnitity.PetBaseInfoDto pet = sourcPanel.selectedPet;
 							System.Collections.Generic.Dictionary<string , object> dict = new System.Collections.Generic.Dictionary<string , object>();
 							dict["petId"] = pet.id;
 							gameGlobal.g_petUI.selectPetUI.isSelectPetOKButtonClicked = true;
@@ -69,7 +69,7 @@ public class SelectPetOKButton : MonoBehaviour
 					else
 					{
 						//进入精灵总界面
-						AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet = PetUIComman.FindPetDto(sourcPanel.selectPetIndex.id);
+						AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet = PetUIComman.FindPetDto(sourcPanel.selectedPet.id);
 						gameGlobal.g_petUI.selectPetUI.scrPanel.show();
 						gameGlobal.g_petUI.selectPetUI.hide();
 					}
@@ -78,7 +78,7 @@ public class SelectPetOKButton : MonoBehaviour
 			else
 			{
 				//这种情况只会来自多选界面
-				((SelectPetInterface)gameGlobal.g_petUI.selectPetUI.scrPanel).selectPetIndexList = gameGlobal.g_petUI.selectPetUI.selectPetIndexList;
+				((SelectPetInterface)gameGlobal.g_petUI.selectPetUI.scrPanel).selectedPets = gameGlobal.g_petUI.selectPetUI.selectedPets;
 				gameGlobal.g_petUI.selectPetUI.scrPanel.show();
 				gameGlobal.g_petUI.selectPetUI.hide();
 			}
@@ -92,7 +92,7 @@ public class SelectPetOKButton : MonoBehaviour
 		//如果此时是前往装备页面
 		if(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petShowPage == GameLogical.GameDataCenter.ShowPageType.EnterEquip)
 		{
-			AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex = itemDto;
+			AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectedPet = itemDto;
 		}
 		GameLogical.GameEnitity.PetBaseInfoDto pet = itemDto;
 		System.Collections.Generic.Dictionary<string , object> dict = new System.Collections.Generic.Dictionary<string , object>();

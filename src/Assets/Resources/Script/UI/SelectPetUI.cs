@@ -25,8 +25,8 @@ public class SelectPetUI : UIBass,SelectPetInterface {
 	private int maxLevel = 1000;
 
 
-	public GameLogical.GameEnitity.PetBaseInfoDto selectPetIndex { get{ return selectIndex; } set{ selectIndex = value; } }
-	public List<GameLogical.GameEnitity.PetBaseInfoDto> selectPetIndexList { get{ return selectIndexList; }set{ selectIndexList = value; } }
+	public GameLogical.GameEnitity.PetBaseInfoDto selectedPet { get{ return selectIndex; } set{ selectIndex = value; } }
+	public List<GameLogical.GameEnitity.PetBaseInfoDto> selectedPets { get{ return selectIndexList; }set{ selectIndexList = value; } }
 
 	/// <summary>
 	/// 显示
@@ -43,16 +43,16 @@ public class SelectPetUI : UIBass,SelectPetInterface {
 		//拷贝由来源界面产生的宠物列表
 		if(isSelectOne == false)
 		{
-			List<GameLogical.GameEnitity.PetBaseInfoDto> tempList = (scrPanel as SelectPetInterface).selectPetIndexList;
-			selectPetIndexList = new List<GameLogical.GameEnitity.PetBaseInfoDto>();
+			List<GameLogical.GameEnitity.PetBaseInfoDto> tempList = (scrPanel as SelectPetInterface).selectedPets;
+			selectedPets = new List<GameLogical.GameEnitity.PetBaseInfoDto>();
 			for(int i = 0 ; i < tempList.Count ; i++)
 			{
-				selectPetIndexList.Add(tempList[i]);
+				selectedPets.Add(tempList[i]);
 			}
 		}
 		else
 		{
-			selectPetIndex = (scrPanel as SelectPetInterface).selectPetIndex;
+			selectedPet = (scrPanel as SelectPetInterface).selectedPet;
 		}
 		//宠物与对应于它的按钮
 		buttonMap = new Dictionary<GameLogical.GameEnitity.PetBaseInfoDto, SelectPetButton>();
@@ -205,7 +205,7 @@ public class SelectPetUI : UIBass,SelectPetInterface {
 				if(sourcePetList[i].isFight == 0)
 				{
 					//找到技能符合条件的宠物，并排除自己选择的宠物
-					if(sourcePetList[i] != target.selectPetIndex)
+					if(sourcePetList[i] != target.selectedPet)
 					{
 						if(sourcePetList[i].petBaseId.ToString() == AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.changeRequestPetId)
 						{
@@ -265,7 +265,7 @@ public class SelectPetUI : UIBass,SelectPetInterface {
 	public void UpdateNumLabelChangePet()
 	{
 		SelectPetInterface target = scrPanel as SelectPetInterface;
-		NeededPetNum.text = "已选择" + selectPetIndexList.Count + "/" + AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.count +"只";
+		NeededPetNum.text = "已选择" + selectedPets.Count + "/" + AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().curSelectPet.count +"只";
 	}
 
 	//宠物列表排序(改变宠物界面)
@@ -293,7 +293,7 @@ public class SelectPetUI : UIBass,SelectPetInterface {
 	public void UpdateNumLabelSkill()
 	{
 		SelectPetInterface target = scrPanel as SelectPetInterface;
-		NeededPetNum.text = "已选择" + selectPetIndexList.Count + "/" + (gameGlobal.g_petUI.skillUpUI.currentSkillMoudleData.level + 1) +"只";
+		NeededPetNum.text = "已选择" + selectedPets.Count + "/" + (gameGlobal.g_petUI.skillUpUI.currentSkillMoudleData.level + 1) +"只";
 	}
 
 	//宠物列表排序

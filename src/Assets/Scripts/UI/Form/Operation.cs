@@ -253,7 +253,7 @@ public class RaisingDegree:UIParent
         if (go.name.Equals("RaisingButton"))
         {
             Dictionary<string, System.Object> dictories = new Dictionary<string, System.Object>();
-            dictories.Add("petId", GameLogical.GameDataCenter.GetInstance().m_equipStrDat.selectPetIndex.id);
+            dictories.Add("petId", GameLogical.GameDataCenter.GetInstance().m_equipStrDat.selectedPet.id);
             string equipNum = GameLogical.GameDataCenter.GetInstance().curSelectPet.equipmentDtoList[gameGlobal.g_StrengthenEQP.selectGridIndex].id;
             dictories.Add("equipmentId", equipNum);
             main.SendNetMessage(GameMessgeHandle.BuildingMessageRegister.PET_UPGRADEEQUIPMENT_QUALITY,dictories);

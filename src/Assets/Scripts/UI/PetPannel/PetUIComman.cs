@@ -33,10 +33,10 @@ public class PetUIComman
 
     public static void ShowSelectedPetDetail(NormalTransformSTR normalTransformSTR, SelectPetInterface sourcePanel)
     {
-        if (sourcePanel.selectPetIndex != null)
+        if (sourcePanel.selectedPet != null)
         {
             normalTransformSTR.ShowActiveNormalObject();
-            normalTransformSTR.Refresh(sourcePanel.selectPetIndex);
+            normalTransformSTR.Refresh(sourcePanel.selectedPet);
         }
         else
         {

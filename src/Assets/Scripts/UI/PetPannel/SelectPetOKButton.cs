@@ -18,7 +18,7 @@ public class EquipSelectPetOKButton : MonoBehaviour
         PetBaseInfoDto petBaseInfoDto = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().GetMyPetByID(gameObject.name);
         if (GameLogical.GameDataCenter.ShowPageType.EquipPage == AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petShowPage)
         {
-            AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex = petBaseInfoDto;
+            AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectedPet = petBaseInfoDto;
             
         }
         PetBaseInfoDto petBase = petBaseInfoDto;
@@ -36,7 +36,7 @@ public class EquipSelectPetOKButton : MonoBehaviour
         PetBaseInfoDto petBaseInfoDto = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().GetMyPetByID(AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petBassList[0].id);
         if (GameLogical.GameDataCenter.ShowPageType.EnterEquip == AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petShowPage)
         {
-            AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectPetIndex = petBaseInfoDto;
+            AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().m_equipStrDat.selectedPet = petBaseInfoDto;
             
         }
         PetBaseInfoDto petBase = petBaseInfoDto;

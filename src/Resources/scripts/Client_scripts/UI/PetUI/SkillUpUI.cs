@@ -27,7 +27,7 @@ public class SkillUpUI : UIBass,SelectPetInterface
     UILabel PetNum;
     UILabel PetQuality;
 
-    public PetBaseInfoDto selectPetIndex
+    public PetBaseInfoDto selectedPet
     {
         get
         {
@@ -39,7 +39,7 @@ public class SkillUpUI : UIBass,SelectPetInterface
         }
     }
 
-    public List<PetBaseInfoDto> selectPetIndexList
+    public List<PetBaseInfoDto> selectedPets
     {
         get
         {
@@ -80,7 +80,7 @@ public class SkillUpUI : UIBass,SelectPetInterface
     {
         if (normalTransformSTR == null)
         {
-            selectPetIndexList = new List<PetBaseInfoDto>();
+            selectedPets = new List<PetBaseInfoDto>();
             normalTransformSTR = new NormalTransformSTR(transform.FindChild("NGUIPixelFix/Normal"));
             UIEventListener.Get(normalTransformSTR.ReturnButton).onClick += OnClick;
             UIEventListener.Get(normalTransformSTR.ShowPetMessageButton).onClick += OnClick;
@@ -103,11 +103,11 @@ public class SkillUpUI : UIBass,SelectPetInterface
 
         PetUIComman.ShowSelectedPetDetail(normalTransformSTR, (SelectPetInterface)this);
 
-        PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel"), selectPetIndex);
+        PetUIComman.ShowSelectPet(transform.FindChild("NGUIPixelFix/Normal/ShowPetPanel"), selectedPet);
 
-        if (selectPetIndex != null)
+        if (selectedPet != null)
         {
-            var selectPet = PetUIComman.FindPetDto(selectPetIndex.id);
+            var selectPet = PetUIComman.FindPetDto(selectedPet.id);
             if (selectPet != null)
             {
                 GameDataCenter.GetInstance().curSelectPet = selectPet;
@@ -150,7 +150,7 @@ public class SkillUpUI : UIBass,SelectPetInterface
             int j = int.Parse(this.currentSelectSkill.Background.transform.parent.name);
             dic.Add("seat", GameDataCenter.GetInstance().curSelectPet.skillDtoList[j].seat);
             List<string> idList = new List<string>();
-            foreach (PetBaseInfoDto dto in selectPetIndexList)
+            foreach (PetBaseInfoDto dto in selectedPets)
             {
                 idList.Add(dto.id);
             }
@@ -170,13 +170,13 @@ public class SkillUpUI : UIBass,SelectPetInterface
     //升级需要的宠物项目
     void ShowSkillUpNeededPet(Transform parent, GameObject prefabs)
     {
-        int count = selectPetIndexList.Count;
+        int count = selectedPets.Count;
         GameObject go;
         int j = 0;
         int length = 150;
         for (int i = 0; i < count; i++)
         {
-            go = PetUIComman.ShowPet(selectPetIndexList[i], prefabs, parent.gameObject);
+            go = PetUIComman.ShowPet(selectedPets[i], prefabs, parent.gameObject);
             go.transform.localPosition = new Vector3(length * j++ - 100, 0, -10);
             Destroy(go.GetComponent<SelectPetButton>());
             go.transform.FindChild("CheckButton").gameObject.SetActive(false);
