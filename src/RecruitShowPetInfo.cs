@@ -207,7 +207,7 @@ public class RecruitShowPetInfo : MonoBehaviour
         loadMapData.packName = resData.packagePath;
         loadMapData.fun = LoadPetCalkBack;
         MGResouce.BundleMgr.Instance.LoadCharcter(loadMapData);
-        debug.GetInstance().AppCheckSlow(petData);
+        debug.GetInstance().CheckNotNull(petData);
         if (!fileMgr.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId))
         {
             debug.GetInstance().Error("Can not find resouce:" + petData.imageId);
@@ -260,7 +260,7 @@ public class RecruitShowPetInfo : MonoBehaviour
     {
 		m_parentName.Clear();
  		peti = 0;
-        debug.GetInstance().AppCheckSlow(petData);
+        debug.GetInstance().CheckNotNull(petData);
         if (!fileMgr.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId))
         {
             debug.GetInstance().Error("Can not find resouce:" + petData.imageId);

@@ -20,7 +20,7 @@ public class ChoiceEffect {
      */
     public void Init() {
         Choice = gameGlobal.g_rescoureMgr.GetGameObjectResource("Choice");
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(Choice);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(Choice);
     }
 
     /** \brief Function: show

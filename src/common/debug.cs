@@ -9,7 +9,7 @@ namespace common{
     class debug : Singleton<debug> {
 
         public string _log = string.Empty;
-        public void AppCheckSlow(System.Object ob)
+        public void CheckNotNull(System.Object ob)
         {
             if (ob == null)
             {

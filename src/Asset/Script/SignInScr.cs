@@ -53,8 +53,8 @@ public class SignInScr : UIBass
         m_RewardList = new List<SignInItemReward>();
         m_RewardPrb = m_objList["RewardItem"] as GameObject;
         m_upeffect = gameGlobal.g_rescoureMgr.GetGameObjectResource("upeffect");
-        Singleton<debug>.GetInstance().AppCheckSlow(m_RewardPrb);
-        Singleton<debug>.GetInstance().AppCheckSlow(m_upeffect);
+        Singleton<debug>.GetInstance().CheckNotNull(m_RewardPrb);
+        Singleton<debug>.GetInstance().CheckNotNull(m_upeffect);
         m_signDays = transform.FindChild("SignDate/date").GetComponent<UILabel>();
         m_CurReward = transform.FindChild("CurReward/CurGoldReward").GetComponent<UILabel>();
         UIEventListener.Get(transform.FindChild("CloseButton").gameObject).onClick += Click;

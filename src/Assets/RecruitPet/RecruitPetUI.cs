@@ -301,7 +301,7 @@ public class RecruitPetUINew : UIBass
     private void CheckDataResource(GameObject sceneOb,PetBaseInfoDto petData)
     {
         m_go = sceneOb;
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(petData);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(petData);
         if (!AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId))
         {
             AppUtility.Singleton<debug>.GetInstance().Error("Can not find resouce:" + petData.imageId);

@@ -30,7 +30,7 @@ public class BagPetUI : UIBass
 		for (int i = 0; i < AppUtility.Singleton<GameDataCenter>.GetInstance().petBassList.Count; i++)
 		{
 		   GameObject tempNew = gameGlobal.g_rescoureMgr.GetGameObjectResource("showPetElement");
-		   AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(tempNew);
+		   AppUtility.Singleton<debug>.GetInstance().CheckNotNull(tempNew);
 			GameObject go = GameObject.Instantiate(tempNew) as GameObject;
 			go.transform.parent = bagPetTable.transform;
 			go.transform.localScale = Vector3.one * 0.05f;
@@ -57,7 +57,7 @@ public class BagPetUI : UIBass
 	public void SelectPet()
 	{
 		GameLogical.GameEnitity.PetDto pet = AppUtility.Singleton<GameDataCenter>.GetInstance().curSelectPet;
-		AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(pet);
+		AppUtility.Singleton<debug>.GetInstance().CheckNotNull(pet);
 		if (!AppUtility.Singleton<fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(pet.imageId))
 		{
 		   AppUtility.Singleton<debug>.GetInstance().Error("Can not find resouce:"+pet.imageId);
@@ -74,10 +74,10 @@ public class BagPetUI : UIBass
 		
 		ResourceMoudleData resMoudle = AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic[petMoudle.resourceID] as ResourceMoudleData;
 		GameObject tempRes = gameGlobal.g_rescoureMgr.GetGameObjectResource(resMoudle.path);
-		AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(tempRes);
+		AppUtility.Singleton<debug>.GetInstance().CheckNotNull(tempRes);
 		GameObject temp = tempRes.transform.FindChild(gameGlobal.CREATURE).gameObject;
 		    
-		AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(temp);
+		AppUtility.Singleton<debug>.GetInstance().CheckNotNull(temp);
 		if (transform.FindChild("AnchorLeft/showSelectPet").childCount != 0)
 		{
 			Destroy(transform.FindChild("AnchorLeft/showSelectPet").GetChild(0).gameObject);

@@ -117,10 +117,10 @@ public class UILogin : UIBass
         }
         GameObject go= gameGlobal.g_rescoureMgr.GetGameObjectResource ("logintext");
 
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow (go);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull (go);
 
         GameObject go1= gameGlobal.g_rescoureMgr.GetGameObjectResource ("loginfire");
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow (go1);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull (go1);
 
         if (createSceneOb == null)
         {

@@ -79,13 +79,13 @@ public class PetGradeUpUI : UIBass,SelectPetInterface{
 		if(eatPetIndexList.Count>0){
 			for(int i=0;i<eatPetIndexList.Count;i++){
 				GameObject res=gameGlobal.g_rescoureMgr.GetGameObjectResource("EatPetItem");
-				debug.GetInstance().AppCheckSlow(res);
+				debug.GetInstance().CheckNotNull(res);
 				GameObject rowOb=Instantiate(res) as GameObject;
 				rowOb.transform.parent=table.transform;
 				rowOb.transform.localScale=Vector3.one;
 				rowOb.transform.localPosition=Vector3.zero;
 				PetBaseInfoDto petData=eatPetIndexList[i] as PetBaseInfoDto;
-				debug.GetInstance().AppCheckSlow(petData);
+				debug.GetInstance().CheckNotNull(petData);
 				UITable startTable=rowOb.transform.FindChild("star").GetComponent("UITable") as UITable;
 				PetUIComman.SetStar(startTable.transform,petData.starLv);
 				UILabel level=rowOb.transform.FindChild("Label").GetComponent("UILabel")as UILabel;
@@ -104,10 +104,10 @@ public class PetGradeUpUI : UIBass,SelectPetInterface{
 		}
 		ResourceMoudleData resourceMoudleData = fileMgr.GetInstance ().resouceCsvData.dataDic [petData.imageId] as ResourceMoudleData;
 		GameObject parentObject=gameGlobal.g_rescoureMgr.GetGameObjectResource(resourceMoudleData.path) as GameObject;
-		debug.GetInstance().AppCheckSlow(parentObject);
+		debug.GetInstance().CheckNotNull(parentObject);
 		/** 加载角色身体资源*/
 		GameObject bodyObject = parentObject.transform.FindChild(gameGlobal.CREATURE).gameObject as GameObject;
-		debug.GetInstance ().AppCheckSlow(bodyObject);
+		debug.GetInstance ().CheckNotNull(bodyObject);
 		GameObject startObject = Instantiate(bodyObject) as GameObject;
 		Vector3 scale;
 		scale = new Vector3();

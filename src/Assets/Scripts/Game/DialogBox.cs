@@ -409,7 +409,7 @@ public class DialogBox : BassStruct
                     talkdata = Singleton<fileMgr>.GetInstance().GetData(tData.setTaskTalkId[i], CsvType.CSV_TYPE_TALK) as TalkMoudleDate;
                     if (talkdata != null)
                     {
-                        Singleton<debug>.GetInstance().AppCheckSlow(talkdata);
+                        Singleton<debug>.GetInstance().CheckNotNull(talkdata);
                         m_sTalkList.Add(talkdata);
                     }
                 }
@@ -420,7 +420,7 @@ public class DialogBox : BassStruct
                     talkdata = Singleton<fileMgr>.GetInstance().GetData(tData.unfilTaskTalkId[i], CsvType.CSV_TYPE_TALK) as TalkMoudleDate;
                     if (talkdata != null)
                     {
-                        Singleton<debug>.GetInstance().AppCheckSlow(talkdata);
+                        Singleton<debug>.GetInstance().CheckNotNull(talkdata);
                         m_sTalkList.Add(talkdata);
                     }
                 }
@@ -431,7 +431,7 @@ public class DialogBox : BassStruct
                     talkdata = Singleton<fileMgr>.GetInstance().GetData(tData.filTaskTalkId[i], CsvType.CSV_TYPE_TALK) as TalkMoudleDate;
                     if (talkdata != null)
                     {
-                        Singleton<debug>.GetInstance().AppCheckSlow(talkdata);
+                        Singleton<debug>.GetInstance().CheckNotNull(talkdata);
                         m_sTalkList.Add(talkdata);
                     }
                 }
@@ -446,7 +446,7 @@ public class DialogBox : BassStruct
                     }
                     if (talkdata != null)
                     {
-                        Singleton<debug>.GetInstance().AppCheckSlow(talkdata);
+                        Singleton<debug>.GetInstance().CheckNotNull(talkdata);
                         m_sTalkList.Add(talkdata);
                     }
                 }

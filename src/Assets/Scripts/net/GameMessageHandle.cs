@@ -622,7 +622,7 @@ namespace GameMessgeHandle
                 if (dict.ContainsKey("updateItem"))
                 {
                     Dictionary<string, object> itemDict = (Dictionary<string, object>)dict["updateItem"];
-                    AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(itemDict);
+                    AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(itemDict);
                     ItemDto item = new ItemDto(itemDict);
                     if (item != null)
                     {
@@ -667,7 +667,7 @@ namespace GameMessgeHandle
                     Dictionary<string, object> itemDict = (Dictionary<string, object>)dict["updateItem"];
 
 
-                    AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(itemDict);
+                    AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(itemDict);
                     ItemDto item = new ItemDto(itemDict);
                     if (item != null)
                     {

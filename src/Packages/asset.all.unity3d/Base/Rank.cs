@@ -383,14 +383,14 @@ public class RankTypeButton : MonoBehaviour
     {
         m_parent = parent;
         m_curType = RankTpye.LEVEL;
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(parent);
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(prefab);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(parent);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(prefab);
 
         DictionaryData tipsData = null;
         for (int i = 0; i < m_typeCount; ++i)
         {
             tipsData = fileMgr.GetInstance().GetData(201 + i, CsvType.CSV_TYPE_DICTIONARY) as DictionaryData;
-            AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(tipsData);
+            AppUtility.Singleton<debug>.GetInstance().CheckNotNull(tipsData);
             if (i == 0)
             {
                 prefab.transform.FindChild("Label").GetComponent<UILabel>().text = tipsData.str;

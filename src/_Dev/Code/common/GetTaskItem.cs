@@ -96,7 +96,7 @@ public class GetTaskItem : BassStruct
 			{
 				m_TalkMoudleData = fileMgr.GetInstance().GetData(m_TaskMoudleData.getTaskId, common.CsvType.CSV_TYPE_TALK) as TalkMoudleDate;
 				m_taskInfo = m_TalkMoudleData.talkString;
-				debug.GetInstance().AppCheckSlow(m_TalkMoudleData);
+				debug.GetInstance().CheckNotNull(m_TalkMoudleData);
 			}
 			if (taskDto[index].isSuccess == 0)
 			{
@@ -151,7 +151,7 @@ public class GetTaskItem : BassStruct
 			{
 				m_TaskInfo.text = "[00ff00]" + taskDto[index].submitTaskMap + ">" + taskDto[index].submitTaskPoint;
 			}
-			GameDataCenter.GetInstance().task.m_taskTips.GetTaskLevelId(taskDto[index], m_TaskMoudleData.taskObId);
+			GameDataCenter.GetInstance().task.m_taskTips.AddTaskToLevel(taskDto[index], m_TaskMoudleData.taskObId);
 		}
 	}
 

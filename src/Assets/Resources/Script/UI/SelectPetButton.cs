@@ -107,7 +107,7 @@ public class SelectPetButton : MonoBehaviour
 		}
 		//获取资源
 		GameLogical.GameEnitity.PetBaseInfoDto dto = index;
-		AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(dto);
+		AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(dto);
 		if(!AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(dto.imageId))
 		{
 			AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + dto.imageId);
@@ -116,10 +116,10 @@ public class SelectPetButton : MonoBehaviour
 		GameLogical.ResourceMoudleData moudle = AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[dto.imageId] as GameLogical.ResourceMoudleData;
 		//获取ai资源
 		GameObject gameObject = gameGlobal.g_rescoureMgr.GetGameObjectResource(moudle.path);
-		AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(gameObject);
+		AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(gameObject);
 		//小怪展示模型，没有光能产生器
 		GameObject smallMonsterHead = gameObject.transform.FindChild(gameGlobal.CREATURE).gameObject;
-		AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(smallMonsterHead);
+		AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(smallMonsterHead);
 		//实例化资源
 		GameObject smallMonsterModel = Instantiate(smallMonsterHead) as GameObject;
 		Vector3 scale = new Vector3();

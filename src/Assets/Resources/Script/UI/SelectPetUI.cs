@@ -111,7 +111,7 @@ public class SelectPetUI : UIBass,SelectPetInterface {
 	{
 		//获取资源
 		GameObject rescoure = gameGlobal.g_rescoureMgr.GetGameObjectResource("SelectPetItem");
-		AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(rescoure);
+		AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(rescoure);
 		//实例化资源
 		GameObject itemObject = Instantiate(rescoure) as GameObject;
 		itemObject.transform.parent = parent.transform;

@@ -161,7 +161,7 @@ public class PetUpgrade : UIParent
     {
 
         GameObject petPrefab = gameGlobal.g_rescoureMgr.GetGameObjectResource("SelectPetItem");
-        common.debug.GetInstance().AppCheckSlow(petPrefab);
+        common.debug.GetInstance().CheckNotNull(petPrefab);
         GameObject go = GameObject.Instantiate(petPrefab) as GameObject;
         go.transform.parent = parent.transform;
         go.transform.localScale = Vector3.one;

@@ -49,7 +49,7 @@ public class PetUIComman
     public  static GameObject  ShowPet(PetBaseInfoDto petBaseInfoDto,GameObject prefabs, GameObject parent)
     {
         GameObject go = prefabs;
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(go);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(go);
         GameObject go1 = (GameObject)GameObject.Instantiate(go);
         go1.transform.parent = parent.transform;
         go1.transform.localScale = Vector3.one;
@@ -65,7 +65,7 @@ public class PetUIComman
 
     public static void ShowPetDetail(PetBaseInfoDto petData, GameObject parent)
     {
-		AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(petData);
+		AppUtility.Singleton<debug>.GetInstance().CheckNotNull(petData);
 		if(!AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId))
 		{
 			AppUtility.Singleton<debug>.GetInstance().Error("Can not find resouce:" + petData.imageId);
@@ -73,10 +73,10 @@ public class PetUIComman
 		}
 		ResourceMoudleData data = AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic[petData.imageId] as ResourceMoudleData;
         GameObject obj = gameGlobal.g_rescoureMgr.GetGameObjectResource(data.path);
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow (obj);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull (obj);
 
         GameObject target = obj.transform.FindChild(gameGlobal.CREATURE).gameObject;
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(target);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(target);
 
         GameObject creatrue = (GameObject)GameObject.Instantiate(target);
         Vector3 oldscale;
@@ -130,7 +130,7 @@ public class PetUIComman
         if (petBaseInfoDto != null)
         {
             PetBaseInfoDto petData = petBaseInfoDto;
-            AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(petData);
+            AppUtility.Singleton<debug>.GetInstance().CheckNotNull(petData);
 
 			if (!AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId))
 			{
@@ -140,9 +140,9 @@ public class PetUIComman
 			ResourceMoudleData data = AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic[petData.imageId] as ResourceMoudleData;
 			
 			GameObject obj = gameGlobal.g_rescoureMgr.GetGameObjectResource(data.path);
-			AppUtility.Singleton<debug>.GetInstance().AppCheckSlow (obj);
+			AppUtility.Singleton<debug>.GetInstance().CheckNotNull (obj);
 			GameObject target = obj.transform.FindChild(gameGlobal.CREATURE).gameObject;
-			AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(target);
+			AppUtility.Singleton<debug>.GetInstance().CheckNotNull(target);
 
             GameObject creatrue = (GameObject)GameObject.Instantiate(target);
             Vector3 oldscale;

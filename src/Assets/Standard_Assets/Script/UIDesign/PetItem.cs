@@ -135,7 +135,7 @@ public class PetItem
         effect.transform.localPosition = new Vector3(0, 72, -1.5f);
         effect.transform.FindChild("creature").GetComponent<Animation>().wrapMode = WrapMode.Once;
         effect.transform.FindChild("creature").GetComponent<Animation>().Play("select");
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(petData);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(petData);
         if (!AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId))
         {
             AppUtility.Singleton<debug>.GetInstance().Error("Can not find resouce:" + petData.imageId);

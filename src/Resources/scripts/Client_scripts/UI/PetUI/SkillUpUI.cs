@@ -370,7 +370,7 @@ public class UpgradePetUI : UIBass
         for (int i = 0; i < AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count; i++)
         {
             GameObject pop = gameGlobal.g_rescoureMgr.GetGameObjectResource("upgradePetElement");
-            AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
+            AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(pop);
             GameObject copy = Instantiate(pop) as GameObject;
             copy.transform.parent = bagPetTable.transform;
             copy.transform.localScale = Vector3.one * 3f / 100f;
@@ -420,7 +420,7 @@ public class UpgradePetUI : UIBass
             return;
         }
         PetBaseInfoDto info = AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petBassList[index];
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(info);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(info);
         if (!AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(info.imageId))
         {
             AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + info.imageId);
@@ -434,9 +434,9 @@ public class UpgradePetUI : UIBass
         }
         ResourceMoudleData resourceData = AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[moudleData.resourceID] as ResourceMoudleData;
         GameObject res = gameGlobal.g_rescoureMgr.GetGameObjectResource(resourceData.path);
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(res);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(res);
         GameObject petRes = res.transform.FindChild(gameGlobal.CREATURE).gameObject;
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petRes);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(petRes);
         if (transform.FindChild("AnchorLeft/showSelectPet").childCount != 0)
         {
             Destroy(transform.FindChild("AnchorLeft/showSelectPet").GetChild(0).gameObject);
@@ -484,7 +484,7 @@ public class UpgradePetUI : UIBass
             return;
         }
         GameObject pop = gameGlobal.g_rescoureMgr.GetGameObjectResource("eatPetElement");
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(pop);
         GameObject copy = Instantiate(pop) as GameObject;
         copy.transform.parent = eatPetTable.transform;
         copy.transform.localScale = Vector3.one * 2f / 100f;
@@ -513,7 +513,7 @@ public class UpgradePetUI : UIBass
         for (int i = 0; i < AppUtility.Singleton<GameLogical.GameDataCenter>.GetInstance().petList.Count; i++)
         {
             GameObject pop = gameGlobal.g_rescoureMgr.GetGameObjectResource("upgradePetElement");
-            AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(pop);
+            AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(pop);
             GameObject copy = Instantiate(pop) as GameObject;
             copy.transform.parent = bagPetTable.transform;
             copy.transform.localScale = Vector3.one * 3f / 100f;
@@ -587,7 +587,7 @@ public class showPetButton : MonoBehaviour
     public void AddShowPet()
     {
         PetBaseInfoDto showPet = GameDataCenter.GetInstance().recruitPetList[index];
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(showPet);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(showPet);
         if (!AppUtility.Singleton<common.fileMgr>.GetInstance().monsterCsvData.dataDic.ContainsKey(showPet.imageId))
         {
             AppUtility.Singleton<common.debug>.GetInstance().Error("Can not find resouce:" + showPet.imageId);
@@ -601,9 +601,9 @@ public class showPetButton : MonoBehaviour
         }
         ResourceMoudleData resourceData = AppUtility.Singleton<common.fileMgr>.GetInstance().resouceCsvData.dataDic[moudleData.resourceID] as ResourceMoudleData;
         GameObject res = gameGlobal.g_rescoureMgr.GetGameObjectResource(resourceData.path);
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(res);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(res);
         GameObject petRes = res.transform.FindChild(gameGlobal.CREATURE).gameObject;
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petRes);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(petRes);
         GameObject showRes = Instantiate(petRes) as GameObject;
         Vector3 oldScale = new Vector3();
         oldScale = showRes.transform.localScale;

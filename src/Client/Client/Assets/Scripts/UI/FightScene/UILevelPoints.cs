@@ -232,7 +232,7 @@ public class UILevelPoints : UIBass
 			{
 				MapGo = m_objList[AppUtility.Singleton<GameDataCenter>.GetInstance().curMap.fightID.ToString()] as GameObject;
 				
-				AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(MapGo);
+				AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(MapGo);
 				
 				GameObject tmpGo = NGUITools.AddChild(transform.FindChild("Panel").gameObject, MapGo);
 				tmpGo.name = "LevelPoint";

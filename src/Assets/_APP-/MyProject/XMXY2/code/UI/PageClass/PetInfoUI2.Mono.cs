@@ -79,7 +79,7 @@ public  class PetInfoUI2 : UIBass
             gameGlobal.g_sellPetPanel.gameObject.SetActive(false);
         }
         AppUtility.Singleton<GameDataCenter>.GetInstance().petShowPage = GameDataCenter.ShowPageType.PetInfo;
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(petData);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(petData);
         isSetPetImage = false;
         normalTransformSTR = new NormalTransformSTR(transform.FindChild("Normal"));
         UIEventListener.Get(normalTransformSTR.ReturnButton).onClick += OnClick;
@@ -185,7 +185,7 @@ public  class PetInfoUI2 : UIBass
         {
             return;
         }
-        AppUtility.Singleton<common.debug>.GetInstance().AppCheckSlow(ob);
+        AppUtility.Singleton<common.debug>.GetInstance().CheckNotNull(ob);
         createSceneOb = UnityEngine.Object.Instantiate(ob) as GameObject;
 
         createSceneOb.transform.localScale = new Vector3(0.15f, 0.15f, 1);
