@@ -136,11 +136,11 @@ public class FightAreaPanel : UIBass
     public void UpdateTime()
     {
         long time = Convert.ToInt64(myplayDto.pvpCdTime);
-        string h, m, s, ms;
+        string h, m, s, day;
         long t = time - Singleton<GameDataCenter>.GetInstance().userLoginData.time;
         if (t > 0)
         {
-            UICommon.TimeToDataFont(t, out ms, out h, out m, out s);        
+            UICommon.TimeToDataFont(t, out day, out h, out m, out s);        
             if (s != "00")
             {
                 cdMoney = (int.Parse(h) * 60) + int.Parse(m) + 1;
@@ -155,7 +155,7 @@ public class FightAreaPanel : UIBass
         }
         else
         {
-            UICommon.TimeToDataFont(t, out ms, out h, out m, out s);
+            UICommon.TimeToDataFont(t, out day, out h, out m, out s);
             cdMoney = 0;
             CDtimes.text = "[4eff18]" + "00:00:00";
             CDtimes.gameObject.SetActive(true);
@@ -497,7 +497,7 @@ public class FightListPanel : UIParent
        item.FindChild("lv").GetComponent<UILabel>().text = rusultDto.fightPlayerLv.ToString();
        item.FindChild("name").GetComponent<UILabel>().text = rusultDto.fightPlayerName.ToString();
        int imgID = int.Parse(rusultDto.fightPlayerImage.ToString().Replace("11","51"));
-       UIAtlas daut = null;
+       UIAtlas headAtlas = null;
        string strSp = string.Empty;
        UISprite rankImage = item.FindChild("Icon").GetComponent<UISprite>();
        ResourceMoudleData a = (ResourceMoudleData)Singleton<fileMgr>.GetInstance().GetData(imgID, CsvType.CSV_TYPE_RESOUCE);
@@ -505,18 +505,18 @@ public class FightListPanel : UIParent
        {
            if (a.headPath == "ItemIconPre")
            {
-               gameGlobal.g_IconData.GetData(IconType.RoundHead, imgID, out daut, out strSp);
+               gameGlobal.g_IconData.GetData(IconType.RoundHead, imgID, out headAtlas, out strSp);
            }
            else if (a.headPath == "MonsterIconPre")
            {
-               gameGlobal.g_IconData.GetData(IconType.RoundHead, imgID, out daut, out strSp);
+               gameGlobal.g_IconData.GetData(IconType.RoundHead, imgID, out headAtlas, out strSp);
            }
        }
        else
        {
-           gameGlobal.g_IconData.GetData(IconType.RoundHead, imgID, out daut, out strSp);
+           gameGlobal.g_IconData.GetData(IconType.RoundHead, imgID, out headAtlas, out strSp);
        }
-       rankImage.atlas = daut;
+       rankImage.atlas = headAtlas;
        rankImage.spriteName = strSp;
        UISprite malelabel = item.FindChild("sex").GetComponent<UISprite>();
        if (rusultDto.fightPlayerSex == 1)

@@ -20,16 +20,16 @@ namespace LeveUp
 
         private Transform m_parent;
         private Transform m_temp;
-        private Transform m_Insist;
+        private Transform m_effect;
         public void AnimationShow()
         {
             m_parent = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel").transform; //找到UI挂载的父节点
             m_temp = RescourseMgr.GetInstance().GetGameObjectResource("LevelUp").transform; //获取资源池中的动画资源
-            m_Insist = (Transform)Object.Instantiate(m_temp);
-            m_Insist.parent = m_parent;
-            m_Insist.localPosition = new Vector3(0, 0, -2);
-            m_Insist.localScale = Vector3.one;
-            m_Insist.FindChild("creature").gameObject.animation.Play("effect");
+            m_effect = (Transform)Object.Instantiate(m_temp);
+            m_effect.parent = m_parent;
+            m_effect.localPosition = new Vector3(0, 0, -2);
+            m_effect.localScale = Vector3.one;
+            m_effect.FindChild("creature").gameObject.animation.Play("effect");
             AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("UI_strengthen");
         }
     }
@@ -44,30 +44,30 @@ namespace LeveUp
     { //计算力量上升
         private Transform m_parent;
         private Transform m_temp;
-        private Transform m_Insist;
+        private Transform m_effect;
 
         public void AnimationShow()
         {
             m_parent = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel").transform; //找到UI挂载的父节点
             m_temp = RescourseMgr.GetInstance().GetGameObjectResource("PowerUp").transform; //获取资源池中的动画资源
-            m_Insist = (Transform)Object.Instantiate(m_temp);
-            m_Insist.parent = m_parent;
-            m_Insist.localPosition = new Vector3(0, 0, -2);
-            m_Insist.localScale = Vector3.one;
-            m_Insist.FindChild("creature").gameObject.animation.Play("effect");
+            m_effect = (Transform)Object.Instantiate(m_temp);
+            m_effect.parent = m_parent;
+            m_effect.localPosition = new Vector3(0, 0, -2);
+            m_effect.localScale = Vector3.one;
+            m_effect.FindChild("creature").gameObject.animation.Play("effect");
             AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("UI_strengthen");
         }
         public void AnimationShow(LVUp.CallBaskAction callbackAction)
         {
             m_parent = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel").transform; //找到UI挂载的父节点
             m_temp = RescourseMgr.GetInstance().GetGameObjectResource("PowerUp").transform; //获取资源池中的动画资源
-            m_Insist = (Transform)Object.Instantiate(m_temp);
-            m_Insist.parent = m_parent;
-            m_Insist.localPosition = new Vector3(0, 0, -2);
-            m_Insist.localScale = Vector3.one;
-            m_Insist.FindChild("creature").gameObject.animation.Play("effect");
+            m_effect = (Transform)Object.Instantiate(m_temp);
+            m_effect.parent = m_parent;
+            m_effect.localPosition = new Vector3(0, 0, -2);
+            m_effect.localScale = Vector3.one;
+            m_effect.FindChild("creature").gameObject.animation.Play("effect");
             AppUtility.Singleton<MuscClip.MusicClipMgr>.GetInstance().MusicClips("UI_strengthen");
-            m_Insist.FindChild("creature").GetComponent<LVUp>().callbackAction = callbackAction;
+            m_effect.FindChild("creature").GetComponent<LVUp>().callbackAction = callbackAction;
         }
     }
 }

@@ -19,19 +19,19 @@ public class AchTaskTips
         }
     }
 
-    public void GetTaskLevelId(TaskDto  Taskid,int levelid ) 
+    public void AddTaskToLevel(TaskDto  task,int levelId ) 
     {
-        if (m_levelId.ContainsKey(levelid))
+        if (m_levelId.ContainsKey(levelId))
         {
-            List<TaskDto> li = m_levelId[levelid];
-            li.Add(Taskid);
-            m_levelId[levelid] = li;
+            List<TaskDto> li = m_levelId[levelId];
+            li.Add(task);
+            m_levelId[levelId] = li;
         }
         else 
         {
             List<TaskDto> li = new List<TaskDto>() ;
-            li.Add(Taskid);
-            m_levelId.Add(levelid, li);
+            li.Add(task);
+            m_levelId.Add(levelId, li);
         }
     }
 

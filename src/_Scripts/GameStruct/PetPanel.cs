@@ -482,19 +482,19 @@ public class PetPanel : UIBass
         UILabel lv = petItem.transform.FindChild("Out/lv").GetComponent<UILabel>();
         lv.text = "Lv" + petBase.lv;
 
-        UISprite casertSp = petItem.transform.FindChild("Out/zhiye").GetComponent<UISprite>();
+        UISprite professionSprite = petItem.transform.FindChild("Out/zhiye").GetComponent<UISprite>();
         switch (petBase.professionId)
         {
-            case 11: casertSp.spriteName = "cike";
+            case 11: professionSprite.spriteName = "cike";
                 break;
             case 12:
-                casertSp.spriteName = "zhanshi";
+                professionSprite.spriteName = "zhanshi";
                 break;
             case 13:
-                casertSp.spriteName = "fashi";
+                professionSprite.spriteName = "fashi";
                 break;
             case 14:
-                casertSp.spriteName = "deluyi";
+                professionSprite.spriteName = "deluyi";
                 break;
             default:
                 break;

@@ -78,8 +78,8 @@ public class AchievementReward
 
         }
 
-        AchieveMoudleData ableve = AppUtility.Singleton<fileMgr>.GetInstance().GetData(Achievedata.configId, CsvType.CSV_TYPE_ACHIEVE) as AchieveMoudleData;
-        if(ableve.tittleId > 0)
+        AchieveMoudleData achieveData = AppUtility.Singleton<fileMgr>.GetInstance().GetData(Achievedata.configId, CsvType.CSV_TYPE_ACHIEVE) as AchieveMoudleData;
+        if(achieveData.tittleId > 0)
         {
             if (RewardType1 == 0)
             {

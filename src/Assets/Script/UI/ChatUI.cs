@@ -573,9 +573,9 @@ public class ChatUI : UIBass
     {
         Vector3 firstPos = new Vector3(-317.7f, 85, 0);
         broadcastItem.FindChild("type").gameObject.SetActive(false);
-        UISprite dengLabel = broadcastItem.FindChild("naba").GetComponent<UISprite>();
-        dengLabel.gameObject.SetActive(true);
-        dengLabel.transform.localPosition = firstPos;
+        UISprite hornSprite = broadcastItem.FindChild("naba").GetComponent<UISprite>();
+        hornSprite.gameObject.SetActive(true);
+        hornSprite.transform.localPosition = firstPos;
         firstPos += new Vector3(43, 0, 0);
         UILabel detailLabel = broadcastItem.FindChild("detail").GetComponent<UILabel>();
         if (chat.senderSex == 1)

@@ -385,16 +385,16 @@ public class Task
            MainTask.transform.parent.gameObject.SetActive(true);
 
            //选取一个Task显示他的图标
-           TaskMoudleData aa;
+           TaskMoudleData firstTaskData;
 
            if (taskList.Count >= 1)
-               aa = AppUtility.Singleton<fileMgr>.GetInstance().GetData(taskList[0].taskConfigId, CsvType.CSV_TYPE_TASK) as TaskMoudleData;
+               firstTaskData = AppUtility.Singleton<fileMgr>.GetInstance().GetData(taskList[0].taskConfigId, CsvType.CSV_TYPE_TASK) as TaskMoudleData;
            else
-               aa = AppUtility.Singleton<fileMgr>.GetInstance().GetData(taskConfigList[0].id , CsvType.CSV_TYPE_TASK) as TaskMoudleData;
+               firstTaskData = AppUtility.Singleton<fileMgr>.GetInstance().GetData(taskConfigList[0].id , CsvType.CSV_TYPE_TASK) as TaskMoudleData;
 
-           if (taskList.Count + taskConfigList.Count == 1 && aa.enTaskType == 5 && taskList.Count != 0)
+           if (taskList.Count + taskConfigList.Count == 1 && firstTaskData.enTaskType == 5 && taskList.Count != 0)
            {
-               if (aa.enTaskType == 5 && taskList[0].isSuccess ==  0 )
+               if (firstTaskData.enTaskType == 5 && taskList[0].isSuccess ==  0 )
                {
                    MainTask.SetActive(false);
                    ExtenTask.SetActive(false);

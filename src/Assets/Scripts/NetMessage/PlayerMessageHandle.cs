@@ -248,12 +248,12 @@ namespace GameMessgeHandle
                 Dictionary<string, System.Object> resultDataDic = data as Dictionary<string, System.Object>;
                 if (resultDataDic != null && resultDataDic.ContainsKey("rewardDto"))
                 {
-                    ActiveGetRewardDto plood = new ActiveGetRewardDto((Dictionary<string, System.Object>)resultDataDic["rewardDto"]);
+                    ActiveGetRewardDto rewardDto = new ActiveGetRewardDto((Dictionary<string, System.Object>)resultDataDic["rewardDto"]);
                     for (int i = 0; i < Singleton<GameDataCenter>.GetInstance().livenessDto.rewardList.Count; i++)
                     {
-                        if (Singleton<GameDataCenter>.GetInstance().livenessDto.rewardList[i].rewardType == plood.rewardType)
+                        if (Singleton<GameDataCenter>.GetInstance().livenessDto.rewardList[i].rewardType == rewardDto.rewardType)
                         {
-                            Singleton<GameDataCenter>.GetInstance().livenessDto.rewardList[i].state = plood.state;
+                            Singleton<GameDataCenter>.GetInstance().livenessDto.rewardList[i].state = rewardDto.state;
                             break;
                         }
                     }
@@ -283,7 +283,7 @@ namespace GameMessgeHandle
             {
                 Dictionary<string, System.Object> resultDataDic = data as Dictionary<string, System.Object>;
                 //领取奖励
-                RewardInfoDto plood = new RewardInfoDto((Dictionary<string, System.Object>)resultDataDic["rewardInfoDto"]);
+                RewardInfoDto rewardInfo = new RewardInfoDto((Dictionary<string, System.Object>)resultDataDic["rewardInfoDto"]);
                 //更新数据
                 CheckDto check = new CheckDto((Dictionary<string, System.Object>)resultDataDic["checkDto"]);
                 for (int i = 0; i < check.resourcesList.Count; i++)
@@ -314,30 +314,30 @@ namespace GameMessgeHandle
                     gameGlobal.g_signIn.ShowUI();
                 }
 
-                if (plood.rewardGold > 0)
+                if (rewardInfo.rewardGold > 0)
                 {
-                    string info = gameGlobal.GetStr(1030) + plood.rewardGold;
+                    string info = gameGlobal.GetStr(1030) + rewardInfo.rewardGold;
                     stringinfoList.Add(info);
                 }
-                if (plood.money > 0)
+                if (rewardInfo.money > 0)
                 {
-                    string info = gameGlobal.GetStr(1031) + plood.money;
+                    string info = gameGlobal.GetStr(1031) + rewardInfo.money;
                     stringinfoList.Add(info);
                 }
-                if (plood.dropPetList != null && plood.dropPetList.Count > 0)
+                if (rewardInfo.dropPetList != null && rewardInfo.dropPetList.Count > 0)
                 {
-                    for (int i = 0; i < plood.dropPetList.Count; i++)
+                    for (int i = 0; i < rewardInfo.dropPetList.Count; i++)
                     {
-                        string info = plood.dropPetList[i].name;
+                        string info = rewardInfo.dropPetList[i].name;
                         stringinfoList.Add(info + "*1");
                     }
                 }
 
-                if (plood.addItems != null && plood.addItems.Count > 0)
+                if (rewardInfo.addItems != null && rewardInfo.addItems.Count > 0)
                 {
-                    for (int i = 0; i < plood.addItems.Count; i++)
+                    for (int i = 0; i < rewardInfo.addItems.Count; i++)
                     {
-                        string info = plood.addItems[i].itemName;
+                        string info = rewardInfo.addItems[i].itemName;
                         stringinfoList.Add(info + "*1");
                     }
                 }
@@ -575,14 +575,14 @@ namespace GameMessgeHandle
                 List<object> list = resultDataDic["packList"] as List<object>;
                 foreach (object child in list)
                 {
-                    PetFightPackDto plood = new PetFightPackDto((Dictionary<string, System.Object>)child);
-                    if (plood.fightFlag == 0)//划分两队数据战斗和PVP匹配宠物
+                    PetFightPackDto petPack = new PetFightPackDto((Dictionary<string, System.Object>)child);
+                    if (petPack.fightFlag == 0)//划分两队数据战斗和PVP匹配宠物
                     {
-                        Singleton<GameDataCenter>.GetInstance().petFightPackData = plood;
+                        Singleton<GameDataCenter>.GetInstance().petFightPackData = petPack;
                     }
-                    else if (plood.fightFlag == 1)
+                    else if (petPack.fightFlag == 1)
                     {
-                        Singleton<GameDataCenter>.GetInstance().petFightPvPPackData = plood;
+                        Singleton<GameDataCenter>.GetInstance().petFightPvPPackData = petPack;
                     }
                 }
                 //显示界面
@@ -619,8 +619,8 @@ namespace GameMessgeHandle
                 List<object> rankList = resultDataDic["ranklist"] as List<object>;
                 foreach (object child in rankList)
                 {
-                    RankDtoInfo plood = new RankDtoInfo((Dictionary<string, System.Object>)child);
-                    Singleton<GameDataCenter>.GetInstance().rankData.Add(plood);
+                    RankDtoInfo rankInfo = new RankDtoInfo((Dictionary<string, System.Object>)child);
+                    Singleton<GameDataCenter>.GetInstance().rankData.Add(rankInfo);
                 }
 
             }
@@ -1107,8 +1107,8 @@ namespace GameMessgeHandle
                 if (resultDataDic.ContainsKey("petPackDto"))
                 {
                     Dictionary<string, System.Object> petPackDto = resultDataDic["petPackDto"] as Dictionary<string, System.Object>;
-                    PetFightPackDto plood = new PetFightPackDto(petPackDto);
-                    Singleton<GameDataCenter>.GetInstance().petFightPackData = plood;
+                    PetFightPackDto petPack = new PetFightPackDto(petPackDto);
+                    Singleton<GameDataCenter>.GetInstance().petFightPackData = petPack;
                 }
                 Dictionary<string, System.Object> listTemp = resultDataDic["pointDto"] as Dictionary<string, System.Object>;
                 LevelDto levelTemp = new LevelDto(listTemp);

@@ -6,8 +6,8 @@ using GameLogical.GameEnitity;
 
 public class MovePointEffect
 {
-    private int m_firIndex = 0;
-    private int m_edfIndex = 0;
+    private int m_firstIndex = 0;
+    private int m_lastIndex = 0;
     private int m_pointCount = 0;
     private TweenPosition m_twPosition;
     private Transform m_transform;
@@ -22,42 +22,42 @@ public class MovePointEffect
     }
     public void Init(Transform tra)
     {
-        m_firIndex = 1;
-        m_edfIndex = 4;
+        m_firstIndex = 1;
+        m_lastIndex = 4;
         m_transform = tra;
         m_twPosition = m_transform.GetComponent<TweenPosition>();
         m_leftButton = (m_transform.parent.parent.FindChild("LeftButton")).gameObject;
         m_rightButton = (m_transform.parent.parent.FindChild("RightButton")).gameObject;
     }
-    public void Play(bool die)
+    public void Play(bool toLeft)
     {
-        if (die)
+        if (toLeft)
         {
-            if (m_firIndex > 1)
+            if (m_firstIndex > 1)
             {
                 m_twPosition.Reset();
-                from = new Vector3(-(m_firIndex - 2) * OFFECTX - 500, 63, 0);
-                to = new Vector3(-(m_firIndex - 2) * OFFECTX - 300, 63, 0);
+                from = new Vector3(-(m_firstIndex - 2) * OFFECTX - 500, 63, 0);
+                to = new Vector3(-(m_firstIndex - 2) * OFFECTX - 300, 63, 0);
                 m_twPosition.from = from;
                 m_twPosition.to = to;
                 m_twPosition.Play(true);
-                m_firIndex--;
-                m_edfIndex--;
+                m_firstIndex--;
+                m_lastIndex--;
             }
 
         }
         else
         {
-            if (m_edfIndex < m_pointCount)
+            if (m_lastIndex < m_pointCount)
             {
                 m_twPosition.Reset();
-                from = new Vector3(-300 - (m_firIndex - 1) * OFFECTX, 63, 0);
-                to = new Vector3(-500 - (m_firIndex - 1) * OFFECTX, 63, 0);
+                from = new Vector3(-300 - (m_firstIndex - 1) * OFFECTX, 63, 0);
+                to = new Vector3(-500 - (m_firstIndex - 1) * OFFECTX, 63, 0);
                 m_twPosition.from = from;
                 m_twPosition.to = to;
                 m_twPosition.Play(true);
-                m_firIndex++;
-                m_edfIndex++;
+                m_firstIndex++;
+                m_lastIndex++;
             }
         }
 
@@ -66,11 +66,11 @@ public class MovePointEffect
     }
     public void SetEffectCount(int count)
     {
-        m_firIndex = 1;
-        m_edfIndex = 4;
+        m_firstIndex = 1;
+        m_lastIndex = 4;
         m_pointCount = count;
-        from = new Vector3(-300 - (m_firIndex - 1) * OFFECTX, 63, 0);
-        to = new Vector3(-500 - (m_firIndex - 1) * OFFECTX, 63, 0);
+        from = new Vector3(-300 - (m_firstIndex - 1) * OFFECTX, 63, 0);
+        to = new Vector3(-500 - (m_firstIndex - 1) * OFFECTX, 63, 0);
         ShowControlButton();
     }
 
@@ -78,11 +78,11 @@ public class MovePointEffect
     {
         m_leftButton.SetActive(true);
         m_rightButton.SetActive(true);
-        if (m_firIndex == 1)
+        if (m_firstIndex == 1)
         {
             m_leftButton.SetActive(false);
         }
-        else if (m_edfIndex == m_pointCount)
+        else if (m_lastIndex == m_pointCount)
         {
             m_rightButton.SetActive(false);
         }

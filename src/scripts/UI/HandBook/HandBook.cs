@@ -74,7 +74,7 @@ public class HandBook : UIParent {
     UIEventListener.Get(m_showPage.transform.FindChild("Closed").gameObject).onClick      += this.CloseOnclick;
     UIEventListener.Get(parent.FindChild("OnDrageBox").gameObject).onDrag += this.OnDrag; //滑动图鉴列表
     UIEventListener.Get(parent.FindChild("OnDrageBox").gameObject).onPress += this.OnPress; //滑动图鉴列表
-    UIEventListener.Get(parent.FindChild("OnDrageBox").gameObject).onClick += this.Update; //图鉴列表点击
+    UIEventListener.Get(parent.FindChild("OnDrageBox").gameObject).onClick += this.OnListClick; //图鉴列表点击
 
     m_skillCount = AppUtility.Singleton<common.fileMgr>.GetInstance().skillCsvData.dataDic.Count;
 
@@ -289,9 +289,9 @@ public class HandBook : UIParent {
   public void SetItem(int i, bool type, int count, int begin) {
     if (type) {
       if (i < count) {
-        PetMoudleData petsss = (PetMoudleData)AppUtility.Singleton<common.fileMgr>.GetInstance().GetData(petMoudleDatas[i + begin], common.CsvType.CSV_TYPE_PET);
+        PetMoudleData petData = (PetMoudleData)AppUtility.Singleton<common.fileMgr>.GetInstance().GetData(petMoudleDatas[i + begin], common.CsvType.CSV_TYPE_PET);
 
-        switch (petsss.grade) {
+        switch (petData.grade) {
           case 1:
             SetItemStar(i, true, false, false, false, false, true, type, count, begin);
             break;
@@ -538,28 +538,28 @@ public class HandBook : UIParent {
   ///点击列表格子，检测查看详细
   ///</remarks>
   /// 
-  private void Update(GameObject go) {
+  private void OnListClick(GameObject go) {
     Vector3 sumA = Vector3.zero;
-    Vector3 sumB = Vector3.zero;
+    Vector3 hitPoint = Vector3.zero;
 
     RaycastHit hit;
     hit = new RaycastHit();
 
-    Camera cameraa = Camera.mainCamera;
-    Ray ray = cameraa.ScreenPointToRay(Input.mousePosition);
+    Camera mainCamera = Camera.mainCamera;
+    Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
     Physics.Raycast(ray, out hit);
 
-    sumB = hit.point;
-    UnityEngine.Debug.Log("" + sumB);
+    hitPoint = hit.point;
+    UnityEngine.Debug.Log("" + hitPoint);
 
-    int tt = Mathf.FloorToInt((sumB.x - 16.5f) / 16.1f);
-    int ll = Mathf.FloorToInt((57 - sumB.y) / 16f);
+    int col = Mathf.FloorToInt((hitPoint.x - 16.5f) / 16.1f);
+    int row = Mathf.FloorToInt((57 - hitPoint.y) / 16f);
 
-    if (tt + 6 * ll >= 0 && tt + 6 * ll < m_itemParent.transform.GetChildCount()) {
-      ShowDetail(m_itemParent.transform.GetChild(tt + 6 * ll).gameObject);
+    if (col + 6 * row >= 0 && col + 6 * row < m_itemParent.transform.GetChildCount()) {
+      ShowDetail(m_itemParent.transform.GetChild(col + 6 * row).gameObject);
     }
 
-    UnityEngine.Debug.Log("" + sumB);
+    UnityEngine.Debug.Log("" + hitPoint);
   }
 
   public void ScreenOnclick(GameObject go) {

@@ -97,25 +97,25 @@ public class Mail : UIParent {
     /// </summary>
     /// <param name="emailDto"></param>
     public void Receive(List<EmailDto> emailDto) {
-        EmailDto esr;
+        EmailDto swap;
         for (int i = 0; i < emailDto.Count; i++) {
             for (int j = emailDto.Count - 1; j > i; j--) {
                 if (emailDto[j].isRead < emailDto[j - 1].isRead) {
-                    esr = emailDto[j - 1];
+                    swap = emailDto[j - 1];
                     emailDto[j - 1] = emailDto[j];
-                    emailDto[j] = esr;
+                    emailDto[j] = swap;
                 } else if (emailDto[j].isRead == emailDto[j - 1].isRead) {
                     if (emailDto[j].affixList.Count != 0 && emailDto[j - 1].affixList.Count == 0) {
-                        esr = emailDto[j - 1];
+                        swap = emailDto[j - 1];
                         emailDto[j - 1] = emailDto[j];
-                        emailDto[j] = esr;
+                        emailDto[j] = swap;
                         continue;
                     }
                     if (emailDto[j].affixList.Count == 0 && emailDto[j - 1].affixList.Count == 0 || emailDto[j].affixList.Count != 0 && emailDto[j - 1].affixList.Count != 0) {
                         if (long.Parse(emailDto[j].createDate) > long.Parse(emailDto[j - 1].createDate)) {
-                            esr = emailDto[j - 1];
+                            swap = emailDto[j - 1];
                             emailDto[j - 1] = emailDto[j];
-                            emailDto[j] = esr;
+                            emailDto[j] = swap;
                         }
                     }
                 }

@@ -45,23 +45,23 @@ public class FuBenLevelScr : UIBass
     /// </summary>
     private void ShowCdTime()
     {
-        string month = string.Empty;
         string day = string.Empty;
         string hour = string.Empty;
-        string mine = string.Empty;
+        string min = string.Empty;
+        string sec = string.Empty;
         if (AppUtility.Singleton<GameDataCenter>.GetInstance().CarbonPointList[0].endtime != string.Empty)
         {
             long num = long.Parse(AppUtility.Singleton<GameDataCenter>.GetInstance().CarbonPointList[0].endtime) - AppUtility.Singleton<GameDataCenter>.GetInstance().userLoginData.time;
 
             if (num > 0)
             {
-                UICommon.TimeToDataFont(num, out month, out day, out hour, out mine);
-                m_Time.text = day + ":" + hour + ":" + mine;
+                UICommon.TimeToDataFont(num, out day, out hour, out min, out sec);
+                m_Time.text = hour + ":" + min + ":" + sec;
             }
             else
             {
-                UICommon.TimeToDataFont(num, out month, out day, out hour, out mine);
-                m_Time.text = day + ":" + hour + ":" + mine;
+                UICommon.TimeToDataFont(num, out day, out hour, out min, out sec);
+                m_Time.text = hour + ":" + min + ":" + sec;
                 m_Time.text = "00:00:00";
             }
 

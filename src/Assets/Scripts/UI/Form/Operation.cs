@@ -254,8 +254,8 @@ public class RaisingDegree:UIParent
         {
             Dictionary<string, System.Object> dictories = new Dictionary<string, System.Object>();
             dictories.Add("petId", GameLogical.GameDataCenter.GetInstance().m_equipStrDat.selectedPet.id);
-            string equipNum = GameLogical.GameDataCenter.GetInstance().curSelectPet.equipmentDtoList[gameGlobal.g_StrengthenEQP.selectGridIndex].id;
-            dictories.Add("equipmentId", equipNum);
+            string equipmentId = GameLogical.GameDataCenter.GetInstance().curSelectPet.equipmentDtoList[gameGlobal.g_StrengthenEQP.selectGridIndex].id;
+            dictories.Add("equipmentId", equipmentId);
             main.SendNetMessage(GameMessgeHandle.BuildingMessageRegister.PET_UPGRADEEQUIPMENT_QUALITY,dictories);
             go.GetComponent<BoxCollider>().enabled = false;
             go.AddComponent<InvokeAction>().SetTime(2, ButtonCallback);

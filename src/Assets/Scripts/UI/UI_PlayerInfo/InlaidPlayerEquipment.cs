@@ -271,7 +271,7 @@ public class InlaidPlayerEquipment : UIParent
     string GetGemVaule(int GemID)
     {
         string[] values = null ;
-        var ua = "    +";
+        var plusSeparator = "    +";
         string str = string.Empty;
         data = AppUtility.Singleton<common.fileMgr>.GetInstance().GetData(GemID, common.CsvType.CSV_TYPE_ITEM) as GameLogical.ItemMoudleData;
         if (data.buffer != -1)
@@ -282,64 +282,64 @@ public class InlaidPlayerEquipment : UIParent
         switch (data.detalType)
         {
             case 7001:
-                str = "攻击" + ua + data.attack;
+                str = "攻击" + plusSeparator + data.attack;
                 break;
             case 7002:
-                str = "暴击" + ua + data.heavy;
+                str = "暴击" + plusSeparator + data.heavy;
                 break;
             case 7003:
-                str = "提升英雄经验掉率" + ua + values[0];
+                str = "提升英雄经验掉率" + plusSeparator + values[0];
                 break;
             case 7004:
-                str = "伤害" + ua + values[1];
+                str = "伤害" + plusSeparator + values[1];
                 break;
             case 7005:
-                str = "提升游戏币掉率" + ua + values[0];
+                str = "提升游戏币掉率" + plusSeparator + values[0];
                 break;
             case 7006:
-                str = "宠物掉率" + ua+ values[0];
+                str = "宠物掉率" + plusSeparator+ values[0];
                 break;
             case 7007:
-                str = "橙色宠物掉率"+  ua  + values[0];
+                str = "橙色宠物掉率"+  plusSeparator  + values[0];
                 break;
             case 7008:
-                str = "紫色宠物掉率"+ ua + values[0];
+                str = "紫色宠物掉率"+ plusSeparator + values[0];
                 break;
             case 7009:
-                str = "蓝色宠物掉率"+ ua+ values[0];
+                str = "蓝色宠物掉率"+ plusSeparator+ values[0];
                 break;
             case 7010:
-                str = "材料掉率"+ ua+ values[0];
+                str = "材料掉率"+ plusSeparator+ values[0];
                 break;
             case 7011:
-                str = "英雄宝石掉率"+ ua + values[0];
+                str = "英雄宝石掉率"+ plusSeparator + values[0];
                 break;
             case 7012:
-                str = "宠物宝石掉率"+ ua + values[0];
+                str = "宠物宝石掉率"+ plusSeparator + values[0];
                 break;
             case 7013:
-                str = "英雄装扮掉率"+ ua + values[0];
+                str = "英雄装扮掉率"+ plusSeparator + values[0];
                 break;
             case 7014:
-                str = "命中" + ua + data.precision;
+                str = "命中" + plusSeparator + data.precision;
                 break;
             case 7015:
-                str = "水属性" +  ua + data.water;
+                str = "水属性" +  plusSeparator + data.water;
                 break;
             case 7016:
-                str =   "火属性" +  ua + data.fire;
+                str =   "火属性" +  plusSeparator + data.fire;
                 break;
             case 7017:
-                str = "地属性" +  ua + data.land;
+                str = "地属性" +  plusSeparator + data.land;
                 break;
             case 7018:
-                str = "暗属性" + ua + data.dark;
+                str = "暗属性" + plusSeparator + data.dark;
                 break;
             case 7019:
-                str = "光属性" +  ua + data.light;
+                str = "光属性" +  plusSeparator + data.light;
                 break;
             case 7020:
-                str = "风掉率" + ua + data.wind;
+                str = "风掉率" + plusSeparator + data.wind;
                 break;
         }
         return str;

@@ -173,16 +173,16 @@ public class FuBenSelectPanel : UIBass {
             pp.transform.localScale=new Vector3(0.9f,0.9f,0.9f);
             CommonFunction.SetItemAttr(pp.transform,tt);
         }
+        string day="";
         string hour="";
         string min="";
         string sec="";
-        string sss="";
         m_UIlCDTime.text=GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate;
         if(GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate!=string.Empty)
-            UICommon.TimeToDataFont(long.Parse(GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate),out hour,out min,out sec,out sss);
-        Debug.Log("time:  "+min+":"+sec+":"+sss);
-        UICommon.TimeToDataFont(GameDataCenter.GetInstance().userLoginData.time,out hour,out min,out sec,out sss);
-        Debug.Log("time2:  "+min+":"+sec+":"+sss);
+            UICommon.TimeToDataFont(long.Parse(GameDataCenter.GetInstance().carbonData.carbon[carbonIndex].endDate),out day,out hour,out min,out sec);
+        Debug.Log("time:  "+hour+":"+min+":"+sec);
+        UICommon.TimeToDataFont(GameDataCenter.GetInstance().userLoginData.time,out day,out hour,out min,out sec);
+        Debug.Log("time2:  "+hour+":"+min+":"+sec);
     }
     void Update()
     {

@@ -136,7 +136,7 @@ public class PetEatResultPanel : UIBass {
             iTween.ScaleTo(expBar.gameObject, iTween.Hash("x", endExp, "time", moveTime, "easetype", iTween.EaseType.linear, "oncomplete", "FinalMove", "oncompletetarget", gameObject));
         }
         expTime--;
-        Slight();
+        ShowLight();
     }
 
     public void LoadCreature() {
@@ -150,7 +150,7 @@ public class PetEatResultPanel : UIBass {
         MGResouce.BundleMgr.Instance.LoadCharcter(data);
     }
     public void SetPetCreature(Object ob, LoadCreatureData data1) {
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(ob); 
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(ob); 
         createSceneOb = Instantiate(ob) as GameObject;
 
         createSceneOb.transform.parent = transform;
@@ -165,7 +165,7 @@ public class PetEatResultPanel : UIBass {
         creature.animation.Play("stand");
         creature.GetComponent<Amin_2D_Ex>().sortOrder = 10;
     }
-    void Slight() {
+    void ShowLight() {
         GameObject lightRes = m_objList["win"] as GameObject;
         lightOb = Instantiate(lightRes) as GameObject;
         lightOb.transform.parent = transform;
@@ -215,7 +215,7 @@ public class PetEatResultPanel : UIBass {
 
 
     void CheckDataResource(GameObject sceneOb, GameLogical.GameEnitity.PetDto petData) {
-        AppUtility.Singleton<debug>.GetInstance().AppCheckSlow(petData);
+        AppUtility.Singleton<debug>.GetInstance().CheckNotNull(petData);
         if (!AppUtility.Singleton<fileMgr>.GetInstance().resouceCsvData.dataDic.ContainsKey(petData.imageId)) {
             AppUtility.Singleton<debug>.GetInstance().Error("Can not find resouce:" + petData.imageId);
             return;
