@@ -56,7 +56,7 @@ public class FuBenLevelScr : UIBass
             if (num > 0)
             {
                 UICommon.TimeToDataFont(num, out day, out hour, out min, out sec);
-                m_Time.text = hour + ":" + min + ":" + sec;
+                m_Time.text = (num / 3600000) + ":" + min + ":" + sec;
             }
             else
             {
