@@ -559,20 +559,9 @@ public class Mail : UIParent {
     /// <summary>
     /// 自动删除6天前的邮件
     /// </summary>
-    /// <param name="Day">邮件创建日期（几号）</param>
-    /// <returns>大于0是没过期</returns>
-    public int TimeCountBack(int Day) {
-        long clienCreateTild = GameDataCenter.GetInstance().userLoginData.time;
-        clienCreateTild = AppUtility.GlobolFun.GetInstance().SeverTimeToClientTime(clienCreateTild);
-        System.DateTime dt = new System.DateTime(clienCreateTild);
-        return 7 - (dt.Day - Day);
-    }
-    /// <summary>
-    /// 按完整日期计算邮件剩余天数
-    /// </summary>
     /// <param name="create">邮件创建时间</param>
     /// <returns>大于0是没过期</returns>
-    private int TimeCountBack(System.DateTime create) {
+    public int TimeCountBack(System.DateTime create) {
         long clienCreateTild = GameDataCenter.GetInstance().userLoginData.time;
         clienCreateTild = AppUtility.GlobolFun.GetInstance().SeverTimeToClientTime(clienCreateTild);
         System.DateTime dt = new System.DateTime(clienCreateTild);
