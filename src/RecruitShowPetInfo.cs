@@ -170,9 +170,9 @@ public class RecruitShowPetInfo : MonoBehaviour
         {
             if (m_isAngin)
             {
-                Singleton<GameDataCenter>.GetInstance().isRecruitPet = false;
                 m_isAngin = false;
                 Hide();
+                Singleton<GameDataCenter>.GetInstance().isRecruitPet = false;
                 RefreashPet message = new RefreashPet();
                 message.type = 2;
                 message.count = 1;

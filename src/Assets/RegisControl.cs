@@ -126,8 +126,8 @@ public class RegisControl
       
         int timeout = 10000;
 
-        string url =  "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/LoginServer/webservice/game/register?username=" + account + "&password=" + password;
-        Debug.Log(url.Replace("&password=" + password, "&password=***"));
+        string url =  "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/LoginServer/webservice/game/register?username=" + Uri.EscapeDataString(account) + "&password=" + Uri.EscapeDataString(password);
+        Debug.Log(url.Replace("&password=" + Uri.EscapeDataString(password), "&password=***"));
 
         HttpWebResponse response = CreateGetHttpResponse(url, timeout, null);
  

@@ -30,14 +30,15 @@ public class AccountAndPlayerTests
         };
     }
 
-    // A new account is registered on the login server and the game logs in with it.
+    // A new account is registered on the login server and the game logs in with it; the password's "&"
+    // reaches the server as part of the password.
     [Fact]
     public void RegisteringANewAccountLogsInWithIt()
     {
         string output = HostRun.Run(Lines.Of(OpenRegister,
             "click " + Register + "/Checkbox",
             "type " + Register + "/AccountInput player7",
-            "type " + Register + "/PasswordInput abcdef",
+            "type " + Register + "/PasswordInput abc&defg",
             "click " + Register + "/RegisterBtn",
             "show UI/LoginPanel/scale",
             StartAndLoginTests.EnterGame,
@@ -65,14 +66,10 @@ public class AccountAndPlayerTests
             "type " + Register + "/AccountInput player8",
             "type " + Register + "/PasswordInput abc",
             "click " + Register + "/RegisterBtn",
-            "show " + Tip,
-            // the client checks 8 characters, but sends the password unencoded: the server gets "abc"
-            "type " + Register + "/PasswordInput abc&defg",
-            "click " + Register + "/RegisterBtn",
             "show " + Tip));
 
         string[] tips = TipsIn(output);
-        Assert.Equal(new[] { "账号已存在", "密码长度不能少于6位", "密码太短" }, tips);
+        Assert.Equal(new[] { "账号已存在", "密码长度不能少于6位" }, tips);
         Assert.Contains("no active object at " + Tip, output);
         Assert.DoesNotContain("webservice/game/login", output);
     }

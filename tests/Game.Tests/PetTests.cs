@@ -246,7 +246,7 @@ public class PetTests
     }
 
     // A free recruit shows the new pet's card from the pet table; five recruits for gold show five new pets,
-    // and one more for gold shows the next.
+    // one more for gold shows the next, and recruiting again from its card pays once.
     [Fact]
     public void RecruitingOneAndFiveShowsTheNewPets()
     {
@@ -266,6 +266,11 @@ public class PetTests
             "click " + recruit + "LeftBottom/RefreshButton",
             "frames 60",
             "show " + recruit + "PetInfo/PetBaseInfo",
+            "show " + recruit + "RightTop",
+            // recruiting again locks the buttons until its pet is shown and closed
+            "click " + recruit + "PetInfo/Agian",
+            "click " + recruit + "LeftBottom/RefreshButton",
+            "frames 60",
             "show " + recruit + "RightTop"));
 
         Assert.Contains("RecruitCost/Label: label \"(8/10)\"", output);
@@ -277,6 +282,8 @@ public class PetTests
         Assert.Contains("RightTop/MoneyNum: label \"4550\"", output);
         Assert.Contains("PetInfo/PetBaseInfo/petName: label \"岩甲龟\"", output);
         Assert.Contains("RightTop/MoneyNum: label \"4450\"", output);
+        Assert.Contains("RightTop/MoneyNum: label \"4350\"", output);
+        Assert.DoesNotContain("RightTop/MoneyNum: label \"4250\"", output);
     }
 
     // The first pet's equipment is strengthened (level, bonus and cost from the server) and a gem is inlaid

@@ -155,11 +155,11 @@ public class LoginPanel : UIBass
         string url = string.Empty;
         if (fileMgr.GetInstance().config.version != string.Empty)
         {
-            url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/loginVersion?username=" + account + "&password=" + password + "&version=" + fileMgr.GetInstance().config.version;
+            url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/loginVersion?username=" + Uri.EscapeDataString(account) + "&password=" + Uri.EscapeDataString(password) + "&version=" + fileMgr.GetInstance().config.version;
         }
         else
         {
-            url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/login?username=" + account + "&password=" + password;
+            url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/login?username=" + Uri.EscapeDataString(account) + "&password=" + Uri.EscapeDataString(password);
         }
         GameDataCenter.GetInstance().userName = account;
         GameDataCenter.GetInstance().password = password;
@@ -503,7 +503,7 @@ public class LoginPanel : UIBass
 
     public void HttpTect(string account, string password)
     {
-        string url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/register?username=" + account + "&password=" + password;
+        string url = "http://" + fileMgr.GetInstance().config.userServerIP + ":" + fileMgr.GetInstance().config.userServerPort + "/" + "LoginServer/webservice/game/register?username=" + Uri.EscapeDataString(account) + "&password=" + Uri.EscapeDataString(password);
         Debug.Log(url.Substring(0, url.IndexOf('?')));
         m_registerOk = false;
         HttpWebResponse response = null;

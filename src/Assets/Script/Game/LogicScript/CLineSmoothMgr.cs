@@ -792,6 +792,12 @@ namespace GameLogical
                         m_ElementArr[row, col].m_indexCol = col;
                         m_ElementArr[row, col].m_destPos = m_ElementPosArr[row, col];
                     }
+                    else
+                    {
+                        CreateElement((ElementType)Random.Range(1, 6), row, col);
+                        m_ElementArr[row, col].m_destPos = m_ElementPosArr[row, col];
+                        m_ElementArr[row, col].gameObject.transform.parent.localPosition = m_ElementPosArr[row, col] + Vector3.up * 2f * 3f;
+                    }
                 }
             }
             m_smoothState = SmoothState.SMOOTH_STATE_CREATING_ELEMENT;

@@ -12,10 +12,10 @@ public class FightingPower  {
         for (int i = 0; i < Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList.Count; i++)
         {
             spAll += (Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].attack
-                    * (1 + (Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].ice + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].fire
+                    * (6000 + (Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].ice + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].fire
                             + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].earth + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].thunder
-                            + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].light + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].wind) / 6000)
-                    * (Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].spell - 80) / 1000 * (1 + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].crit / 1000 * 2) + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].hp)
+                            + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].light + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].wind)) / 6000
+                    * (Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].spell - 80) / 1000 * (1000 + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].crit * 2) / 1000 + Singleton<GameDataCenter>.GetInstance().petFightPackData.petDtoList[i].hp)
                     / 10;
 
         }

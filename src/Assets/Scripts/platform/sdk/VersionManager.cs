@@ -383,7 +383,7 @@ namespace MyVersionManager
         public void WriteVersionResTXT()
         {
             VersionID versionID = new VersionID(null);
-            versionID.CodeId = VerManager.GetInstance().GetLocalResId();
+            versionID.CodeId = VerManager.GetInstance().g_MyVersionId.CodeId;
             if (fileMgr.GetInstance().config.resourceVersion != null)
             {
                 versionID.ResId = fileMgr.GetInstance().config.resourceVersion;
